@@ -1,0 +1,40 @@
+/*
+ * Runs a timed balloon celebration. On enable it hides the child "balloon". Three seconds later it
+ * stops the sibling "balloon-test" and its three coloured emitters, a second after that it shows
+ * "balloon", and five seconds later it hands "balloon-test" back to the particle pool.
+ */
+using UnityEngine;
+using System.Collections;
+
+public class EnableBalloonParticle : MonoBehaviour {
+	
+	void OnEnable () 
+	{
+		this.transform.Find("balloon").gameObject.SetActive(false);
+		StartCoroutine("BalloonEnable");
+	}
+	
+	IEnumerator BalloonEnable()
+	{
+		yield return new WaitForSeconds(3.0f);
+		// The emission module is a struct, but setting enabled on this copy still changes the
+		// particle system it came from.
+		ParticleSystem.EmissionModule subemitorvalue1 = this.transform.parent.Find("balloon-test").GetComponent<ParticleSystem>().emission;
+		subemitorvalue1.enabled= false;
+		
+		ParticleSystem.EmissionModule subemitorvalue2 = this.transform.parent.Find("balloon-test/balloon-orange").GetComponent<ParticleSystem>().emission;
+		subemitorvalue2.enabled= false;
+		
+		ParticleSystem.EmissionModule subemitorvalue3 = this.transform.parent.Find("balloon-test/balloon-violet").GetComponent<ParticleSystem>().emission;
+		subemitorvalue3.enabled= false;
+		
+		ParticleSystem.EmissionModule subemitorvalue4 = this.transform.parent.Find("balloon-test/balloon-yellow").GetComponent<ParticleSystem>().emission;
+		subemitorvalue4.enabled= false;
+		
+		yield return new WaitForSeconds(1.0f);
+		this.transform.Find("balloon").gameObject.SetActive(true);
+		yield return new WaitForSeconds(5.0f);
+		ParticleSpawner.ParticlePool.Despawn(this.transform.parent.Find("balloon-test"));
+		this.transform.parent.Find("balloon-test").SetParent(ParticleSpawner.PartiplePoolRoot);
+	}
+}
