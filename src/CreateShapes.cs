@@ -4,7 +4,6 @@ using System.Linq;
 using UnityEngine;
 using DG.Tweening;
 using UnityEngine.UI;
-using Commons;
 /*
 * Script Name:CreateShapes.cs
 * Scipt Description: This script is used for create shape mode. 

@@ -302,7 +302,7 @@ public class GamePlay_Lion : MonoBehaviour
         yield return new WaitForSeconds(0.5f);
     }
 
-    public IEnumerator ShowingAlphabats(float time)
+    public IEnumerator ShowingAlphabats(float time = 0f)
     {
         yield return new WaitForSeconds(time);
         LionSkeletonAnimation.state.ClearTracks();

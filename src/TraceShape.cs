@@ -1,4 +1,4 @@
-using Assets.Scripts.Lib.Utility;
+using System.Collections;
 using DG.Tweening;
 using System;
 using System.Collections.Generic;

@@ -1,0 +1,38 @@
+// Stand-in for Unity's script attributes, written for this project: RequireComponent is honoured, the rest only mark fields and classes.
+using System;
+
+namespace UnityEngine
+{
+	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
+	public sealed class RequireComponent : Attribute
+	{
+		public Type m_Type0, m_Type1, m_Type2;
+
+		public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
+		public RequireComponent(Type requiredComponent, Type requiredComponent2) : this(requiredComponent) { m_Type1 = requiredComponent2; }
+	}
+
+	[AttributeUsage(AttributeTargets.Field)]
+	public sealed class SerializeField : Attribute
+	{
+	}
+
+	[AttributeUsage(AttributeTargets.Field)]
+	public sealed class HideInInspector : Attribute
+	{
+	}
+
+	[AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
+	public sealed class HeaderAttribute : Attribute
+	{
+		public HeaderAttribute(string header) { }
+	}
+
+	[AttributeUsage(AttributeTargets.Class)]
+	public sealed class CreateAssetMenuAttribute : Attribute
+	{
+		public string fileName { get; set; }
+		public string menuName { get; set; }
+		public int order { get; set; }
+	}
+}

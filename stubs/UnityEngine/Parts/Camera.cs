@@ -1,0 +1,65 @@
+// Stand-in for Unity's Camera and RectTransformUtility, written for this project: the screen covers the main canvas' rect, so screen
+// pixels map to world units through the main canvas' transform (an overlay canvas at (W/2, H/2) with scale 1 makes world == pixels).
+using System.Linq;
+
+namespace UnityEngine
+{
+	public sealed class Camera : Behaviour
+	{
+		static Camera fallback;
+
+		public static Camera main
+		{
+			get
+			{
+				return FindObjectsOfType<Camera>().FirstOrDefault(c => c.CompareTag("MainCamera")) ?? (fallback ??= new Camera());
+			}
+		}
+
+		// The first active root Canvas that is not in world space; null when there is none (then world == screen pixels).
+		internal static RectTransform MainCanvas()
+		{
+			Canvas c = FindObjectsOfType<Canvas>().FirstOrDefault(c => c.renderMode != RenderMode.WorldSpace && c.isRootCanvas);
+			return c == null ? null : (RectTransform)c.transform;
+		}
+
+		public Vector3 ScreenToWorldPoint(Vector3 position)
+		{
+			RectTransform s = MainCanvas();
+			if (s == null)
+				return position;
+			Rect r = s.rect;
+			Vector3 w = s.TransformPoint(new Vector3(r.xMin + position.x / UnityEngine.Screen.width * r.width, r.yMin + position.y / UnityEngine.Screen.height * r.height, 0f));
+			return new Vector3(w.x, w.y, w.z + position.z);
+		}
+
+		public Vector3 WorldToScreenPoint(Vector3 position)
+		{
+			RectTransform s = MainCanvas();
+			if (s == null)
+				return position;
+			Rect r = s.rect;
+			Vector3 l = s.InverseTransformPoint(new Vector3(position.x, position.y, s.position.z));
+			return new Vector3((l.x - r.xMin) / r.width * UnityEngine.Screen.width, (l.y - r.yMin) / r.height * UnityEngine.Screen.height, position.z - s.position.z);
+		}
+	}
+
+	public static class RectTransformUtility
+	{
+		public static Vector2 WorldToScreenPoint(Camera cam, Vector3 worldPoint) { return Camera.main.WorldToScreenPoint(worldPoint); }
+
+		public static bool ScreenPointToLocalPointInRectangle(RectTransform rect, Vector2 screenPoint, Camera cam, out Vector2 localPoint)
+		{
+			Vector3 w = Camera.main.ScreenToWorldPoint(screenPoint);
+			localPoint = rect.InverseTransformPoint(new Vector3(w.x, w.y, rect.position.z));
+			return true;
+		}
+
+		public static bool RectangleContainsScreenPoint(RectTransform rect, Vector2 screenPoint) { return RectangleContainsScreenPoint(rect, screenPoint, null); }
+		public static bool RectangleContainsScreenPoint(RectTransform rect, Vector2 screenPoint, Camera cam)
+		{
+			ScreenPointToLocalPointInRectangle(rect, screenPoint, cam, out Vector2 p);
+			return rect.rect.Contains(p);
+		}
+	}
+}
