@@ -2,8 +2,9 @@
  * The particle effects' pool behind ParticleSpawner.ParticlePool. Spawn hands out an effect by
  * name, active, named exactly so and parented under ParticleSpawner.PartiplePoolRoot for the
  * caller to move: a copy put back earlier with Despawn when there is one, else a new one from its
- * view at Resources/Prefabs/Particles/<name>. Despawn deactivates an effect under the pool root
- * and keeps it for the next Spawn of that name.
+ * view at Resources/Prefabs/Particles/<name>. Despawn deactivates an effect where it is (its one
+ * caller, EnableBalloonParticle, moves it under the pool root itself) and keeps it for the next
+ * Spawn of that name.
  */
 using System.Collections.Generic;
 using UnityEngine;
@@ -33,7 +34,6 @@ public class SpawnPool
 	public void Despawn(Transform effect)
 	{
 		effect.gameObject.SetActive(false);
-		effect.SetParent(ParticleSpawner.PartiplePoolRoot, false);
 		despawned.Add(effect);
 	}
 }

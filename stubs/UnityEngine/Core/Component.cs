@@ -55,6 +55,11 @@ namespace UnityEngine
 		public Coroutine StartCoroutine(string methodName, object value)
 		{
 			MethodInfo m = Engine.FindMethod(GetType(), methodName);
+			if (m == null)
+			{
+				Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
+				return null;
+			}
 			object[] args = m.GetParameters().Length == 0 ? null : new[] { value };
 			return Engine.StartCoroutine(this, (IEnumerator)m.Invoke(this, args), methodName);
 		}

@@ -29,6 +29,8 @@ namespace UnityEngine
 		static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 		const double Eps = 1e-5;
 
+		internal static void RemoveRef<T>(List<T> list, T item) where T : class { list.RemoveAll(x => ReferenceEquals(x, item)); }
+
 		internal static void Register(GameObject g)
 		{
 			if (!g.template)
@@ -255,22 +257,23 @@ namespace UnityEngine
 				}
 				if (c is Behaviour b)
 				{
-					behaviours.Remove(b);
-					pendingStart.Remove(b);
+					RemoveRef(behaviours, b);
+					RemoveRef(pendingStart, b);
 				}
 			}
 			if (obj is Component single)
 			{
-				single.gameObject.components.Remove(single);
+				RemoveRef(single.gameObject.components, single);
 				return;
 			}
 			foreach (GameObject o in tree)
 			{
 				o.destroyed = true;
-				objects.Remove(o);
+				RemoveRef(objects, o);
 			}
 			if (obj is GameObject root)
-				root.transform.parent?.children.Remove(root.transform);
+				if (root.transform.parent != null)
+					RemoveRef(root.transform.parent.children, root.transform);
 			obj.destroyed = true;
 		}
 
@@ -339,10 +342,12 @@ namespace UnityEngine
 
 		internal static void RunDestroys()
 		{
-			foreach (var d in destroyQueue.Where(d => d.due <= now + Eps).ToList())
+			while (destroyQueue.Any(d => d.due <= now + Eps))
 			{
-				destroyQueue.Remove(d);
-				DestroyNow(d.obj);
+				List<(Object obj, double due)> due = destroyQueue.Where(d => d.due <= now + Eps).ToList();
+				destroyQueue.RemoveAll(d => d.due <= now + Eps);
+				foreach (var d in due)
+					DestroyNow(d.obj);
 			}
 		}
 

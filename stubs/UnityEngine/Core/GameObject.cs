@@ -53,9 +53,8 @@ namespace UnityEngine
 			if (type == typeof(Transform) || type == typeof(RectTransform))
 				return transform;
 			foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
-				foreach (Type need in new[] { r.m_Type0, r.m_Type1, r.m_Type2 })
-					if (need != null && GetComponent(need) == null)
-						AddComponent(need);
+				if (GetComponent(r.m_Type0) == null)
+					AddComponent(r.m_Type0);
 			Component c = (Component)Activator.CreateInstance(type, true);
 			Attach(c);
 			Engine.RefreshOne(c);

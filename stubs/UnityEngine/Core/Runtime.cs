@@ -39,7 +39,12 @@ namespace UnityEngine
 		public static void Log(object message) { Host.Print(message?.ToString() ?? "Null"); }
 		public static void LogWarning(object message) { Host.Print("warning: " + message); }
 		public static void LogError(object message) { Host.Print("error: " + message); }
-		public static void LogException(Exception e) { Host.Print("exception: " + e.GetType().Name + ": " + e.Message); }
+		public static void LogException(Exception e)
+		{
+			Host.Print("exception: " + e.GetType().Name + ": " + e.Message);
+			if (Environment.GetEnvironmentVariable("STANDIN_STACK") == "1")
+				Console.Error.WriteLine(e);
+		}
 	}
 
 	public enum NetworkReachability

@@ -24,7 +24,8 @@ namespace UnityEngine
 		{
 			Vector3 pos = position, scale = lossyScale;
 			Quaternion rot = rotation;
-			parentTransform?.children.Remove(this);
+			if (parentTransform != null)
+				Engine.RemoveRef(parentTransform.children, this);
 			parentTransform = p;
 			p?.children.Add(this);
 			if (worldPositionStays)
@@ -42,7 +43,7 @@ namespace UnityEngine
 			if (parentTransform == null)
 				return;
 			List<Transform> list = parentTransform.children;
-			list.Remove(this);
+			Engine.RemoveRef(list, this);
 			list.Insert(Mathf.Clamp(index, 0, list.Count), this);
 		}
 		public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
@@ -55,7 +56,7 @@ namespace UnityEngine
 			return false;
 		}
 
-		public Transform Find(string path) { return Find(path.Split('/'), 0); }
+		public Transform Find(string path) { return Find(path.TrimEnd('/').Split('/'), 0); }
 		Transform Find(string[] parts, int i)
 		{
 			if (i == parts.Length)

@@ -1,0 +1,57 @@
+// Starts the game as the start program does (fresh persistent folder, host options, the loading screen and the main
+// scene) and drives it with the start's own commands, collecting what it prints.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public class Harness
+{
+	readonly StringWriter output = new StringWriter();
+	readonly Commands commands = new Commands();
+	public readonly string Persistent;
+
+	Harness(string persistent)
+	{
+		Persistent = persistent;
+	}
+
+	// A new game: a new persistent folder unless one is given (a restart), options set before the boot.
+	public static Harness Start(string persistent = null, Action<Harness> before = null, bool internet = true, int seed = 1,
+		int width = 1920, int height = 1080, params string[] installed)
+	{
+		Harness game = new Harness(persistent ?? Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N")));
+		Directory.CreateDirectory(game.Persistent);
+		Host.Out = game.output;
+		Host.PersistentDataPath = game.Persistent;
+		Host.Internet = internet;
+		Host.Seed = seed;
+		Host.ScreenWidth = width;
+		Host.ScreenHeight = height;
+		Host.InstalledPackages = new HashSet<string>(installed);
+		Host.Reset();
+		before?.Invoke(game);
+		Scenes.Boot();
+		return game;
+	}
+
+	// Runs the start's commands, one a line, and returns what they printed.
+	public string Do(params string[] lines)
+	{
+		int from = output.GetStringBuilder().Length;
+		foreach (string line in lines)
+		{
+			commands.Run(line);
+		}
+		return output.ToString().Substring(from);
+	}
+
+	public string Output => output.ToString();
+
+	public static GameObject Find(string path) => Commands.FindPath(path);
+
+	public Harness Restart() => Start(Persistent);
+}
