@@ -57,7 +57,10 @@ public class Commands
 				{
 					throw new CommandException("no Toggle on " + args[0]);
 				}
-				toggle.isOn = !toggle.isOn;
+				if (toggle.IsInteractable())
+				{
+					toggle.isOn = !toggle.isOn;
+				}
 				Host.Step();
 				break;
 			case "key":
@@ -334,7 +337,7 @@ public class Commands
 		}
 	}
 
-	// name [x,y,w,h] "text" sprite=... fill=... toggle=on trigger=... spine=... (scripts). A sprite is named unless it is
+	// name [x,y,w,h] "text" sprite=... fill=... toggle=on disabled trigger=... spine=... (scripts). A sprite is named unless it is
 	// the blank placeholder of an Image's own art (named "sprite" after the field).
 	static string Describe(GameObject g)
 	{
@@ -362,6 +365,11 @@ public class Commands
 		if (toggle != null)
 		{
 			parts.Add("toggle=" + (toggle.isOn ? "on" : "off"));
+		}
+		Selectable selectable = g.GetComponent<Selectable>();
+		if (selectable != null && !selectable.IsInteractable())
+		{
+			parts.Add("disabled");
 		}
 		Animator animator = g.GetComponent<Animator>();
 		if (animator != null && animator.LastTrigger != null)

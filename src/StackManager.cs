@@ -3,13 +3,15 @@
  * SpawnUIScreen loads a screen's view from Resources/Prefabs/Screens/<name>, puts it on that canvas
  * under its own name (so screens find each other by name) and pushes it. A gameplay screen (one
  * with a GamePlayClose bar) covers the whole canvas, so the screens under it are deactivated until
- * it is popped. OnBackButtonPressed destroys the top screen and shows the one below again; the
- * device's back key does the same while input is free, except on a gameplay screen, which is left
- * by sliding its close bar. The bottom screen is never popped. It also tells whether the device is
- * online and opens the store page for a rating.
+ * it is popped. OnBackButtonPressed destroys the top screen and shows the one below again. The
+ * device's back key closes the top screen while input is free: a gameplay screen as its close bar
+ * does when slid to its end (so the mode tidies up), any other through OnBackButtonPressed. The
+ * bottom screen is never popped. It also tells whether the device is online and opens the store
+ * page for a rating.
  */
 using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.UI;
 
 public class StackManager : Singleton<StackManager>
 {
@@ -20,7 +22,12 @@ public class StackManager : Singleton<StackManager>
 		if (Input.GetKeyDown(KeyCode.Escape) && InputController.canInput && !InputController.isLoading)
 		{
 			GameObject top = PeekScreen();
-			if (screens.Count > 1 && top.transform.Find("GamePlayClose") == null)
+			if (screens.Count > 1 && top.transform.Find("GamePlayClose/Slider") != null)
+			{
+				Slider closeBar = top.transform.Find("GamePlayClose/Slider").GetComponent<Slider>();
+				closeBar.value = closeBar.maxValue;
+			}
+			else if (screens.Count > 1)
 			{
 				OnBackButtonPressed(false);
 			}

@@ -292,10 +292,11 @@ namespace UnityEngine
 			}
 		}
 
+		// A behaviour destroyed earlier this frame still gets its Update and LateUpdate: destroys happen at the frame's end.
 		internal static void RunUpdates(string name)
 		{
 			foreach (Behaviour b in behaviours.ToList())
-				if (b.started && b.onEnabled && !b.destroyed && !Doomed(b))
+				if (b.started && b.onEnabled && !b.destroyed)
 					Message(b, name);
 		}
 
