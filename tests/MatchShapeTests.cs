@@ -11,9 +11,11 @@ public class MatchShapeTests
 	const string Panel = Screen + "/MainPanel";
 	public const string Next = "tap 1720 265";
 
-	// A fresh launch with the match button tapped, waited until the three shapes are in and input is free.
+	// A fresh launch (the opened-gift flag is static, as in the game's process) with the match button tapped, waited
+	// until the three shapes are in and input is free.
 	public static Harness Open(int seed = 1)
 	{
+		ConstantData.isGiftBoxPressed = false;
 		Harness game = Harness.Start(seed: seed);
 		game.Do("wait 6", "tap 1320 590", "wait 8");
 		return game;

@@ -62,7 +62,6 @@ public class RewardsTests
 		MatchShapeTests.MatchAll(game);
 		game.Do(MatchShapeTests.Next, "wait 2");
 		string printed = game.Do(play);
-		System.Console.Error.WriteLine("PRINTED<" + game.Output + ">");
 		Assert.Single(printed.Split((char)10), l => l.Contains("♪ GiftBox: GiftBoxOpen"));
 		Assert.Equal(1, Toys());
 	}

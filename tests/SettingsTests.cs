@@ -15,13 +15,13 @@ public class SettingsTests
 	const string Bottom = "Canvas/TeachingMode/WoodenBg/TeachImages_Panel/BottomPanel/";
 	static readonly string[] Words = { "Zero", "One", "Two", "Three", "Four", "Five", "Six", "Seven", "Eight", "Nine" };
 
-	// Taps the middle of the object's rect as `show` prints it; returns what the tap printed.
-	internal static string Tap(Harness game, string path)
+	// Touches the middle of the object's rect as `show` prints it (held for the seconds given); returns what it printed.
+	internal static string Tap(Harness game, string path, float seconds = 0f)
 	{
 		Match r = Regex.Match(game.Do("show " + path), @"\[(-?\d+),(-?\d+),(\d+),(\d+)\]");
 		Assert.True(r.Success, path + " is not shown");
 		int[] v = Enumerable.Range(1, 4).Select(i => int.Parse(r.Groups[i].Value)).ToArray();
-		return game.Do("tap " + (v[0] + v[2] / 2) + " " + (v[1] + v[3] / 2), "wait 0.7");
+		return game.Do("hold " + (v[0] + v[2] / 2) + " " + (v[1] + v[3] / 2) + " " + seconds, "wait 0.7");
 	}
 
 	// The digits of the four number words the gate shows.
@@ -88,9 +88,8 @@ public class SettingsTests
 		Assert.False(Shown("Canvas/MainScreen/MoreAppsHolder/MoreAppBtn"));
 		Assert.DoesNotContain("♪", Tap(game, Options + "btn_VisibleMode"));
 
-		Harness again = game.Restart();
-		string heard = again.Output + OpenSettings(again).Output;
-		Assert.DoesNotContain("♪", heard);
+		Harness again = OpenSettings(game.Restart());
+		Assert.DoesNotContain("♪", again.Output);
 		Assert.False(Shown("Canvas/MainScreen/MoreAppsHolder/MoreAppBtn"));
 		Assert.Contains("toggle=off", again.Do("show " + Options + "Toggle-StopBtwn"));
 		Assert.Contains("♪ BgMusic: Bg1", Tap(again, Options + "Toggle-Music"));
@@ -109,19 +108,23 @@ public class SettingsTests
 	[InlineData("IsMoreAppBtn", "Toggle-MoreAppBtn", 1)]
 	public void ASavedZeroMeansOnAndOneOff(string key, string toggle, int saved)
 	{
-		Harness game = OpenSettings(Harness.Start(before: g => PlayerPrefs.SetInt(key, saved)));
+		Harness game = OpenSettings(Harness.Start(before: g =>
+		{
+			PlayerPrefs.SetInt("FruitBlastUpdate", 1);
+			PlayerPrefs.SetInt(key, saved);
+		}));
 		Assert.Contains(saved == 0 ? "toggle=on" : "toggle=off", game.Do("show " + Options + toggle));
 		Tap(game, Options + toggle);
 		Assert.Equal(1 - saved, PlayerPrefs.GetInt(key));
 	}
 
 	[Theory]
-	[InlineData(true, "open https://play.google.com/store/apps/details?id=com.lannolin.shapes.colors.toddler")]
+	[InlineData(true, "open https://play.google.com/store/apps/details?id=com.lannolin.shapes.colors.toddler\n")]
 	[InlineData(false, "")]
 	public void RateUsOpensTheStorePageOnlyOnline(bool internet, string opened)
 	{
 		Harness game = OpenSettings(Harness.Start(internet: internet));
-		Assert.Equal(opened, string.Join("", Tap(game, Options + "btn_Rate").Split('\n').Where(l => l.StartsWith("open"))).Trim());
+		Assert.Equal(opened, string.Concat(Tap(game, Options + "btn_Rate").Split('\n').Where(l => l.StartsWith("open ")).Select(l => l + "\n")));
 	}
 
 	[Fact]
@@ -202,7 +205,8 @@ public class SettingsTests
 	public void LabelsShowTheirStringsAndAnUnknownIdKeepsTheText()
 	{
 		Harness game = Harness.Start();
-		game.Do("wait 4", "hold 1810 790 3.2", "wait 1");
+		game.Do("wait 4");
+		Tap(game, "Canvas/MainScreen/MoreAppsHolder/MoreAppBtn", 3.2f);
 		Tap(game, "Canvas/MoreApps/btn_WhyItsFree");
 		Assert.Contains("\"Why is it free?\"", game.Do("show Canvas/WhyItsFree/WhyFree-Contain/Txt-Title"));
 		Assert.Contains("\"We made this game free,", game.Do("show Canvas/WhyItsFree/WhyFree-Contain/Scroll/Txt-WhyFree"));
@@ -211,7 +215,13 @@ public class SettingsTests
 	[Fact]
 	public void TheBackKeyClosesTheTopScreen()
 	{
-		Harness game = OpenSettings(Harness.Start());
+		Harness game = Harness.Start();
+		game.Do("wait 4");
+		Tap(game, "Canvas/MainScreen/SettingBtn");
+		game.Do("key Escape", "wait 1");
+		Assert.False(Shown("Canvas/GrownUpScreen"));
+
+		OpenSettings(game);
 		Tap(game, Options + "btn_VisibleMode");
 		game.Do("key Escape", "wait 1");
 		Assert.False(Shown("Canvas/VisibleMode"));
