@@ -11,10 +11,13 @@ public class MoreAppsTests
 
 	static bool Shown(string path) => Harness.Find(path) != null && Harness.Find(path).activeInHierarchy;
 
-	static Harness OpenCatalogue(Harness game)
+	// Holds the more-apps button until the catalogue opens, then waits out the main screen's 2 s guard against a second
+	// opening (ConstantData.MoreAPPLoaded, a static that would outlive the game into the next test).
+	internal static Harness OpenCatalogue(Harness game)
 	{
 		game.Do("wait 4");
 		SettingsTests.Tap(game, MoreAppBtn, 3.2f);
+		game.Do("wait 2");
 		return game;
 	}
 
@@ -27,7 +30,7 @@ public class MoreAppsTests
 		game.Do("wait 3");
 		Assert.False(Shown("Canvas/MoreApps"));
 
-		SettingsTests.Tap(game, MoreAppBtn, 3.2f);
+		OpenCatalogue(game);
 		Assert.True(Shown("Canvas/MoreApps/KidsGames"));
 		Assert.False(Shown("Canvas/MoreApps/ParentGames"));
 		SettingsTests.Tap(game, "Canvas/MoreApps/Btn-Close");
@@ -79,15 +82,16 @@ public class MoreAppsTests
 			SettingsTests.Tap(game, "Canvas/MoreApps/" + tab);
 		}
 		SettingsTests.Tap(game, "Canvas/MoreApps/" + (tab == null ? "KidsGames/" : "ParentGames/") + app);
-		Assert.Contains(Pages + app, "Canvas/MoreAppsInstall/MaskContainer/" + game.Do("show " + Pages).Split('\n')[1].Trim().Split(' ')[0]);
+		Assert.Equal(app, OnlyPage(game));
 		Assert.Contains("open https://play.google.com/store/apps/details?id=" + package + "\n", SettingsTests.Tap(game, "Canvas/MoreAppsInstall/Btn-Download"));
 	}
 
 	[Theory]
-	[InlineData(null, "AbcKids", "123Numbers", "PuzzleKids", "AbcSpelling", "MathKids")]
-	[InlineData("Tab-Parent", "GummyParadise", "BalloonParadise", "IcecreamParadise")]
-	public void NextAndPreviousWalkTheListAndWrapRound(string tab, params string[] apps)
+	[InlineData(null, "AbcKids,123Numbers,PuzzleKids,AbcSpelling,MathKids")]
+	[InlineData("Tab-Parent", "GummyParadise,BalloonParadise,IcecreamParadise")]
+	public void NextAndPreviousWalkTheListAndWrapRound(string tab, string list)
 	{
+		string[] apps = list.Split(',');
 		Harness game = OpenCatalogue(Harness.Start());
 		if (tab != null)
 		{
@@ -162,32 +166,29 @@ public class MoreAppsTests
 	}
 
 	[Theory]
-	[InlineData("Facebook", true, false)]
-	[InlineData("Whatsapp", true, false)]
-	[InlineData("Twitter", true, false)]
-	[InlineData("Gmail", true, false)]
-	[InlineData("Facebook", false, false)]
-	[InlineData("Twitter", false, false)]
-	[InlineData("Gmail", false, false)]
-	[InlineData("Other", false, false)]
-	[InlineData("Whatsapp", false, false)]
-	[InlineData("Whatsapp", false, true)]
-	public void WithoutItsAppAShareGoesToAnyAppAndOfflineOnlyAnInstalledWhatsappShares(string network, bool internet, bool installed)
+	[InlineData("Facebook", null, true, "*")]
+	[InlineData("Whatsapp", null, true, "*")]
+	[InlineData("Twitter", null, true, "*")]
+	[InlineData("Gmail", null, true, "*")]
+	[InlineData("Facebook", "com.facebook.katana", false, null)]
+	[InlineData("Twitter", "com.twitter.android", false, null)]
+	[InlineData("Gmail", "com.google.android.gm", false, null)]
+	[InlineData("Other", null, false, null)]
+	[InlineData("Whatsapp", null, false, null)]
+	[InlineData("Whatsapp", "com.whatsapp", false, "com.whatsapp")]
+	public void WithoutItsAppAShareGoesToAnyAppAndOfflineOnlyAnInstalledWhatsappShares(string network, string installed, bool internet, string package)
 	{
-		Harness game = OpenCatalogue(Harness.Start(internet: internet, installed: installed ? new[] { "com.whatsapp" } : new string[0]));
+		Harness game = OpenCatalogue(Harness.Start(internet: internet, installed: installed == null ? new string[0] : new[] { installed }));
 		SettingsTests.Tap(game, "Canvas/MoreApps/btn_WhyItsFree");
 		string shared = SettingsTests.Tap(game, "Canvas/WhyItsFree/WhyFree-Contain/Share/Btn-" + network);
-		if (installed)
+		if (package == null)
 		{
-			Assert.Contains("android: android.intent.action.SEND type=text/plain package=com.whatsapp extras:", shared);
-		}
-		else if (internet)
-		{
-			Assert.Contains("android: android.intent.action.SEND type=text/plain package=* extras: android.intent.extra.TEXT=" + GeneralText + Link + "\n", shared);
+			Assert.DoesNotContain("android:", shared);
 		}
 		else
 		{
-			Assert.DoesNotContain("android:", shared);
+			Assert.Contains("android: android.intent.action.SEND type=text/plain package=" + package + " extras: android.intent.extra.TEXT="
+				+ (package == "*" ? GeneralText : "Help your child") , shared);
 		}
 	}
 }

@@ -204,9 +204,7 @@ public class SettingsTests
 	[Fact]
 	public void LabelsShowTheirStringsAndAnUnknownIdKeepsTheText()
 	{
-		Harness game = Harness.Start();
-		game.Do("wait 4");
-		Tap(game, "Canvas/MainScreen/MoreAppsHolder/MoreAppBtn", 3.2f);
+		Harness game = MoreAppsTests.OpenCatalogue(Harness.Start());
 		Tap(game, "Canvas/MoreApps/btn_WhyItsFree");
 		Assert.Contains("\"Why is it free?\"", game.Do("show Canvas/WhyItsFree/WhyFree-Contain/Txt-Title"));
 		Assert.Contains("\"We made this game free,", game.Do("show Canvas/WhyItsFree/WhyFree-Contain/Scroll/Txt-WhyFree"));
