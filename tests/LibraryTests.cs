@@ -12,10 +12,14 @@ public class LibraryTests
 	public void ATallScreenScalesByItsAspectAndAResizeRescales()
 	{
 		Harness game = Harness.Start(width: 2400, height: 1080);
+		game.Do("wait 12");
+		Transform smoke = Harness.Find("Canvas/MainScreen/MainScreenAnim/House/HomePart1/house_smoke").transform;
 		Assert.Equal(2400f / 1080f / 1.6f, MainScreenScale().x, 3);
+		Assert.Equal(2400f / 1080f / 1.6f, smoke.GetChild(0).localScale.x, 3);
 		Host.ScreenWidth = 1440;
 		game.Do("wait 0.1");
 		Assert.Equal(Vector3.one, MainScreenScale());
+		Assert.Equal(Vector3.one, smoke.GetChild(0).localScale);
 	}
 
 	[Fact]
