@@ -72,8 +72,6 @@ public static class Scenes
 		GameObject gamePlayBg = Ui("GamePlayBg", canvas, 0, 0, 1920, 1080, typeof(Image), typeof(Animator));
 		Ui("Img-Sky", gamePlayBg, 0, 270, 1920, 540, typeof(Image));
 
-		BuildMainScreen(canvas);
-
 		GameObject lion = Ui("GamePlay-Lion", canvas, 125, -230, 10, 12, typeof(SkeletonAnimation), typeof(MeshRenderer), typeof(AudioSource));
 		lion.GetComponent<SkeletonAnimation>().AnimationData = GameLionData;
 		lion.SetActive(false);
@@ -110,6 +108,9 @@ public static class Scenes
 		musicSource.loop = true;
 
 		Add<ParticleSpawner>(Ui("ParticlePool", canvas, 0, 0, 100, 100));
+
+		// Over the gameplay characters, which the main screen covers until a mode is opened.
+		BuildMainScreen(canvas);
 
 		GameObject leavesCanvas = ScreenCanvas("LeavesCanvas", 10, w, h);
 		GameObject leaves = Inactive(Ui("Leaves", leavesCanvas, 0, 0, 1920, 1080, typeof(Image), typeof(Animator)));
