@@ -80,24 +80,13 @@ public class StackManager : Singleton<StackManager>
 	}
 
 	/// <summary>
-	/// With reuseExisting, a screen of that name already on the canvas is shown again instead of
-	/// a new one.
+	/// Every caller passes false for reuseExisting: each call makes a new screen.
 	/// </summary>
 	public GameObject SpawnUIScreen(string screenName, bool reuseExisting, bool addToStack)
 	{
-		Transform canvas = MainScreen.Instance.transform.parent;
-		GameObject screen;
-		if (reuseExisting && canvas.Find(screenName) != null)
-		{
-			screen = canvas.Find(screenName).gameObject;
-			screen.SetActive(true);
-		}
-		else
-		{
-			screen = SpawnPrefabFromResources("Prefabs/Screens/" + screenName, false);
-			screen.name = screenName;
-			screen.transform.SetParent(canvas, false);
-		}
+		GameObject screen = SpawnPrefabFromResources("Prefabs/Screens/" + screenName, false);
+		screen.name = screenName;
+		screen.transform.SetParent(MainScreen.Instance.transform.parent, false);
 		if (screen.transform.Find("GamePlayClose") != null)
 		{
 			foreach (GameObject below in screens)

@@ -19,15 +19,10 @@ namespace DG.Tweening
 
 		static Vector3 Snap(Vector3 v, bool snapping) => snapping ? new Vector3(MathF.Round(v.x), MathF.Round(v.y), MathF.Round(v.z)) : v;
 
-		internal static Tweener Vector(object target, Func<Vector3> get, Action<Vector3> set, Vector3 end, float duration, bool snapping = false, bool relative = false)
+		internal static Tweener Vector(object target, Func<Vector3> get, Action<Vector3> set, Vector3 end, float duration, bool snapping = false)
 		{
-			Vector3 from = default, to = end;
-			return DOTween.To(target, duration, () =>
-			{
-				from = get();
-				if (relative)
-					to = from + end;
-			}, e => set(Snap(Lerp(from, to, e), snapping)));
+			Vector3 from = default;
+			return DOTween.To(target, duration, () => from = get(), e => set(Snap(Lerp(from, end, e), snapping)));
 		}
 
 		internal static Tweener Float(object target, Func<float> get, Action<float> set, float end, float duration, bool snapping = false)
@@ -100,7 +95,7 @@ namespace DG.Tweening
 				Vector3[] points = new Vector3[path.Length + 1];
 				points[0] = t.position;
 				path.CopyTo(points, 1);
-				p = new Path(pathType, points, resolution);
+				p = new Path(points);
 			}, e => t.position = p.GetPoint(e));
 		}
 

@@ -1,6 +1,6 @@
 // Stand-in for Spine's runtime animation state (Spine.AnimationState, TrackEntry, Animation, Event, EventData), written
 // for this project: tracks play named animations whose durations and event times come from the skeleton's data,
-// raising Start/End, Event and Complete (once per loop, with the loop count) as time passes.
+// raising Start, Event and Complete (once per loop, with the loop count) as time passes.
 using System;
 using System.Collections.Generic;
 
@@ -61,7 +61,7 @@ namespace Spine
 		readonly Func<string, Animation> find;
 		readonly List<TrackEntry> tracks = new List<TrackEntry>();
 		public float TimeScale { get; set; } = 1;
-		public event StartEndDelegate Start, End;
+		public event StartEndDelegate Start;
 		public event EventDelegate Event;
 		public event CompleteDelegate Complete;
 
@@ -99,23 +99,16 @@ namespace Spine
 
 		public void ClearTrack(int trackIndex)
 		{
-			TrackEntry old = GetCurrent(trackIndex);
-			if (old == null)
-				return;
-			tracks[trackIndex] = null;
-			End?.Invoke(this, trackIndex);
+			if (GetCurrent(trackIndex) != null)
+				tracks[trackIndex] = null;
 		}
 
 		void SetCurrent(int trackIndex, TrackEntry entry)
 		{
 			while (tracks.Count <= trackIndex)
 				tracks.Add(null);
-			TrackEntry old = tracks[trackIndex];
 			tracks[trackIndex] = entry;
-			if (old != null)
-				End?.Invoke(this, trackIndex);
-			if (tracks[trackIndex] == entry)
-				Start?.Invoke(this, trackIndex);
+			Start?.Invoke(this, trackIndex);
 		}
 
 		public void Update(float delta)

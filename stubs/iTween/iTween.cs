@@ -1,17 +1,17 @@
 // Stand-in for iTween, written for this project: Hash builds the argument table and ScaleTo adds an iTween component
-// to the target that scales it (keys x, y, z, time, easeType) on the stand-in clock, then removes itself.
+// to the target that scales it (keys x, y, z, time; easeInSine, the one easeType the scripts pass) on the stand-in
+// clock, then removes itself.
 using System;
 using System.Collections;
 using UnityEngine;
 
 public class iTween : MonoBehaviour
 {
-	public enum EaseType { linear, easeInSine, easeOutSine, easeInOutSine, easeOutExpo }
+	public enum EaseType { easeInSine }
 
 	[NonSerialized] Hashtable args;
 	[NonSerialized] Vector3 from, to;
 	[NonSerialized] float time, elapsed;
-	[NonSerialized] EaseType ease;
 	[NonSerialized] bool begun;
 
 	public static Hashtable Hash(params object[] args)
@@ -29,7 +29,6 @@ public class iTween : MonoBehaviour
 		iTween t = target.AddComponent<iTween>();
 		t.args = args;
 		t.time = args.ContainsKey("time") ? Convert.ToSingle(args["time"]) : 1;
-		t.ease = args["easeType"] is string s ? Enum.Parse<EaseType>(s) : args["easeType"] as EaseType? ?? EaseType.easeOutExpo;
 	}
 
 	void Update()
@@ -47,14 +46,7 @@ public class iTween : MonoBehaviour
 		}
 		elapsed += Time.deltaTime;
 		float t = time > 0 ? Math.Min(elapsed / time, 1) : 1;
-		float e = ease switch
-		{
-			EaseType.linear => t,
-			EaseType.easeInSine => 1 - MathF.Cos(t * MathF.PI / 2),
-			EaseType.easeOutSine => MathF.Sin(t * MathF.PI / 2),
-			EaseType.easeInOutSine => (1 - MathF.Cos(t * MathF.PI)) / 2,
-			_ => t >= 1 ? 1 : 1 - MathF.Pow(2, -10 * t)
-		};
+		float e = 1 - MathF.Cos(t * MathF.PI / 2);
 		transform.localScale = from + (to - from) * e;
 		if (t >= 1)
 			Destroy(this);

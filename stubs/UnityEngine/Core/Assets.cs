@@ -5,7 +5,6 @@ namespace UnityEngine
 {
 	public class ScriptableObject : Object
 	{
-		public static T CreateInstance<T>() where T : ScriptableObject { return (T)CreateInstance(typeof(T)); }
 		public static ScriptableObject CreateInstance(Type type)
 		{
 			ScriptableObject so = (ScriptableObject)Activator.CreateInstance(type, true);
@@ -23,10 +22,7 @@ namespace UnityEngine
 
 	public enum TextureFormat
 	{
-		Alpha8 = 1,
-		RGB24 = 3,
-		RGBA32 = 4,
-		ARGB32 = 5
+		RGBA32 = 4
 	}
 
 	public class Texture : Object
@@ -39,19 +35,14 @@ namespace UnityEngine
 	{
 		Color[] pixels;
 
-		public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true) { }
 		public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain)
 		{
 			this.width = width;
 			this.height = height;
-			format = textureFormat;
 			pixels = new Color[width * height];
 			Array.Fill(pixels, new Color(1f, 1f, 1f, 1f));
 		}
 
-		public TextureFormat format { get; }
-		public Color GetPixel(int x, int y) { return pixels[Mathf.Clamp(y, 0, height - 1) * width + Mathf.Clamp(x, 0, width - 1)]; }
-		public void SetPixel(int x, int y, Color color) { pixels[y * width + x] = color; }
 		public Color[] GetPixels() { return (Color[])pixels.Clone(); }
 		public Color[] GetPixels(int x, int y, int blockWidth, int blockHeight)
 		{
@@ -74,18 +65,16 @@ namespace UnityEngine
 	{
 		public Texture2D texture { get; private set; }
 		public Rect rect { get; private set; }
-		public Vector2 pivot { get; private set; }
 		public float pixelsPerUnit { get; private set; }
 
-		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return Create(texture, rect, pivot, 100f); }
 		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit)
 		{
-			return new Sprite { texture = texture, rect = rect, pivot = new Vector2(pivot.x * rect.width, pivot.y * rect.height), pixelsPerUnit = pixelsPerUnit };
+			return new Sprite { texture = texture, rect = rect, pixelsPerUnit = pixelsPerUnit };
 		}
 	}
 
 	public sealed class AudioClip : Object
 	{
-		public float length { get; internal set; } = 1f;
+		public float length { get; } = 1f;
 	}
 }

@@ -13,7 +13,7 @@ namespace UnityEngine
 		static readonly Assembly stubs = typeof(Object).Assembly;
 		static readonly HashSet<Type> core = new HashSet<Type> { typeof(Object), typeof(Component), typeof(Behaviour), typeof(MonoBehaviour), typeof(ScriptableObject), typeof(Transform), typeof(RectTransform) };
 
-		internal static Object Clone(Object original, Transform parent, bool worldStays, (Vector3 pos, Quaternion rot)? at)
+		internal static Object Clone(Object original)
 		{
 			GameObject src = original as GameObject ?? (original as Component)?.gameObject;
 			Dictionary<object, object> map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
@@ -44,18 +44,8 @@ namespace UnityEngine
 				Engine.Register(g);
 			}
 			Transform t = root.transform;
-			if (parent == null || worldStays)
-			{
-				t.localPosition = src.transform.position;
-				t.localRotation = src.transform.rotation;
-			}
-			if (parent != null)
-				t.SetParent(parent, worldStays);
-			if (at != null)
-			{
-				t.position = at.Value.pos;
-				t.rotation = at.Value.rot;
-			}
+			t.localPosition = src.transform.position;
+			t.localRotation = src.transform.rotation;
 			Engine.Refresh(root);
 			return original is GameObject ? root : (Object)map[original];
 		}

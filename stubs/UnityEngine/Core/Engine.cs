@@ -220,13 +220,12 @@ namespace UnityEngine
 			invokes.Add(new InvokeEntry { owner = owner, method = method, due = now + time, repeat = repeat });
 		}
 
-		internal static void Destroy(Object obj, float delay)
+		internal static void Destroy(Object obj)
 		{
 			if (Object.IsNull(obj))
 				return;
-			if (delay <= 0f)
-				obj.doomed = true;
-			destroyQueue.Add((obj, now + delay));
+			obj.doomed = true;
+			destroyQueue.Add((obj, now));
 		}
 
 		internal static void DestroyNow(Object obj)
@@ -308,15 +307,6 @@ namespace UnityEngine
 				if (t.gameObject.doomed)
 					return true;
 			return false;
-		}
-
-		internal static void Pause(bool paused)
-		{
-			foreach (Behaviour b in behaviours.Where(b => b.gameObject.activeInHierarchy).ToList())
-			{
-				Message(b, "OnApplicationPause", paused);
-				Message(b, "OnApplicationFocus", !paused);
-			}
 		}
 
 		internal static void RunInvokes()

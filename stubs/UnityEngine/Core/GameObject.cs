@@ -14,15 +14,13 @@ namespace UnityEngine
 		RectTransform rectTransform;
 
 		public GameObject() : this("New Game Object") { }
-		public GameObject(string name, params Type[] components)
+		public GameObject(string name)
 		{
 			this.name = name;
 			template = Engine.Building > 0;
 			rectTransform = new RectTransform();
 			Attach(rectTransform);
 			Engine.Register(this);
-			foreach (Type t in components)
-				AddComponent(t);
 		}
 
 		public Transform transform { get { return rectTransform; } }
@@ -31,7 +29,6 @@ namespace UnityEngine
 		public int layer { get; set; }
 		public bool activeSelf { get { return active; } }
 		public bool activeInHierarchy { get { return active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
-		public bool CompareTag(string t) { return tag == t; }
 
 		public void SetActive(bool value)
 		{
@@ -65,22 +62,15 @@ namespace UnityEngine
 
 		public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
 		public Component GetComponent(Type type) { return Live(type).FirstOrDefault(); }
-		public Component GetComponent(string type) { return components.FirstOrDefault(c => !c.destroyed && c.GetType().Name == type); }
 		public T[] GetComponents<T>() { return Live(typeof(T)).Cast<T>().ToArray(); }
-		public Component[] GetComponents(Type type) { return Live(type).ToArray(); }
 
-		public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
-		public T GetComponentInChildren<T>(bool includeInactive) { return GetComponentsInChildren<T>(includeInactive).FirstOrDefault(); }
-		public Component GetComponentInChildren(Type type) { return Tree(false).SelectMany(g => g.Live(type)).FirstOrDefault(); }
-		public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
-		public T[] GetComponentsInChildren<T>(bool includeInactive) { return Tree(includeInactive).SelectMany(g => g.Live(typeof(T))).Cast<T>().ToArray(); }
-		public T GetComponentInParent<T>() { return (T)(object)GetComponentInParent(typeof(T)); }
-		public Component GetComponentInParent(Type type)
+		public T GetComponentInChildren<T>() { return Tree(false).SelectMany(g => g.Live(typeof(T))).Cast<T>().FirstOrDefault(); }
+		public T GetComponentInParent<T>()
 		{
 			for (Transform t = transform; t != null; t = t.parent)
-				if (t.gameObject.activeInHierarchy && t.gameObject.GetComponent(type) is Component c)
-					return c;
-			return null;
+				if (t.gameObject.activeInHierarchy && t.gameObject.GetComponent(typeof(T)) is Component c)
+					return (T)(object)c;
+			return default;
 		}
 
 		internal IEnumerable<GameObject> Tree(bool includeInactive)
@@ -93,11 +83,10 @@ namespace UnityEngine
 					yield return g;
 		}
 
-		public void SendMessage(string methodName) { SendMessage(methodName, null); }
-		public void SendMessage(string methodName, object value)
+		public void SendMessage(string methodName)
 		{
 			foreach (MonoBehaviour b in Live(typeof(MonoBehaviour)).ToList())
-				Engine.Call(b, methodName, value == null ? null : new[] { value });
+				Engine.Call(b, methodName, null);
 		}
 
 		public static GameObject Find(string name)
@@ -119,8 +108,5 @@ namespace UnityEngine
 			}
 			return null;
 		}
-		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-		public static GameObject FindGameObjectWithTag(string tag) { return FindGameObjectsWithTag(tag).FirstOrDefault(); }
-		public static GameObject[] FindGameObjectsWithTag(string tag) { return Engine.SceneObjects().Where(g => g.activeInHierarchy && g.tag == tag).ToArray(); }
 	}
 }

@@ -65,7 +65,6 @@ namespace UnityEngine
 				Step();
 		}
 
-		public static void Pause(bool paused) { Engine.Pause(paused); }
 		public static void PressKey(KeyCode k) { Input.Press(k); }
 		public static void Touch(TouchPhase phase, Vector2 screenPos) { Input.Feed(phase, screenPos); }
 

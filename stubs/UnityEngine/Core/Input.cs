@@ -21,52 +21,42 @@ namespace UnityEngine
 
 	public enum KeyCode
 	{
-		None = 0,
 		Backspace = 8,
-		Return = 13,
 		Escape = 27,
-		Space = 32,
 		Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
 		Keypad0 = 256, Keypad1, Keypad2, Keypad3, Keypad4, Keypad5, Keypad6, Keypad7, Keypad8, Keypad9
 	}
 
 	public static class Input
 	{
-		static readonly HashSet<KeyCode> pendingKeys = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
+		static readonly HashSet<KeyCode> pendingKeys = new HashSet<KeyCode>(), down = new HashSet<KeyCode>();
 		static Touch? pendingTouch;
 		static Touch[] current = new Touch[0];
-		static bool mouseHeld, mouseDown, mouseUp;
+		static bool mouseHeld, mouseDown;
 
 		public static Vector3 mousePosition { get; private set; }
 		public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
-		public static bool GetKey(KeyCode key) { return down.Contains(key); }
-		public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
 		public static int touchCount { get { return current.Length; } }
 		public static Touch[] touches { get { return (Touch[])current.Clone(); } }
-		public static Touch GetTouch(int index) { return current[index]; }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && mouseDown; }
 		public static bool GetMouseButton(int button) { return button == 0 && mouseHeld; }
-		public static bool GetMouseButtonUp(int button) { return button == 0 && mouseUp; }
 
 		internal static void Press(KeyCode k) { pendingKeys.Add(k); }
 		internal static void Feed(TouchPhase phase, Vector2 pos) { pendingTouch = new Touch { fingerId = 0, phase = phase, position = pos }; }
 
 		internal static void BeginFrame()
 		{
-			up.Clear();
-			up.UnionWith(down);
 			down.Clear();
 			down.UnionWith(pendingKeys);
 			pendingKeys.Clear();
-			mouseDown = mouseUp = false;
+			mouseDown = false;
 			current = new Touch[0];
 			if (pendingTouch is Touch t)
 			{
 				current = new[] { t };
 				mousePosition = t.position;
 				mouseDown = t.phase == TouchPhase.Began;
-				mouseUp = t.phase == TouchPhase.Ended || t.phase == TouchPhase.Canceled;
-				mouseHeld = !mouseUp;
+				mouseHeld = t.phase != TouchPhase.Ended && t.phase != TouchPhase.Canceled;
 			}
 			pendingTouch = null;
 		}
@@ -75,10 +65,9 @@ namespace UnityEngine
 		{
 			pendingKeys.Clear();
 			down.Clear();
-			up.Clear();
 			pendingTouch = null;
 			current = new Touch[0];
-			mouseHeld = mouseDown = mouseUp = false;
+			mouseHeld = mouseDown = false;
 			mousePosition = Vector3.zero;
 		}
 	}

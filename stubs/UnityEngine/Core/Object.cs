@@ -1,5 +1,4 @@
 // Stand-in for Unity's UnityEngine.Object, written for this project: names, null-on-destroy, Instantiate, Destroy, Find.
-using System;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -25,20 +24,10 @@ namespace UnityEngine
 
 		internal static bool IsNull(Object o) { return ReferenceEquals(o, null) || o.destroyed; }
 
-		public static Object Instantiate(Object original) { return Cloner.Clone(original, null, false, null); }
-		public static Object Instantiate(Object original, Transform parent) { return Cloner.Clone(original, parent, false, null); }
-		public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace) { return Cloner.Clone(original, parent, instantiateInWorldSpace, null); }
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Cloner.Clone(original, null, false, (position, rotation)); }
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) { return Cloner.Clone(original, parent, false, (position, rotation)); }
+		public static Object Instantiate(Object original) { return Cloner.Clone(original); }
 		public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
-		public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Instantiate((Object)original, parent); }
-		public static T Instantiate<T>(T original, Transform parent, bool instantiateInWorldSpace) where T : Object { return (T)Instantiate((Object)original, parent, instantiateInWorldSpace); }
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Instantiate((Object)original, position, rotation); }
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object { return (T)Instantiate((Object)original, position, rotation, parent); }
 
-		public static void Destroy(Object obj) { Engine.Destroy(obj, 0f); }
-		public static void Destroy(Object obj, float delay) { Engine.Destroy(obj, delay); }
-		public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
+		public static void Destroy(Object obj) { Engine.Destroy(obj); }
 		public static void DontDestroyOnLoad(Object target)
 		{
 			GameObject go = target as GameObject ?? (target as Component)?.gameObject;
@@ -46,9 +35,7 @@ namespace UnityEngine
 				go.transform.root.gameObject.dontDestroy = true;
 		}
 
-		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
-		public static Object FindObjectOfType(Type type) { return Engine.FindObjects(type).FirstOrDefault(); }
+		public static T FindObjectOfType<T>() where T : Object { return (T)Engine.FindObjects(typeof(T)).FirstOrDefault(); }
 		public static T[] FindObjectsOfType<T>() where T : Object { return Engine.FindObjects(typeof(T)).Cast<T>().ToArray(); }
-		public static Object[] FindObjectsOfType(Type type) { return Engine.FindObjects(type).ToArray(); }
 	}
 }

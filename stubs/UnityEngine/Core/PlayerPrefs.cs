@@ -23,7 +23,7 @@ namespace UnityEngine
 			{
 				string[] p = line.Split('\t');
 				string key = Unescape(p[1]), text = Unescape(p[2]);
-				values[key] = p[0] == "i" ? int.Parse(text, CultureInfo.InvariantCulture) : p[0] == "f" ? float.Parse(text, CultureInfo.InvariantCulture) : (object)text;
+				values[key] = p[0] == "i" ? int.Parse(text, CultureInfo.InvariantCulture) : (object)text;
 			}
 		}
 
@@ -41,7 +41,7 @@ namespace UnityEngine
 		{
 			Directory.CreateDirectory(Host.PersistentDataPath);
 			File.WriteAllLines(FilePath, Values.Select(kv =>
-				(kv.Value is int ? "i" : kv.Value is float ? "f" : "s") + "\t" + Escape(kv.Key) + "\t" + Escape(string.Format(CultureInfo.InvariantCulture, "{0}", kv.Value))));
+				(kv.Value is int ? "i" : "s") + "\t" + Escape(kv.Key) + "\t" + Escape(string.Format(CultureInfo.InvariantCulture, "{0}", kv.Value))));
 		}
 
 		static string Escape(string s) { return s.Replace("\\", "\\\\").Replace("\t", "\\t").Replace("\n", "\\n").Replace("\r", "\\r"); }
@@ -55,23 +55,14 @@ namespace UnityEngine
 		static T Get<T>(string key, T fallback) { return Values.TryGetValue(key, out object v) && v is T t ? t : fallback; }
 
 		public static void SetInt(string key, int value) { Set(key, value); }
-		public static void SetFloat(string key, float value) { Set(key, value); }
 		public static void SetString(string key, string value) { Set(key, value); }
 		public static int GetInt(string key) { return Get(key, 0); }
 		public static int GetInt(string key, int defaultValue) { return Get(key, defaultValue); }
-		public static float GetFloat(string key) { return Get(key, 0f); }
-		public static float GetFloat(string key, float defaultValue) { return Get(key, defaultValue); }
 		public static string GetString(string key) { return Get(key, ""); }
 		public static string GetString(string key, string defaultValue) { return Get(key, defaultValue); }
-		public static bool HasKey(string key) { return Values.ContainsKey(key); }
 		public static void DeleteKey(string key)
 		{
 			Values.Remove(key);
-			Save();
-		}
-		public static void DeleteAll()
-		{
-			Values.Clear();
 			Save();
 		}
 	}

@@ -10,7 +10,6 @@ namespace UnityEngine
 	{
 		static readonly Dictionary<(string, Type), Object> cache = new Dictionary<(string, Type), Object>();
 
-		public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
 		public static Object Load(string path) { return Load(path, typeof(Object)); }
 		public static Object Load(string path, Type type)
 		{
@@ -56,9 +55,9 @@ namespace UnityEngine
 		{
 			Object blank;
 			if (type == typeof(Sprite))
-				blank = Sprite.Create(new Texture2D(4, 4) { name = name }, new Rect(0f, 0f, 4f, 4f), new Vector2(0.5f, 0.5f));
+				blank = Sprite.Create(new Texture2D(4, 4, TextureFormat.RGBA32, true) { name = name }, new Rect(0f, 0f, 4f, 4f), new Vector2(0.5f, 0.5f), 100f);
 			else if (type == typeof(Texture) || type == typeof(Texture2D))
-				blank = new Texture2D(4, 4);
+				blank = new Texture2D(4, 4, TextureFormat.RGBA32, true);
 			else if (type == typeof(TextAsset))
 				blank = new TextAsset("");
 			else if (typeof(ScriptableObject).IsAssignableFrom(type))

@@ -5,7 +5,6 @@ namespace UnityEngine
 {
 	public static class Time
 	{
-		public static float timeScale = 1f;
 		public static float time { get { return (float)Engine.now; } }
 		public static float deltaTime { get; private set; }
 		public static float unscaledTime { get; private set; }
@@ -13,13 +12,12 @@ namespace UnityEngine
 		internal static void Advance()
 		{
 			unscaledTime += Host.FrameTime;
-			deltaTime = Host.FrameTime * timeScale;
+			deltaTime = Host.FrameTime;
 			Engine.now += deltaTime;
 		}
 
 		internal static void Reset()
 		{
-			timeScale = 1f;
 			deltaTime = unscaledTime = 0f;
 		}
 	}
@@ -29,14 +27,12 @@ namespace UnityEngine
 		static System.Random rng = new System.Random(0);
 
 		public static int Range(int min, int max) { return max <= min ? min : rng.Next(min, max); }
-		public static float Range(float min, float max) { return min + (float)rng.NextDouble() * (max - min); }
 
 		internal static void Reset() { rng = new System.Random(Host.Seed); }
 	}
 
 	public static class Debug
 	{
-		public static void Log(object message) { Host.Print(message?.ToString() ?? "Null"); }
 		public static void LogWarning(object message) { Host.Print("warning: " + message); }
 		public static void LogError(object message) { Host.Print("error: " + message); }
 		public static void LogException(Exception e)

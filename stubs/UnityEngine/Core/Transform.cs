@@ -13,7 +13,7 @@ namespace UnityEngine
 		public Quaternion localRotation { get; set; } = Quaternion.identity;
 		public Vector3 localScale { get; set; } = Vector3.one;
 
-		public Transform parent { get { return parentTransform; } set { SetParent(value); } }
+		public Transform parent { get { return parentTransform; } }
 		public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
 		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int index) { return children[index]; }
@@ -38,16 +38,6 @@ namespace UnityEngine
 		}
 
 		public int GetSiblingIndex() { return parentTransform == null ? 0 : parentTransform.children.IndexOf(this); }
-		public void SetSiblingIndex(int index)
-		{
-			if (parentTransform == null)
-				return;
-			List<Transform> list = parentTransform.children;
-			Engine.RemoveRef(list, this);
-			list.Insert(Mathf.Clamp(index, 0, list.Count), this);
-		}
-		public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
-		public void SetAsFirstSibling() { SetSiblingIndex(0); }
 		public bool IsChildOf(Transform p)
 		{
 			for (Transform t = this; t != null; t = t.parentTransform)
@@ -78,7 +68,7 @@ namespace UnityEngine
 			set { localRotation = parentTransform == null ? value : Quaternion.Inverse(parentTransform.rotation) * value; }
 		}
 		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
-		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
+		public Vector3 eulerAngles { set { rotation = Quaternion.Euler(value); } }
 		public Vector3 lossyScale { get { return parentTransform == null ? localScale : Vector3.Scale(parentTransform.lossyScale, localScale); } }
 
 		public Vector3 TransformPoint(Vector3 p)
@@ -92,8 +82,7 @@ namespace UnityEngine
 			return Vector3.Divide(Quaternion.Inverse(localRotation) * (v - localPosition), localScale);
 		}
 
-		public void Rotate(Vector3 eulers) { localRotation = localRotation * Quaternion.Euler(eulers); }
-		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
+		public void Rotate(float x, float y, float z) { localRotation = localRotation * Quaternion.Euler(x, y, z); }
 	}
 
 	public sealed class RectTransform : Transform

@@ -148,12 +148,8 @@ namespace UnityEngine
 				return new Vector2(f[0], f[1]);
 			if (t == typeof(Vector3))
 				return new Vector3(f[0], f[1], f.Length > 2 ? f[2] : 0f);
-			if (t == typeof(Vector4))
-				return new Vector4(f[0], f[1], f[2], f[3]);
 			if (t == typeof(Color))
 				return new Color(f[0], f[1], f[2], f.Length > 3 ? f[3] : 1f);
-			if (t == typeof(Rect))
-				return new Rect(f[0], f[1], f[2], f[3]);
 			if (s.Length == 0)
 				return null;
 			if (t.GetField("calls", All) is FieldInfo calls && !typeof(Object).IsAssignableFrom(t))

@@ -12,7 +12,7 @@ namespace UnityEngine
 		string action, type, package;
 		readonly List<KeyValuePair<string, string>> extras = new List<KeyValuePair<string, string>>();
 
-		public AndroidJavaObject(string className, params object[] args) { this.className = className; }
+		public AndroidJavaObject(string className) { this.className = className; }
 
 		public T GetStatic<T>(string fieldName)
 		{

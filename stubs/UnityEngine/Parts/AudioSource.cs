@@ -5,7 +5,6 @@ namespace UnityEngine
 	public sealed class AudioSource : Behaviour
 	{
 		public bool loop;
-		public bool mute;
 		public float volume = 1f;
 		public AudioClip clip;
 		[System.NonSerialized] AudioClip playing;
@@ -32,8 +31,7 @@ namespace UnityEngine
 			Announce(clip);
 		}
 
-		public void PlayOneShot(AudioClip clip) { PlayOneShot(clip, 1f); }
-		public void PlayOneShot(AudioClip clip, float volumeScale)
+		public void PlayOneShot(AudioClip clip)
 		{
 			if (clip == null || !Audible())
 				return;
@@ -57,10 +55,6 @@ namespace UnityEngine
 			return false;
 		}
 
-		void Announce(AudioClip c)
-		{
-			if (!mute)
-				Host.Print("♪ " + gameObject.name + ": " + c.name);
-		}
+		void Announce(AudioClip c) { Host.Print("♪ " + gameObject.name + ": " + c.name); }
 	}
 }

@@ -16,10 +16,10 @@ namespace UnityEngine
 			}
 		}
 
-		// The first active root Canvas that is not in world space; null when there is none (then world == screen pixels).
+		// The first active root Canvas; null when there is none (then world == screen pixels).
 		internal static RectTransform MainCanvas()
 		{
-			Canvas c = FindObjectsOfType<Canvas>().FirstOrDefault(c => c.renderMode != RenderMode.WorldSpace && c.isRootCanvas);
+			Canvas c = FindObjectsOfType<Canvas>().FirstOrDefault(c => c.isRootCanvas);
 			return c == null ? null : (RectTransform)c.transform;
 		}
 
@@ -46,8 +46,6 @@ namespace UnityEngine
 
 	public static class RectTransformUtility
 	{
-		public static Vector2 WorldToScreenPoint(Camera cam, Vector3 worldPoint) { return Camera.main.WorldToScreenPoint(worldPoint); }
-
 		public static bool ScreenPointToLocalPointInRectangle(RectTransform rect, Vector2 screenPoint, Camera cam, out Vector2 localPoint)
 		{
 			Vector3 w = Camera.main.ScreenToWorldPoint(screenPoint);
@@ -55,10 +53,9 @@ namespace UnityEngine
 			return true;
 		}
 
-		public static bool RectangleContainsScreenPoint(RectTransform rect, Vector2 screenPoint) { return RectangleContainsScreenPoint(rect, screenPoint, null); }
-		public static bool RectangleContainsScreenPoint(RectTransform rect, Vector2 screenPoint, Camera cam)
+		public static bool RectangleContainsScreenPoint(RectTransform rect, Vector2 screenPoint)
 		{
-			ScreenPointToLocalPointInRectangle(rect, screenPoint, cam, out Vector2 p);
+			ScreenPointToLocalPointInRectangle(rect, screenPoint, null, out Vector2 p);
 			return rect.rect.Contains(p);
 		}
 	}

@@ -25,10 +25,8 @@ namespace UnityEngine.EventSystems
 	public struct RaycastResult
 	{
 		public GameObject gameObject;
-		public Vector2 screenPosition;
 		public int sortingOrder;
 		public int depth;
-		public bool isValid { get { return gameObject != null; } }
 	}
 
 	public class BaseEventData
@@ -39,8 +37,8 @@ namespace UnityEngine.EventSystems
 	{
 		public int pointerId;
 		public Vector2 position, delta, pressPosition;
-		public RaycastResult pointerCurrentRaycast, pointerPressRaycast;
-		public GameObject pointerEnter, rawPointerPress, pointerDrag, lastPress;
+		public RaycastResult pointerCurrentRaycast;
+		public GameObject pointerEnter, pointerDrag, lastPress;
 		public List<GameObject> hovered = new List<GameObject>();
 		public int clickCount;
 		public float clickTime;
@@ -65,12 +63,8 @@ namespace UnityEngine.EventSystems
 	public class EventSystem : UIBehaviour
 	{
 		public static EventSystem current { get; set; }
-		public int pixelDragThreshold = 10;
-		[NonSerialized] GameObject selected;
+		const int pixelDragThreshold = 10;
 		[NonSerialized] Dictionary<int, PointerEventData> pointers = new Dictionary<int, PointerEventData>();
-
-		public GameObject currentSelectedGameObject { get { return selected; } }
-		public void SetSelectedGameObject(GameObject go) { selected = go; }
 
 		void OnEnable()
 		{
@@ -96,19 +90,19 @@ namespace UnityEngine.EventSystems
 		}
 
 		// Graphics with raycastTarget under the point, topmost first: a higher canvas sortingOrder first, then the one drawn
-		// later (later in hierarchy order). A graphic counts when it is active and enabled, its nearest Canvas has an enabled
-		// GraphicRaycaster and no CanvasGroup above it blocks raycasts.
+		// later (later in hierarchy order). A graphic counts when it is active and enabled and its nearest Canvas has an enabled
+		// GraphicRaycaster.
 		public void RaycastAll(PointerEventData eventData, List<RaycastResult> raycastResults)
 		{
 			raycastResults.Clear();
 			int depth = 0;
 			foreach (Canvas c in FindObjectsOfType<Canvas>())
 				if (c.isRootCanvas)
-					Walk(c.transform, eventData.position, 0, false, false, ref depth, raycastResults);
+					Walk(c.transform, eventData.position, 0, false, ref depth, raycastResults);
 			raycastResults.Sort((a, b) => a.sortingOrder != b.sortingOrder ? b.sortingOrder.CompareTo(a.sortingOrder) : b.depth.CompareTo(a.depth));
 		}
 
-		static void Walk(Transform t, Vector2 point, int order, bool rays, bool blocked, ref int depth, List<RaycastResult> results)
+		static void Walk(Transform t, Vector2 point, int order, bool rays, ref int depth, List<RaycastResult> results)
 		{
 			if (!t.gameObject.activeSelf)
 				return;
@@ -122,17 +116,15 @@ namespace UnityEngine.EventSystems
 				GraphicRaycaster caster = t.GetComponent<GraphicRaycaster>();
 				rays = caster != null && caster.enabled;
 			}
-			foreach (CanvasGroup g in t.GetComponents<CanvasGroup>())
-				blocked |= g.enabled && !g.blocksRaycasts;
 			Graphic graphic = t.GetComponent<Graphic>();
 			if (graphic != null && graphic.enabled)
 			{
 				depth++;
-				if (graphic.raycastTarget && rays && !blocked && RectTransformUtility.RectangleContainsScreenPoint(graphic.rectTransform, point))
-					results.Add(new RaycastResult { gameObject = t.gameObject, screenPosition = point, sortingOrder = order, depth = depth });
+				if (graphic.raycastTarget && rays && RectTransformUtility.RectangleContainsScreenPoint(graphic.rectTransform, point))
+					results.Add(new RaycastResult { gameObject = t.gameObject, sortingOrder = order, depth = depth });
 			}
 			for (int i = 0; i < t.childCount; i++)
-				Walk(t.GetChild(i), point, order, rays, blocked, ref depth, results);
+				Walk(t.GetChild(i), point, order, rays, ref depth, results);
 		}
 
 		void Process(int id, Vector2 position, bool pressed, bool released)
@@ -164,15 +156,11 @@ namespace UnityEngine.EventSystems
 			e.dragging = false;
 			e.useDragThreshold = true;
 			e.pressPosition = e.position;
-			e.pointerPressRaycast = e.pointerCurrentRaycast;
-			if (selected != null && Handler<Selectable>(over) != selected)
-				selected = null;
 			ExitAndEnter(e, over);
 			GameObject pressed = ExecuteHierarchy<IPointerDownHandler>(over, e, (h, d) => h.OnPointerDown(d)) ?? Handler<IPointerClickHandler>(over);
 			float time = Time.unscaledTime;
 			e.clickCount = pressed == e.lastPress && time - e.clickTime < 0.3f ? e.clickCount + 1 : 1;
 			e.pointerPress = pressed;
-			e.rawPointerPress = over;
 			e.clickTime = time;
 			e.pointerDrag = Handler<IDragHandler>(over);
 			if (e.pointerDrag != null)
@@ -186,7 +174,6 @@ namespace UnityEngine.EventSystems
 				Execute<IPointerClickHandler>(e.pointerPress, e, (h, d) => h.OnPointerClick(d));
 			e.eligibleForClick = false;
 			e.pointerPress = null;
-			e.rawPointerPress = null;
 			if (e.pointerDrag != null && e.dragging)
 				Execute<IEndDragHandler>(e.pointerDrag, e, (h, d) => h.OnEndDrag(d));
 			e.dragging = false;
@@ -212,7 +199,6 @@ namespace UnityEngine.EventSystems
 				Execute<IPointerUpHandler>(e.pointerPress, e, (h, d) => h.OnPointerUp(d));
 				e.eligibleForClick = false;
 				e.pointerPress = null;
-				e.rawPointerPress = null;
 			}
 			Execute<IDragHandler>(e.pointerDrag, e, (h, d) => h.OnDrag(d));
 		}

@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.Events (UnityEvent, UnityAction), written for this project: runtime listeners plus persistent calls that a view can carry.
+// Stand-in for Unity's UnityEngine.Events (UnityEvent, UnityAction), written for this project: persistent calls that a view can carry, plus runtime listeners on UnityEvent<T0>.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -8,7 +8,6 @@ using System.Runtime.ExceptionServices;
 
 namespace UnityEngine.Events
 {
-	public delegate void UnityAction();
 	public delegate void UnityAction<T0>(T0 arg0);
 
 	// A call wired in a view: <onClick><calls><item target="path" method="Name" objectArgument="path" argument="text"/></calls></onClick>.
@@ -70,17 +69,7 @@ namespace UnityEngine.Events
 
 	public class UnityEvent : UnityEventBase
 	{
-		List<UnityAction> listeners = new List<UnityAction>();
-
-		public void AddListener(UnityAction call) { listeners.Add(call); }
-		public void RemoveListener(UnityAction call) { listeners.Remove(call); }
-		public void RemoveAllListeners() { listeners.Clear(); }
-		public void Invoke()
-		{
-			InvokePersistent();
-			foreach (UnityAction call in listeners.ToArray())
-				call();
-		}
+		public void Invoke() { InvokePersistent(); }
 	}
 
 	public class UnityEvent<T0> : UnityEventBase
@@ -88,8 +77,6 @@ namespace UnityEngine.Events
 		List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
 
 		public void AddListener(UnityAction<T0> call) { listeners.Add(call); }
-		public void RemoveListener(UnityAction<T0> call) { listeners.Remove(call); }
-		public void RemoveAllListeners() { listeners.Clear(); }
 		public void Invoke(T0 arg0)
 		{
 			InvokePersistent(arg0);

@@ -1,25 +1,13 @@
-// Stand-in for Unity's ParticleSystem, written for this project: play state and an emission module that writes through to its system.
+// Stand-in for Unity's ParticleSystem, written for this project: nothing is simulated; the scripts only switch its emission module's enabled flag.
 namespace UnityEngine
 {
 	public sealed class ParticleSystem : Component
 	{
-		bool emitting = true;
-		[System.NonSerialized] bool playing;
-
 		public struct EmissionModule
 		{
-			readonly ParticleSystem system;
-
-			internal EmissionModule(ParticleSystem system) { this.system = system; }
-
-			public bool enabled { get { return system.emitting; } set { system.emitting = value; } }
+			public bool enabled { set { } }
 		}
 
-		public EmissionModule emission { get { return new EmissionModule(this); } }
-		public bool isPlaying { get { return playing; } }
-
-		public void Play() { playing = true; }
-		public void Stop() { playing = false; }
-		public void Clear() { }
+		public EmissionModule emission { get { return new EmissionModule(); } }
 	}
 }

@@ -8,10 +8,7 @@ namespace UnityEngine
 	public struct RaycastHit2D
 	{
 		public Collider2D collider { get; internal set; }
-		public Vector2 point { get; internal set; }
 		public Transform transform { get { return collider != null ? collider.transform : null; } }
-
-		public static implicit operator bool(RaycastHit2D hit) { return hit.collider != null; }
 	}
 
 	public static class Physics2D
@@ -33,7 +30,7 @@ namespace UnityEngine
 					bestKey = key;
 				}
 			}
-			return new RaycastHit2D { collider = best, point = origin };
+			return new RaycastHit2D { collider = best };
 		}
 
 		static (int, int[]) DrawKey(Transform t)
@@ -65,7 +62,6 @@ namespace UnityEngine
 	public abstract class Collider2D : Behaviour
 	{
 		public Vector2 offset;
-		public bool isTrigger;
 
 		public abstract bool OverlapPoint(Vector2 point);
 

@@ -5,12 +5,11 @@ using UnityEngine.EventSystems;
 
 namespace UnityEngine
 {
-	public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
+	public enum RenderMode { ScreenSpaceCamera }
 
 	public sealed class Canvas : Behaviour
 	{
 		public RenderMode renderMode;
-		public Camera worldCamera;
 		public bool overrideSorting;
 		public int sortingOrder;
 
@@ -29,8 +28,6 @@ namespace UnityEngine
 	public sealed class CanvasGroup : Behaviour
 	{
 		public float alpha = 1f;
-		public bool interactable = true;
-		public bool blocksRaycasts = true;
 	}
 }
 
@@ -43,9 +40,7 @@ namespace UnityEngine.UI
 
 	public class HorizontalLayoutGroup : UIBehaviour
 	{
-		public float spacing;
 		public TextAnchor childAlignment;
-		public bool childForceExpandWidth = true;
 		string laidOut;
 
 		void OnEnable() { laidOut = null; }
@@ -60,17 +55,17 @@ namespace UnityEngine.UI
 			laidOut = key;
 			Rect r = self.rect;
 			float ax = (int)childAlignment % 3 * 0.5f, ay = 1f - (int)childAlignment / 3 * 0.5f;
-			float used = kids.Sum(k => k.sizeDelta.x * k.localScale.x) + spacing * (kids.Count - 1);
+			float used = kids.Sum(k => k.sizeDelta.x * k.localScale.x);
 			float extra = Mathf.Max(0f, r.width - used);
-			float x = r.xMin + (childForceExpandWidth ? 0f : extra * ax);
-			float slack = childForceExpandWidth && kids.Count > 0 ? extra / kids.Count : 0f;
+			float x = r.xMin;
+			float slack = kids.Count > 0 ? extra / kids.Count : 0f;
 			foreach (RectTransform k in kids)
 			{
 				Vector2 size = Vector3.Scale(k.sizeDelta, k.localScale);
 				float left = x + slack * ax;
 				float bottom = r.yMin + (r.height - size.y) * ay;
 				k.localPosition = new Vector3(left + size.x * k.pivot.x, bottom + size.y * k.pivot.y, k.localPosition.z);
-				x += size.x + slack + spacing;
+				x += size.x + slack;
 			}
 		}
 	}

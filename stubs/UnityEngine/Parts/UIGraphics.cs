@@ -1,7 +1,7 @@
 // Stand-in for Unity's UI graphics (Graphic, MaskableGraphic, Image, Text), written for this project: colour, sprite, fill and text state; the EventSystem hit-tests them by rect.
 namespace UnityEngine
 {
-	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+	public enum TextAnchor { MiddleCenter = 4 }
 }
 
 namespace UnityEngine.UI
@@ -21,7 +21,6 @@ namespace UnityEngine.UI
 	public class Image : MaskableGraphic
 	{
 		public Sprite sprite;
-		public bool preserveAspect;
 		float fill = 1f;
 
 		public float fillAmount { get { return fill; } set { fill = Mathf.Clamp01(value); } }

@@ -4,26 +4,14 @@ using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
-	public class Selectable : UIBehaviour, IPointerDownHandler, IPointerUpHandler, IPointerEnterHandler, IPointerExitHandler
+	public class Selectable : UIBehaviour, IPointerDownHandler, IPointerExitHandler
 	{
 		public bool interactable = true;
 
-		public bool IsInteractable()
-		{
-			for (Transform t = transform; t != null; t = t.parent)
-				foreach (CanvasGroup g in t.GetComponents<CanvasGroup>())
-					if (g.enabled && !g.interactable)
-						return false;
-			return interactable;
-		}
+		public bool IsInteractable() { return interactable; }
 
-		public virtual void OnPointerDown(PointerEventData eventData)
-		{
-			if (IsInteractable() && EventSystem.current != null)
-				EventSystem.current.SetSelectedGameObject(gameObject);
-		}
-		public virtual void OnPointerUp(PointerEventData eventData) { }
-		public virtual void OnPointerEnter(PointerEventData eventData) { }
+		// Empty: as in Unity, a selectable takes the press and the pointer exit, so they don't go on to its parents.
+		public virtual void OnPointerDown(PointerEventData eventData) { }
 		public virtual void OnPointerExit(PointerEventData eventData) { }
 	}
 

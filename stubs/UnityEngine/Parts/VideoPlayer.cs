@@ -5,21 +5,8 @@ namespace UnityEngine.Video
 	{
 		public delegate void EventHandler(VideoPlayer source);
 
-		public string url;
-		public bool isLooping;
-		[System.NonSerialized] bool playing;
-
 		public event EventHandler loopPointReached;
 
-		public bool isPlaying { get { return playing; } }
-
-		public void Play() { playing = true; }
-		public void Stop() { playing = false; }
-
-		public void FinishForHost()
-		{
-			playing = isLooping;
-			loopPointReached?.Invoke(this);
-		}
+		public void FinishForHost() { loopPointReached?.Invoke(this); }
 	}
 }
