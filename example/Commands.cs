@@ -337,7 +337,7 @@ public class Commands
 		}
 	}
 
-	// name [x,y,w,h] "text" sprite=... fill=... toggle=on disabled trigger=... spine=... (scripts). A sprite is named unless it is
+	// name [x,y,w,h] "text" sprite=... fill=... color=r,g,b,a hidden toggle=on disabled trigger=... spine=... (scripts). A sprite is named unless it is
 	// the blank placeholder of an Image's own art (named "sprite" after the field).
 	static string Describe(GameObject g)
 	{
@@ -360,6 +360,15 @@ public class Commands
 		if (image != null && image.fillAmount < 1f)
 		{
 			parts.Add("fill=" + image.fillAmount.ToString("0.##", CultureInfo.InvariantCulture));
+		}
+		if (image != null && image.color != Color.white)
+		{
+			Color c = image.color;
+			parts.Add("color=" + string.Join(",", new[] { c.r, c.g, c.b, c.a }.Select(v => v.ToString("0.##", CultureInfo.InvariantCulture))));
+		}
+		if (image != null && !image.enabled)
+		{
+			parts.Add("hidden");
 		}
 		Toggle toggle = g.GetComponent<Toggle>();
 		if (toggle != null)
