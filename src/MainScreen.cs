@@ -53,7 +53,7 @@ public class MainScreen : Singleton<MainScreen> {
 		}
 		if(PlayerPrefs.GetInt("MoreAppKidsClicked",0) == 1)
 		{
-			AlertMoreApps.GetComponentInChildren<Text>().text = "1";
+			AlertMoreApps.GetComponentInChildren<Text>(true).text = "1";
 		}
 		
 		if(PlayerPrefs.GetInt("MoreAppParentClicked",0) == 1 || PlayerPrefs.GetInt("MoreAppAlertBtn",0) == 1)
@@ -364,7 +364,7 @@ public class MainScreen : Singleton<MainScreen> {
 			isMoreAppScreenOpen = true;
 			ConstantData.MoreAPPLoaded = true;
 			AudioManager.Instance.PlayButtonClickSound();
-			AlertMoreApps.GetComponentInChildren<Text>().text = "1";
+			AlertMoreApps.GetComponentInChildren<Text>(true).text = "1";
 			Invoke("SetDisable",2f);
 			
 			AlertMoreApps.transform.parent.parent.GetComponent<Animator>().SetTrigger("NextHighlight");

@@ -288,8 +288,8 @@ public class SettingScreen : MonoBehaviour
 			InputController.Instance.DisableInputForDelay(0.5f);
 			stopAnim();
 			AudioManager.Instance.PlayButtonClickSound();
-			AlertForMoreApps.GetComponentInChildren<Text>().text = "1";
-			MainScreen.Instance.AlertMoreApps.GetComponentInChildren<Text>().text = "1";
+			AlertForMoreApps.GetComponentInChildren<Text>(true).text = "1";
+			MainScreen.Instance.AlertMoreApps.GetComponentInChildren<Text>(true).text = "1";
 			StackManager.Instance.SpawnUIScreen("MoreApps", false, true);
 		}
 	}

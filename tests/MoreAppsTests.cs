@@ -61,6 +61,7 @@ public class MoreAppsTests
 		Assert.False(Shown(MoreAppBtn + "/AlertMoreApps"));
 
 		game = OpenCatalogue(game.Restart());
+		Assert.True(Shown("Canvas/MoreApps/KidsGames"));
 		Assert.False(Shown(MoreAppBtn + "/AlertMoreApps"));
 		Assert.False(Shown("Canvas/MoreApps/Tab-Parent/CountImg"));
 	}

@@ -28,9 +28,10 @@ namespace DG.Tweening
 
 		internal static void Update(float dt)
 		{
+			// Safe mode, as DOTween's default: a tween whose target or callback throws is killed, reported once.
 			foreach (Tween t in tweens.ToArray())
 				if (t.alive && t.playing)
-					t.Tick(dt);
+					try { t.Tick(dt); } catch (Exception e) { t.alive = false; Debug.LogException(e); }
 			tweens.RemoveAll(t => !t.alive || t.target is UnityEngine.Object o && o == null);
 		}
 

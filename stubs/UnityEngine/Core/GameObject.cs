@@ -64,7 +64,7 @@ namespace UnityEngine
 		public Component GetComponent(Type type) { return Live(type).FirstOrDefault(); }
 		public T[] GetComponents<T>() { return Live(typeof(T)).Cast<T>().ToArray(); }
 
-		public T GetComponentInChildren<T>() { return Tree(false).SelectMany(g => g.Live(typeof(T))).Cast<T>().FirstOrDefault(); }
+		public T GetComponentInChildren<T>(bool includeInactive = false) { return Tree(includeInactive).SelectMany(g => g.Live(typeof(T))).Cast<T>().FirstOrDefault(); }
 		public T GetComponentInParent<T>()
 		{
 			for (Transform t = transform; t != null; t = t.parent)
