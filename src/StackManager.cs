@@ -22,12 +22,17 @@ public class StackManager : Singleton<StackManager>
 		if (Input.GetKeyDown(KeyCode.Escape) && InputController.canInput && !InputController.isLoading)
 		{
 			GameObject top = PeekScreen();
-			if (screens.Count > 1 && top.transform.Find("GamePlayClose/Slider") != null)
+			if (screens.Count < 2)
 			{
-				Slider closeBar = top.transform.Find("GamePlayClose/Slider").GetComponent<Slider>();
-				closeBar.value = closeBar.maxValue;
+				return;
 			}
-			else if (screens.Count > 1)
+			Transform closeBar = top.transform.Find("GamePlayClose/Slider");
+			if (closeBar != null)
+			{
+				Slider slider = closeBar.GetComponent<Slider>();
+				slider.value = slider.maxValue;
+			}
+			else
 			{
 				OnBackButtonPressed(false);
 			}

@@ -2,6 +2,7 @@
 // end value, duration, ease, id); it is made on Start (playing when autoPlay, else paused) and played, restarted or
 // killed by id from the scripts. Its tween carries the id, so DOTween.Kill(id) reaches it too.
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 namespace DG.Tweening
@@ -31,31 +32,30 @@ namespace DG.Tweening
 			Transform t = transform;
 			switch (animationType)
 			{
-				case DOTweenAnimationType.LocalMove: tween = ShortcutExtensions.Vector(t, () => t.localPosition, v => t.localPosition = v, endValueV3, duration); break;
+				case DOTweenAnimationType.LocalMove: tween = ShortcutExtensions.Vector(t, () => t.localPosition, v => t.localPosition = v, endValueV3, duration).SetEase(easeType); break;
 				case DOTweenAnimationType.PunchPosition: tween = ShortcutExtensions.Punch(t, () => t.localPosition, v => t.localPosition = v, endValueV3, duration, 10, 1); break;
 				default: return;
 			}
 			tween.id = id;
 			tween.autoKill = autoKill;
 			tween.playing = autoPlay;
-			if (animationType < DOTweenAnimationType.PunchPosition)
-				tween.SetEase(easeType);
 		}
 
 		public void DOPlayById(string id)
 		{
-			foreach (DOTweenAnimation a in GetComponents<DOTweenAnimation>())
-			{
-				if (a.id != id)
-					continue;
-				if (a.tween == null || !a.tween.alive)
-					a.CreateTween();
-				if (a.tween != null && !a.tween.complete)
-					a.tween.playing = true;
-			}
+			foreach (Tween t in TweensById(id))
+				if (!t.complete)
+					t.playing = true;
 		}
 
 		public void DORestartById(string id)
+		{
+			foreach (Tween t in TweensById(id))
+				t.Restart();
+		}
+
+		// The tweens of this object's animations with that id, each made again if it was killed.
+		IEnumerable<Tween> TweensById(string id)
 		{
 			foreach (DOTweenAnimation a in GetComponents<DOTweenAnimation>())
 			{
@@ -63,7 +63,8 @@ namespace DG.Tweening
 					continue;
 				if (a.tween == null || !a.tween.alive)
 					a.CreateTween();
-				a.tween?.Restart();
+				if (a.tween != null)
+					yield return a.tween;
 			}
 		}
 

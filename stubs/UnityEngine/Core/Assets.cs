@@ -7,9 +7,7 @@ namespace UnityEngine
 	{
 		public static ScriptableObject CreateInstance(Type type)
 		{
-			ScriptableObject so = (ScriptableObject)Activator.CreateInstance(type, true);
-			so.name = "";
-			return so;
+			return (ScriptableObject)Activator.CreateInstance(type, true);
 		}
 	}
 
@@ -66,6 +64,7 @@ namespace UnityEngine
 		public Texture2D texture { get; private set; }
 		public Rect rect { get; private set; }
 		public float pixelsPerUnit { get; private set; }
+		internal bool blank;
 
 		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit)
 		{

@@ -25,7 +25,7 @@ namespace UnityEngine
 		static readonly List<Behaviour> behaviours = new List<Behaviour>();
 		static readonly List<Behaviour> pendingStart = new List<Behaviour>();
 		static readonly List<Coroutine> routines = new List<Coroutine>();
-		static readonly List<(Object obj, double due)> destroyQueue = new List<(Object, double)>();
+		static readonly List<Object> destroyQueue = new List<Object>();
 		static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 		const double Eps = 1e-5;
 
@@ -67,7 +67,7 @@ namespace UnityEngine
 			{
 				b.awoken = true;
 				behaviours.Add(b);
-				Message(b, "Awake");
+				Call(b, "Awake", null);
 				if (b.destroyed || b.gameObject.destroyed)
 					return;
 				active = b.gameObject.activeInHierarchy;
@@ -78,12 +78,12 @@ namespace UnityEngine
 				b.onEnabled = true;
 				if (!b.started && !pendingStart.Contains(b))
 					pendingStart.Add(b);
-				Message(b, "OnEnable");
+				Call(b, "OnEnable", null);
 			}
 			else if (!on && b.onEnabled)
 			{
 				b.onEnabled = false;
-				Message(b, "OnDisable");
+				Call(b, "OnDisable", null);
 			}
 			if (!active)
 				StopCoroutines(r => r.owner == b);
@@ -97,16 +97,6 @@ namespace UnityEngine
 				found = t.GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
 					.Where(m => m.Name == name && !m.IsGenericMethodDefinition).OrderBy(m => m.GetParameters().Length).FirstOrDefault();
 			return methods[(type, name)] = found;
-		}
-
-		internal static void Message(Behaviour b, string name, params object[] args)
-		{
-			MethodInfo m = FindMethod(b.GetType(), name);
-			if (m == null)
-				return;
-			object result = Invoke(b, m, m.GetParameters().Length == 0 ? null : args);
-			if (result is IEnumerator routine && b is MonoBehaviour mb)
-				StartCoroutine(mb, routine, null);
 		}
 
 		internal static bool Call(Behaviour b, string name, object[] args)
@@ -225,7 +215,7 @@ namespace UnityEngine
 			if (Object.IsNull(obj))
 				return;
 			obj.doomed = true;
-			destroyQueue.Add((obj, now));
+			destroyQueue.Add(obj);
 		}
 
 		internal static void DestroyNow(Object obj)
@@ -239,12 +229,12 @@ namespace UnityEngine
 			foreach (Behaviour b in comps.OfType<Behaviour>().Where(b => b.onEnabled).ToList())
 			{
 				b.onEnabled = false;
-				Message(b, "OnDisable");
+				Call(b, "OnDisable", null);
 			}
 			foreach (Behaviour b in comps.OfType<Behaviour>().Where(b => b.awoken && !b.destroyed).ToList())
 			{
 				b.destroyed = true;
-				Message(b, "OnDestroy");
+				Call(b, "OnDestroy", null);
 			}
 			foreach (Component c in comps)
 			{
@@ -286,7 +276,7 @@ namespace UnityEngine
 					if (!b.started && !b.destroyed && b.onEnabled && !Doomed(b))
 					{
 						b.started = true;
-						Message(b, "Start");
+						Call(b, "Start", null);
 					}
 			}
 		}
@@ -296,7 +286,7 @@ namespace UnityEngine
 		{
 			foreach (Behaviour b in behaviours.ToList())
 				if (b.started && b.onEnabled && !b.destroyed)
-					Message(b, name);
+					Call(b, name, null);
 		}
 
 		static bool Doomed(Behaviour b)
@@ -333,12 +323,12 @@ namespace UnityEngine
 
 		internal static void RunDestroys()
 		{
-			while (destroyQueue.Any(d => d.due <= now + Eps))
+			while (destroyQueue.Count > 0)
 			{
-				List<(Object obj, double due)> due = destroyQueue.Where(d => d.due <= now + Eps).ToList();
-				destroyQueue.RemoveAll(d => d.due <= now + Eps);
-				foreach (var d in due)
-					DestroyNow(d.obj);
+				List<Object> batch = destroyQueue.ToList();
+				destroyQueue.Clear();
+				foreach (Object o in batch)
+					DestroyNow(o);
 			}
 		}
 

@@ -55,7 +55,11 @@ namespace UnityEngine
 		{
 			Object blank;
 			if (type == typeof(Sprite))
-				blank = Sprite.Create(new Texture2D(4, 4, TextureFormat.RGBA32, true) { name = name }, new Rect(0f, 0f, 4f, 4f), new Vector2(0.5f, 0.5f), 100f);
+			{
+				Sprite sprite = Sprite.Create(new Texture2D(4, 4, TextureFormat.RGBA32, true), new Rect(0f, 0f, 4f, 4f), new Vector2(0.5f, 0.5f), 100f);
+				sprite.blank = true;
+				blank = sprite;
+			}
 			else if (type == typeof(Texture) || type == typeof(Texture2D))
 				blank = new Texture2D(4, 4, TextureFormat.RGBA32, true);
 			else if (type == typeof(TextAsset))

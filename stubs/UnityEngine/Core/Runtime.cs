@@ -7,18 +7,17 @@ namespace UnityEngine
 	{
 		public static float time { get { return (float)Engine.now; } }
 		public static float deltaTime { get; private set; }
-		public static float unscaledTime { get; private set; }
+		public static float unscaledTime { get { return time; } }
 
 		internal static void Advance()
 		{
-			unscaledTime += Host.FrameTime;
 			deltaTime = Host.FrameTime;
 			Engine.now += deltaTime;
 		}
 
 		internal static void Reset()
 		{
-			deltaTime = unscaledTime = 0f;
+			deltaTime = 0f;
 		}
 	}
 

@@ -48,15 +48,14 @@ namespace UnityEngine
 	{
 		public static bool ScreenPointToLocalPointInRectangle(RectTransform rect, Vector2 screenPoint, Camera cam, out Vector2 localPoint)
 		{
-			Vector3 w = Camera.main.ScreenToWorldPoint(screenPoint);
-			localPoint = rect.InverseTransformPoint(new Vector3(w.x, w.y, rect.position.z));
+			localPoint = WorldToLocal(rect, Camera.main.ScreenToWorldPoint(screenPoint));
 			return true;
 		}
 
-		public static bool RectangleContainsScreenPoint(RectTransform rect, Vector2 screenPoint)
+		// A world point (at the rect's depth) in the rect's local space; the EventSystem converts a pointer once per frame.
+		internal static Vector2 WorldToLocal(RectTransform rect, Vector3 world)
 		{
-			ScreenPointToLocalPointInRectangle(rect, screenPoint, null, out Vector2 p);
-			return rect.rect.Contains(p);
+			return rect.InverseTransformPoint(new Vector3(world.x, world.y, rect.position.z));
 		}
 	}
 }

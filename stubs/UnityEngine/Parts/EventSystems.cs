@@ -96,13 +96,14 @@ namespace UnityEngine.EventSystems
 		{
 			raycastResults.Clear();
 			int depth = 0;
+			Vector3 world = Camera.main.ScreenToWorldPoint(eventData.position);
 			foreach (Canvas c in FindObjectsOfType<Canvas>())
 				if (c.isRootCanvas)
-					Walk(c.transform, eventData.position, 0, false, ref depth, raycastResults);
+					Walk(c.transform, world, 0, false, ref depth, raycastResults);
 			raycastResults.Sort((a, b) => a.sortingOrder != b.sortingOrder ? b.sortingOrder.CompareTo(a.sortingOrder) : b.depth.CompareTo(a.depth));
 		}
 
-		static void Walk(Transform t, Vector2 point, int order, bool rays, ref int depth, List<RaycastResult> results)
+		static void Walk(Transform t, Vector3 world, int order, bool rays, ref int depth, List<RaycastResult> results)
 		{
 			if (!t.gameObject.activeSelf)
 				return;
@@ -120,11 +121,11 @@ namespace UnityEngine.EventSystems
 			if (graphic != null && graphic.enabled)
 			{
 				depth++;
-				if (graphic.raycastTarget && rays && RectTransformUtility.RectangleContainsScreenPoint(graphic.rectTransform, point))
+				if (graphic.raycastTarget && rays && graphic.rectTransform.rect.Contains(RectTransformUtility.WorldToLocal(graphic.rectTransform, world)))
 					results.Add(new RaycastResult { gameObject = t.gameObject, sortingOrder = order, depth = depth });
 			}
 			for (int i = 0; i < t.childCount; i++)
-				Walk(t.GetChild(i), point, order, rays, ref depth, results);
+				Walk(t.GetChild(i), world, order, rays, ref depth, results);
 		}
 
 		void Process(int id, Vector2 position, bool pressed, bool released)

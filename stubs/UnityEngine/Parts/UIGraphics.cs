@@ -28,7 +28,7 @@ namespace UnityEngine.UI
 		// A blank placeholder sprite (Resources' 4x4 stand-in for missing art) leaves the view's size as it is.
 		public void SetNativeSize()
 		{
-			if (sprite != null && !(sprite.texture.width == 4 && sprite.texture.height == 4 && sprite.texture.name == sprite.name))
+			if (sprite != null && !sprite.blank)
 				rectTransform.sizeDelta = new Vector2(sprite.rect.width, sprite.rect.height) * (100f / sprite.pixelsPerUnit);
 		}
 	}

@@ -106,8 +106,9 @@ namespace UnityEngine.UI
 				return;
 			base.OnPointerDown(eventData);
 			offset = Vector2.zero;
-			if (RectTransformUtility.RectangleContainsScreenPoint(handleRect, eventData.pressPosition))
-				RectTransformUtility.ScreenPointToLocalPointInRectangle(handleRect, eventData.pressPosition, null, out offset);
+			RectTransformUtility.ScreenPointToLocalPointInRectangle(handleRect, eventData.pressPosition, null, out Vector2 local);
+			if (handleRect.rect.Contains(local))
+				offset = local;
 			else
 				UpdateDrag(eventData);
 		}
