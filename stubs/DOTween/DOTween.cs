@@ -28,11 +28,14 @@ namespace DG.Tweening
 
 		internal static void Update(float dt)
 		{
-			// Safe mode, as DOTween's default: a tween whose target or callback throws is killed, reported once.
+			// A tween whose target was destroyed dies. Safe mode, as DOTween's default: a tween whose target or callback
+			// throws is killed, reported once.
 			foreach (Tween t in tweens.ToArray())
-				if (t.alive && t.playing)
+				if (t.target is UnityEngine.Object o && o == null)
+					t.alive = false;
+				else if (t.alive && t.playing)
 					try { t.Tick(dt); } catch (Exception e) { t.alive = false; Debug.LogException(e); }
-			tweens.RemoveAll(t => !t.alive || t.target is UnityEngine.Object o && o == null);
+			tweens.RemoveAll(t => !t.alive);
 		}
 
 		public static int Kill(object targetOrId)

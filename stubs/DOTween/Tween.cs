@@ -22,11 +22,6 @@ namespace DG.Tweening
 
 		internal void Tick(float dt)
 		{
-			if (target is UnityEngine.Object o && o == null)
-			{
-				alive = false;
-				return;
-			}
 			if (delayLeft > 0)
 			{
 				delayLeft -= dt;
@@ -52,9 +47,12 @@ namespace DG.Tweening
 					Finish();
 					return;
 				}
-				elapsed = duration <= 0 ? 0 : elapsed - duration;
 				if (duration <= 0)
+				{
+					elapsed = 0;
 					break;
+				}
+				elapsed -= duration;
 			}
 			Apply(duration > 0 ? elapsed / duration : 1, loopsDone);
 			onUpdate?.Invoke();

@@ -1,5 +1,5 @@
 // Stand-in for iTween's iTweenPath component, written for this project: a named list of nodes (a view writes them
-// as "x,y,z;x,y,z") that registers itself by name when it wakes or is enabled; GetPath(name) returns a copy.
+// as "x,y,z;x,y,z") that registers itself by name when it is enabled; GetPath(name) returns a copy.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -10,17 +10,7 @@ public class iTweenPath : MonoBehaviour
 	public List<Vector3> nodes = new List<Vector3>();
 	static readonly Dictionary<string, iTweenPath> paths = new Dictionary<string, iTweenPath>();
 
-	void Awake()
-	{
-		Register();
-	}
-
 	void OnEnable()
-	{
-		Register();
-	}
-
-	void Register()
 	{
 		if (!string.IsNullOrEmpty(pathName))
 			paths[pathName.ToLowerInvariant()] = this;
