@@ -85,13 +85,14 @@ public class Commands
 				break;
 			case "show":
 				Count(args, 0, 1);
-				if (args.Length == 1 && !Find(args[0]).activeInHierarchy)
+				GameObject target = args.Length == 1 ? Find(args[0]) : null;
+				if (target != null && !target.activeInHierarchy)
 				{
 					Host.Print(args[0] + " is inactive");
 				}
-				else if (args.Length == 1)
+				else if (target != null)
 				{
-					Show(Find(args[0]).transform, 0);
+					Show(target.transform, 0);
 				}
 				else
 				{

@@ -13,7 +13,7 @@ public class CloseModeTests
 		string printed = game.Do("drag 100 990 250 990 360 990", "wait 2");
 		Assert.Contains("♪ BgMusic: Bg1", printed);
 		Assert.Null(Harness.Find(MatchShapeTests.Screen));
-		Assert.True(Harness.Find("Canvas/MainScreen").activeInHierarchy);
+		Assert.True(Harness.Shown("Canvas/MainScreen"));
 	}
 
 	[Fact]

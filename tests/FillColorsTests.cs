@@ -14,7 +14,6 @@ public class FillColorsTests
 	// Four strokes across the picture's four rows (the blank cover is 4x4 pixels, the brush one pixel).
 	const string Rub = "drag 740 255 1320 255 1320 405 740 405 740 555 1320 555 1320 705 740 705";
 	static readonly string[] Balloons = { "tap 881 645", "tap 1199 646", "tap 881 397", "tap 1199 396" };
-	const string Next = "tap 1720 265";
 
 	// A launch (a new one, or a restart of the given game) with the fill-colours button tapped, waited until input is free.
 	static Harness Open(Harness restartOf = null, int color = -1)
@@ -54,8 +53,8 @@ public class FillColorsTests
 		Assert.Contains("Splash4 [1049,246,300,300] sprite=0-", game.Do("show " + Screen + "/BallonPanel"));
 		Assert.Contains("NextButton [1610,155,", game.Do("show " + Screen + "/GamePlayClose"));
 
-		Assert.Contains("\"Good job!\"", game.Do(Next, "wait 6", "show " + Screen));
-		Assert.Contains("♪ Mode4-FillColors: FillGreen", game.Do(Next, "wait 10"));
+		Assert.Contains("\"Good job!\"", game.Do(Harness.Next, "wait 6", "show " + Screen));
+		Assert.Contains("♪ Mode4-FillColors: FillGreen", game.Do(Harness.Next, "wait 10"));
 		Assert.Equal(2, PlayerPrefs.GetInt("Color"));
 		Assert.Contains("♪ Mode4-FillColors: FillYellow", Open(game).Output);
 	}

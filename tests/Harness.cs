@@ -10,6 +10,9 @@ using Xunit;
 
 public class Harness
 {
+	// Taps the Next button a finished level brings in (trace shapes has its own, further right).
+	public const string Next = "tap 1720 265";
+
 	readonly StringWriter output = new StringWriter();
 	readonly Commands commands = new Commands();
 	public readonly string Persistent;
@@ -52,6 +55,22 @@ public class Harness
 	public string Output => output.ToString();
 
 	public static GameObject Find(string path) => Commands.FindPath(path);
+
+	public static bool Shown(string path) => Find(path) != null && Find(path).activeInHierarchy;
+
+	// The middle of the object's rect on the screen (moved dx to the right), rounded, as "x y" for a touch.
+	public static string Centre(Transform t, float dx = 0)
+	{
+		Vector2 c = Commands.ScreenRect((RectTransform)t).center;
+		return (int)Math.Round(c.x + dx) + " " + (int)Math.Round(c.y);
+	}
+
+	// Touches the middle of the object, which must be shown (held for the seconds given); returns what it printed.
+	public string Tap(string path, float seconds = 0f)
+	{
+		Assert.True(Shown(path), path + " is not shown");
+		return Do("hold " + Centre(Find(path).transform) + " " + seconds, "wait 0.7");
+	}
 
 	public Harness Restart() => Start(Persistent);
 }

@@ -3,7 +3,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
@@ -12,7 +11,6 @@ public class LearnColorsTests
 	const string Screen = "Canvas/Mode6-SelectColorObj";
 	const string Board = Screen + "/MainPanel/MainBoard";
 	const string Title = Board + "/Top-Board/BackGround/Img-Page/Img-Title/Text-Title";
-	const string Next = "tap 1720 265";
 
 	// A fresh launch with the learn-colours button tapped, waited until window 1's items are in and input is free. The
 	// window count is static in the game (it outlives a scene), so it is set back to window 1 first.
@@ -24,18 +22,12 @@ public class LearnColorsTests
 		return game;
 	}
 
-	static string Centre(string path)
-	{
-		Vector2 c = Commands.ScreenRect((RectTransform)Harness.Find(path).transform).center;
-		return (int)System.Math.Round(c.x) + " " + (int)System.Math.Round(c.y);
-	}
-
 	// The items still on a board ("FirstBoard" or "SecondBoard"): screen centre and colour code (the sprite is
 	// "<object>_<colour>_U").
 	static List<(string at, string colour)> Items(string board) => Enumerable.Range(1, 4)
 		.Select(i => Board + "/" + board + "/Obj-" + i + "/Img-Obj")
-		.Where(p => Harness.Find(p) != null && Harness.Find(p).activeInHierarchy)
-		.Select(p => (Centre(p), Harness.Find(p).GetComponent<Image>().sprite.name.Split('_')[1])).ToList();
+		.Where(Harness.Shown)
+		.Select(p => (Harness.Centre(Harness.Find(p).transform), Harness.Find(p).GetComponent<Image>().sprite.name.Split('_')[1])).ToList();
 
 	static string Asked(string board) => Items(board).GroupBy(i => i.colour).OrderByDescending(g => g.Count()).First().Key;
 
@@ -46,7 +38,7 @@ public class LearnColorsTests
 	// after a drop and would lose the lift.
 	static string Collect(Harness game, string from)
 	{
-		string basket = Centre(Board + "/Basket");
+		string basket = Harness.Centre(Harness.Find(Board + "/Basket").transform);
 		return game.Do("drag " + from + " " + basket + " 1400 410 900 410 1400 410 " + basket, "wait 2");
 	}
 
@@ -72,15 +64,15 @@ public class LearnColorsTests
 		Assert.Contains("♪ Mode6-SelectColorObj: BoardParticleSound", printed);
 		Assert.Contains("NextButton [1610,155,", game.Do("show " + Screen + "/GamePlayClose"));
 
-		Assert.Contains("\"Good job!\"", game.Do(Next, "wait 6", "show " + Screen));
-		game.Do(Next, "wait 7");
+		Assert.Contains("\"Good job!\"", game.Do(Harness.Next, "wait 6", "show " + Screen));
+		game.Do(Harness.Next, "wait 7");
 		Assert.Equal("COLLECT " + name + " ITEMS", Harness.Find(Title).GetComponent<Text>().text);
 		Assert.Equal(3, Items("SecondBoard").Count(i => i.colour == colour));
 		printed = string.Concat(Items("SecondBoard").Where(i => i.colour == colour).ToList().Select(i => Collect(game, i.at)));
 		Assert.Contains("♪ Mode6-SelectColorObj: Basket3", printed);
 		Assert.Equal(3, Harness.Find(Board + "/Basket/ColorObjParent").transform.childCount);
 
-		printed = game.Do("wait 12", Next, "wait 6", "show " + Screen);
+		printed = game.Do("wait 12", Harness.Next, "wait 6", "show " + Screen);
 		Assert.Contains("♪ LearnColorSounds: ColorSound", printed);
 		Assert.Contains("CollectSticker [", printed);
 		game.Do("send " + Screen + " OnNext", "wait 8");
@@ -111,7 +103,7 @@ public class LearnColorsTests
 	{
 		Harness game = Open();
 		PlayWindow1(game);
-		game.Do(Next, "wait 6", Next, "wait 7");
+		game.Do(Harness.Next, "wait 6", Harness.Next, "wait 7");
 		string colour = Asked("SecondBoard");
 		var items = Items("SecondBoard");
 		var item = items.First(i => (i.colour != colour) == oddIntoBasket);

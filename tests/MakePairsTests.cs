@@ -22,13 +22,10 @@ public class MakePairsTests
 
 	// The circles of a row ("Upper" or "Lower") in order: the item sprite's name and the circle's screen centre.
 	static List<(string item, string at)> Row(string row) => Harness.Find(Screen + "/" + row + "Obj-Panel").transform.Cast<Transform>()
-		.Select(c => c.Find("CircleImage")).Select(c => (c.Find("ChildElement").GetComponent<Image>().sprite.name, Centre(c))).ToList();
+		.Select(c => c.Find("CircleImage")).Select(c => (c.Find("ChildElement").GetComponent<Image>().sprite.name, Harness.Centre(c))).ToList();
 
-	static string Centre(Transform t)
-	{
-		Vector2 c = Commands.ScreenRect((RectTransform)t).center;
-		return (int)System.Math.Round(c.x) + " " + (int)System.Math.Round(c.y);
-	}
+	// The "right_match" marks shown: one on each circle of a pair made.
+	static int RightMatches() => Object.FindObjectsOfType<Image>().Count(i => i.name == "right_match" && i.isActiveAndEnabled);
 
 	static string Twin(string item) => Row("Lower").First(c => c.item == item).at;
 
@@ -52,19 +49,19 @@ public class MakePairsTests
 		Assert.Contains("sprite=" + upper[0].item, printed);
 		Assert.Contains("\"" + colour + " ", printed);
 		Assert.Contains("♪ Mode5-CreatePairs: " + Clips[int.Parse(id[0]) - 1], game.Do("wait 3"));
-		Assert.Equal(2, Object.FindObjectsOfType<Image>().Count(i => i.name == "right_match" && i.isActiveAndEnabled));
+		Assert.Equal(2, RightMatches());
 
 		Line(game, upper[1].at, Twin(upper[1].item));
 		Assert.Contains("NextButton [1610,-180,", game.Do("show " + Screen + "/GamePlayClose"));
 		printed = Line(game, Twin(upper[2].item), upper[2].at) + game.Do("wait 6");
 		Assert.Contains("♪ BgMusic: TaskCompleteBg234", printed);
-		Assert.Equal(6, Object.FindObjectsOfType<Image>().Count(i => i.name == "right_match" && i.isActiveAndEnabled));
+		Assert.Equal(6, RightMatches());
 		Assert.Contains("NextButton [1610,155,", game.Do("show " + Screen + "/GamePlayClose"));
 
-		Assert.Contains("\"Good job!\"", game.Do(MatchShapeTests.Next, "wait 6", "show " + Screen));
-		game.Do(MatchShapeTests.Next, "wait 8");
+		Assert.Contains("\"Good job!\"", game.Do(Harness.Next, "wait 6", "show " + Screen));
+		game.Do(Harness.Next, "wait 8");
 		Assert.NotEqual(upper.Select(c => c.item), Row("Upper").Select(c => c.item));
-		Assert.Equal(0, Object.FindObjectsOfType<Image>().Count(i => i.name == "right_match" && i.isActiveAndEnabled));
+		Assert.Equal(0, RightMatches());
 	}
 
 	[Theory]
@@ -80,7 +77,7 @@ public class MakePairsTests
 		Assert.Equal(wrong, printed.Contains("♪ Mode5-CreatePairs: WrongMatchSound"));
 		Assert.DoesNotContain("PopUpIn", printed);
 		Assert.DoesNotContain(Object.FindObjectsOfType<LineRenderer>(), l => l.name == "LineRenderer");
-		Assert.DoesNotContain(Object.FindObjectsOfType<Image>(), i => i.name == "right_match" && i.isActiveAndEnabled);
+		Assert.Equal(0, RightMatches());
 	}
 
 	[Fact]

@@ -11,7 +11,6 @@ public class MakeShapeTests
 {
 	const string Screen = "Canvas/Mode2-CreateShape";
 	const string Shapes = Screen + "/MainBoard/ShapeObjParent";
-	const string Next = "tap 1720 265";
 
 	// A fresh launch with the make-a-shape button tapped, at shape number `shape` (the mode keeps it in a static across
 	// launches), waited until the shape is in and input is free.
@@ -23,18 +22,12 @@ public class MakeShapeTests
 		return game;
 	}
 
-	static string Centre(Transform t, float dx = 0)
-	{
-		Vector2 c = Commands.ScreenRect((RectTransform)t).center;
-		return (int)System.Math.Round(c.x + dx) + " " + (int)System.Math.Round(c.y);
-	}
-
 	static Transform Shape() => Harness.Find(Shapes).transform.GetChild(0);
 
 	// The pieces still waiting beside the outline, and the open slots in it, by name, at their screen centres.
-	static Dictionary<string, string> Pieces() => Shape().Cast<Transform>().Where(t => t.name.Contains("Part")).ToDictionary(t => t.name, t => Centre(t));
+	static Dictionary<string, string> Pieces() => Shape().Cast<Transform>().Where(t => t.name.Contains("Part")).ToDictionary(t => t.name, t => Harness.Centre(t));
 	static Dictionary<string, string> Slots(float dx = 0) => Shape().Find(Shape().name + "_Bg").Cast<Transform>()
-		.Where(t => t.name != "Solved").ToDictionary(t => t.name, t => Centre(t, dx));
+		.Where(t => t.name != "Solved").ToDictionary(t => t.name, t => Harness.Centre(t, dx));
 
 	static string Drop(Harness game, string piece, string at) => game.Do("drag " + Pieces()[piece] + " " + at, "wait 4");
 
@@ -61,8 +54,8 @@ public class MakeShapeTests
 		Assert.DoesNotContain("Square_Bg", shown);
 		Assert.Contains("NextButton [1610,155,", shown);
 
-		Assert.Contains("GoodJob [", game.Do(Next, "wait 6", "show " + Screen));
-		game.Do(Next, "wait 8");
+		Assert.Contains("GoodJob [", game.Do(Harness.Next, "wait 6", "show " + Screen));
+		game.Do(Harness.Next, "wait 8");
 		Assert.Equal("CirclePart1", Pieces().Keys.First());
 	}
 
@@ -106,7 +99,7 @@ public class MakeShapeTests
 		Assert.Contains("♪ ObjSound: ", Build(game));
 		string sprite = Harness.Find(Shapes + "/" + Shape().name + "/Img-ShapeSample/Shape").GetComponent<Image>().sprite.name;
 		Assert.InRange(int.Parse(sprite), 1, objects);
-		game.Do(Next, "wait 6", Next, "wait 8");
+		game.Do(Harness.Next, "wait 6", Harness.Next, "wait 8");
 		Assert.Equal(nextPiece, Pieces().Keys.First());
 	}
 }

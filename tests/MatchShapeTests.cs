@@ -9,7 +9,6 @@ public class MatchShapeTests
 {
 	public const string Screen = "Canvas/Mode3-MatchTheShape";
 	const string Panel = Screen + "/MainPanel";
-	public const string Next = "tap 1720 265";
 
 	// A fresh launch (the opened-gift flag is static, as in the game's process) with the match button tapped, waited
 	// until the three shapes are in and input is free.
@@ -21,20 +20,14 @@ public class MatchShapeTests
 		return game;
 	}
 
-	static string Centre(GameObject g)
-	{
-		Vector2 c = Commands.ScreenRect((RectTransform)g.transform).center;
-		return (int)System.Math.Round(c.x) + " " + (int)System.Math.Round(c.y);
-	}
-
 	// The outlines on the board, by shape name, at their screen centres.
 	public static Dictionary<string, string> Outlines() => Harness.Find(Panel + "/MainBoard/TopObj-Parent").transform.Cast<Transform>()
-		.ToDictionary(t => t.name, t => Centre(t.GetChild(0).gameObject));
+		.ToDictionary(t => t.name, t => Harness.Centre(t.GetChild(0)));
 
 	// The coloured shapes still on the bottom board, by name, at their screen centres.
 	public static Dictionary<string, string> Shapes() => Enumerable.Range(1, 3)
 		.Select(i => Harness.Find(Panel + "/Bottom-Board/Img-BlackBg/Obj-" + i + "/ChildElement/Img-ObjParent"))
-		.Where(g => g != null).ToDictionary(g => g.transform.GetChild(0).name, g => Centre(g));
+		.Where(g => g != null).ToDictionary(g => g.transform.GetChild(0).name, g => Harness.Centre(g.transform));
 
 	public static string Drop(Harness game, string shape, string at) => game.Do("drag " + Shapes()[shape] + " " + at, "wait 2");
 
@@ -60,8 +53,8 @@ public class MatchShapeTests
 		printed = MatchAll(game);
 		Assert.Contains("♪ Mode3-MatchTheShape: BoardParticleSound", printed);
 		Assert.Contains("NextButton [1610,155,", game.Do("show " + Screen + "/GamePlayClose"));
-		Assert.Contains("\"Good job!\"", game.Do(Next, "wait 6", "show " + Screen));
-		game.Do(Next, "wait 8");
+		Assert.Contains("\"Good job!\"", game.Do(Harness.Next, "wait 6", "show " + Screen));
+		game.Do(Harness.Next, "wait 8");
 		Assert.Equal(3, Shapes().Count);
 		Assert.NotEqual(outlines.Keys.OrderBy(n => n), Outlines().Keys.OrderBy(n => n));
 	}

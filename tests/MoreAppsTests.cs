@@ -9,14 +9,12 @@ public class MoreAppsTests
 	const string Link = "https://play.google.com/store/apps/details?id=com.lannolin.shapes.colors.toddler";
 	const string GeneralText = "Free game for kids that teaches colors and shapes through fun learning games! Download now ";
 
-	static bool Shown(string path) => Harness.Find(path) != null && Harness.Find(path).activeInHierarchy;
-
 	// Holds the more-apps button until the catalogue opens, then waits out the main screen's 2 s guard against a second
 	// opening (ConstantData.MoreAPPLoaded, a static that would outlive the game into the next test).
 	internal static Harness OpenCatalogue(Harness game)
 	{
 		game.Do("wait 4");
-		SettingsTests.Tap(game, MoreAppBtn, 3.2f);
+		game.Tap(MoreAppBtn, 3.2f);
 		game.Do("wait 2");
 		return game;
 	}
@@ -26,44 +24,44 @@ public class MoreAppsTests
 	{
 		Harness game = Harness.Start();
 		game.Do("wait 4");
-		SettingsTests.Tap(game, MoreAppBtn, 1f);
+		game.Tap(MoreAppBtn, 1f);
 		game.Do("wait 3");
-		Assert.False(Shown("Canvas/MoreApps"));
+		Assert.False(Harness.Shown("Canvas/MoreApps"));
 
 		OpenCatalogue(game);
-		Assert.True(Shown("Canvas/MoreApps/KidsGames"));
-		Assert.False(Shown("Canvas/MoreApps/ParentGames"));
-		SettingsTests.Tap(game, "Canvas/MoreApps/Btn-Close");
-		Assert.False(Shown("Canvas/MoreApps"));
+		Assert.True(Harness.Shown("Canvas/MoreApps/KidsGames"));
+		Assert.False(Harness.Shown("Canvas/MoreApps/ParentGames"));
+		game.Tap("Canvas/MoreApps/Btn-Close");
+		Assert.False(Harness.Shown("Canvas/MoreApps"));
 	}
 
 	[Fact]
 	public void TheKidsBadgeIsSeenOnceAndStaysSeenAfterARestart()
 	{
 		Harness game = OpenCatalogue(Harness.Start());
-		Assert.True(Shown("Canvas/MoreApps/Tab-Kids/CountImg"));
+		Assert.True(Harness.Shown("Canvas/MoreApps/Tab-Kids/CountImg"));
 
 		game = OpenCatalogue(game.Restart());
 		Assert.Contains("\"1\"", game.Do("show " + MoreAppBtn + "/AlertMoreApps"));
-		Assert.False(Shown("Canvas/MoreApps/Tab-Kids/CountImg"));
-		Assert.True(Shown("Canvas/MoreApps/Tab-Parent/CountImg"));
+		Assert.False(Harness.Shown("Canvas/MoreApps/Tab-Kids/CountImg"));
+		Assert.True(Harness.Shown("Canvas/MoreApps/Tab-Parent/CountImg"));
 	}
 
 	[Fact]
 	public void TheParentTabClearsTheMainScreensAndSettingsAlertsForGood()
 	{
 		Harness game = SettingsTests.OpenSettings(Harness.Start());
-		SettingsTests.Tap(game, SettingsTests.Options + "btn_MoreApps");
-		Assert.True(Shown(SettingsTests.Options + "btn_MoreApps/CountImg"));
-		SettingsTests.Tap(game, "Canvas/MoreApps/Tab-Parent");
-		Assert.True(Shown("Canvas/MoreApps/ParentGames"));
-		Assert.False(Shown(SettingsTests.Options + "btn_MoreApps/CountImg"));
-		Assert.False(Shown(MoreAppBtn + "/AlertMoreApps"));
+		game.Tap(SettingsTests.Options + "btn_MoreApps");
+		Assert.True(Harness.Shown(SettingsTests.Options + "btn_MoreApps/CountImg"));
+		game.Tap("Canvas/MoreApps/Tab-Parent");
+		Assert.True(Harness.Shown("Canvas/MoreApps/ParentGames"));
+		Assert.False(Harness.Shown(SettingsTests.Options + "btn_MoreApps/CountImg"));
+		Assert.False(Harness.Shown(MoreAppBtn + "/AlertMoreApps"));
 
 		game = OpenCatalogue(game.Restart());
-		Assert.True(Shown("Canvas/MoreApps/KidsGames"));
-		Assert.False(Shown(MoreAppBtn + "/AlertMoreApps"));
-		Assert.False(Shown("Canvas/MoreApps/Tab-Parent/CountImg"));
+		Assert.True(Harness.Shown("Canvas/MoreApps/KidsGames"));
+		Assert.False(Harness.Shown(MoreAppBtn + "/AlertMoreApps"));
+		Assert.False(Harness.Shown("Canvas/MoreApps/Tab-Parent/CountImg"));
 	}
 
 	[Theory]
@@ -78,13 +76,9 @@ public class MoreAppsTests
 	public void AnAppsPageDownloadsThatAppsStoreLink(string tab, string app, string package)
 	{
 		Harness game = OpenCatalogue(Harness.Start());
-		if (tab != null)
-		{
-			SettingsTests.Tap(game, "Canvas/MoreApps/" + tab);
-		}
-		SettingsTests.Tap(game, "Canvas/MoreApps/" + (tab == null ? "KidsGames/" : "ParentGames/") + app);
+		OpenApp(game, tab, app);
 		Assert.Equal(app, OnlyPage(game));
-		Assert.Contains("open https://play.google.com/store/apps/details?id=" + package + "\n", SettingsTests.Tap(game, "Canvas/MoreAppsInstall/Btn-Download"));
+		Assert.Contains("open https://play.google.com/store/apps/details?id=" + package + "\n", game.Tap("Canvas/MoreAppsInstall/Btn-Download"));
 	}
 
 	[Theory]
@@ -94,20 +88,26 @@ public class MoreAppsTests
 	{
 		string[] apps = list.Split(',');
 		Harness game = OpenCatalogue(Harness.Start());
-		if (tab != null)
-		{
-			SettingsTests.Tap(game, "Canvas/MoreApps/" + tab);
-		}
-		SettingsTests.Tap(game, "Canvas/MoreApps/" + (tab == null ? "KidsGames/" : "ParentGames/") + apps[0]);
+		OpenApp(game, tab, apps[0]);
 		foreach (string app in apps[1..])
 		{
-			SettingsTests.Tap(game, "Canvas/MoreAppsInstall/Btn-Next");
+			game.Tap("Canvas/MoreAppsInstall/Btn-Next");
 			Assert.Equal(app, OnlyPage(game));
 		}
-		SettingsTests.Tap(game, "Canvas/MoreAppsInstall/Btn-Next");
+		game.Tap("Canvas/MoreAppsInstall/Btn-Next");
 		Assert.Equal(apps[0], OnlyPage(game));
-		SettingsTests.Tap(game, "Canvas/MoreAppsInstall/Btn-Prev");
+		game.Tap("Canvas/MoreAppsInstall/Btn-Prev");
 		Assert.Equal(apps[^1], OnlyPage(game));
+	}
+
+	// Taps the tab if one is given (the kids' tab is open at first), then the app in that tab's list.
+	static void OpenApp(Harness game, string tab, string app)
+	{
+		if (tab != null)
+		{
+			game.Tap("Canvas/MoreApps/" + tab);
+		}
+		game.Tap("Canvas/MoreApps/" + (tab == null ? "KidsGames/" : "ParentGames/") + app);
 	}
 
 	static string OnlyPage(Harness game)
@@ -123,11 +123,11 @@ public class MoreAppsTests
 	public void DownloadAndTheFeaturedInstallOpenTheStoreOnlyOnline(bool internet)
 	{
 		Harness game = OpenCatalogue(Harness.Start(internet: internet));
-		SettingsTests.Tap(game, "Canvas/MoreApps/KidsGames/AbcKids");
-		string opened = SettingsTests.Tap(game, "Canvas/MoreAppsInstall/Btn-Download");
-		SettingsTests.Tap(game, "Canvas/MoreAppsInstall/Btn-Close");
-		SettingsTests.Tap(game, "Canvas/MoreApps/Tab-Parent");
-		opened += SettingsTests.Tap(game, "Canvas/MoreApps/ParentGames/FruitBlast/BottomParent/InstallNow-Panel/Btn-InstallNow");
+		game.Tap("Canvas/MoreApps/KidsGames/AbcKids");
+		string opened = game.Tap("Canvas/MoreAppsInstall/Btn-Download");
+		game.Tap("Canvas/MoreAppsInstall/Btn-Close");
+		game.Tap("Canvas/MoreApps/Tab-Parent");
+		opened += game.Tap("Canvas/MoreApps/ParentGames/FruitBlast/BottomParent/InstallNow-Panel/Btn-InstallNow");
 		if (internet)
 		{
 			Assert.Contains("open https://play.google.com/store/apps/details?id=com.lannolin.abc_kids_toddler_tracing_phonics\n", opened);
@@ -146,11 +146,11 @@ public class MoreAppsTests
 	{
 		Harness game = overSettings ? SettingsTests.OpenSettings(Harness.Start()) : OpenCatalogue(Harness.Start());
 		string button = overSettings ? SettingsTests.Options + "btn_WhyItsFree" : "Canvas/MoreApps/btn_WhyItsFree";
-		SettingsTests.Tap(game, button);
-		Assert.True(Shown("Canvas/WhyItsFree"));
+		game.Tap(button);
+		Assert.True(Harness.Shown("Canvas/WhyItsFree"));
 		Assert.Contains("trigger=Pressed", game.Do("show " + button));
-		SettingsTests.Tap(game, "Canvas/WhyItsFree/WhyFree-Contain/Btn-Close");
-		Assert.False(Shown("Canvas/WhyItsFree"));
+		game.Tap("Canvas/WhyItsFree/WhyFree-Contain/Btn-Close");
+		Assert.False(Harness.Shown("Canvas/WhyItsFree"));
 		Assert.Contains("trigger=Normal", game.Do("show " + button));
 	}
 
@@ -159,11 +159,11 @@ public class MoreAppsTests
 	{
 		Harness game = SettingsTests.OpenSettings(Harness.Start(installed: new[] { "com.facebook.katana", "com.whatsapp", "com.twitter.android", "com.google.android.gm" }));
 		string share = SettingsTests.Options + "btn_Share/Btn-";
-		Assert.Contains("package=com.facebook.katana extras: android.intent.extra.TEXT=Free game for kids that teaches colors and shapes through fun learning games! Download now. \\n" + Link + "\n", SettingsTests.Tap(game, share + "Facebook"));
-		Assert.Contains("package=com.whatsapp extras: android.intent.extra.TEXT=Help your child learn to match colors and shapes in this amazing educational game. A fun and free challenge for preschoolers and kindergarteners! " + Link + "\n", SettingsTests.Tap(game, share + "Whatsapp"));
-		Assert.Contains("package=com.twitter.android extras: android.intent.extra.TEXT=Free game for kids that teaches #colors and #shapes through fun learning games! Download now.\\n " + Link + "\n", SettingsTests.Tap(game, share + "Twitter"));
-		Assert.Contains("package=com.google.android.gm extras: android.intent.extra.SUBJECT=Free educational game for kids - thought you would like it!; android.intent.extra.TEXT=Free game for kids", SettingsTests.Tap(game, share + "Gmail"));
-		Assert.Contains("android: android.intent.action.SEND type=text/plain package=* extras: android.intent.extra.TEXT=" + GeneralText + Link + "\n", SettingsTests.Tap(game, share + "Other"));
+		Assert.Contains("package=com.facebook.katana extras: android.intent.extra.TEXT=Free game for kids that teaches colors and shapes through fun learning games! Download now. \\n" + Link + "\n", game.Tap(share + "Facebook"));
+		Assert.Contains("package=com.whatsapp extras: android.intent.extra.TEXT=Help your child learn to match colors and shapes in this amazing educational game. A fun and free challenge for preschoolers and kindergarteners! " + Link + "\n", game.Tap(share + "Whatsapp"));
+		Assert.Contains("package=com.twitter.android extras: android.intent.extra.TEXT=Free game for kids that teaches #colors and #shapes through fun learning games! Download now.\\n " + Link + "\n", game.Tap(share + "Twitter"));
+		Assert.Contains("package=com.google.android.gm extras: android.intent.extra.SUBJECT=Free educational game for kids - thought you would like it!; android.intent.extra.TEXT=Free game for kids", game.Tap(share + "Gmail"));
+		Assert.Contains("android: android.intent.action.SEND type=text/plain package=* extras: android.intent.extra.TEXT=" + GeneralText + Link + "\n", game.Tap(share + "Other"));
 	}
 
 	[Theory]
@@ -180,8 +180,8 @@ public class MoreAppsTests
 	public void WithoutItsAppAShareGoesToAnyAppAndOfflineOnlyAnInstalledWhatsappShares(string network, string installed, bool internet, string package)
 	{
 		Harness game = OpenCatalogue(Harness.Start(internet: internet, installed: installed == null ? new string[0] : new[] { installed }));
-		SettingsTests.Tap(game, "Canvas/MoreApps/btn_WhyItsFree");
-		string shared = SettingsTests.Tap(game, "Canvas/WhyItsFree/WhyFree-Contain/Share/Btn-" + network);
+		game.Tap("Canvas/MoreApps/btn_WhyItsFree");
+		string shared = game.Tap("Canvas/WhyItsFree/WhyFree-Contain/Share/Btn-" + network);
 		if (package == null)
 		{
 			Assert.DoesNotContain("android:", shared);

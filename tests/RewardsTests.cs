@@ -16,25 +16,25 @@ public class RewardsTests
 	{
 		Harness game = MatchShapeTests.Open();
 		MatchShapeTests.MatchAll(game);
-		Assert.Contains("GoodJob [", game.Do(MatchShapeTests.Next, "wait 6", "show " + Screen));
-		game.Do(MatchShapeTests.Next, "wait 8");
+		Assert.Contains("GoodJob [", game.Do(Harness.Next, "wait 6", "show " + Screen));
+		game.Do(Harness.Next, "wait 8");
 
 		MatchShapeTests.MatchAll(game);
-		Assert.Contains("CollectSticker [", game.Do(MatchShapeTests.Next, "wait 2", "show " + Screen));
+		Assert.Contains("CollectSticker [", game.Do(Harness.Next, "wait 2", "show " + Screen));
 		game.Do(Send, "wait 8");
 
 		MatchShapeTests.MatchAll(game);
-		Assert.Contains("gift_box_anim_rect [710,210,500,500]", game.Do(MatchShapeTests.Next, "wait 2", "show " + Screen));
+		Assert.Contains("gift_box_anim_rect [710,210,500,500]", game.Do(Harness.Next, "wait 2", "show " + Screen));
 		Assert.Contains("♪ GiftBox: GiftBoxOpen", game.Do("tap 960 460", "wait 6"));
 		Assert.Equal(1, Toys());
-		game.Do(MatchShapeTests.Next, "wait 8");
+		game.Do(Harness.Next, "wait 8");
 
 		MatchShapeTests.MatchAll(game);
-		Assert.Contains("StampCollection [", game.Do(MatchShapeTests.Next, "wait 2", "show " + Screen));
+		Assert.Contains("StampCollection [", game.Do(Harness.Next, "wait 2", "show " + Screen));
 
 		game = game.Restart();
 		game.Do("wait 4");
-		Assert.True(Harness.Find("Canvas/MainScreen/ShowCaseBtn").activeInHierarchy);
+		Assert.True(Harness.Shown("Canvas/MainScreen/ShowCaseBtn"));
 		Assert.Contains("Showcase [", game.Do("tap 110 970", "wait 1", "show Canvas/Showcase"));
 	}
 
@@ -60,7 +60,7 @@ public class RewardsTests
 		GameUIController.Instance.LevelCompleteCount = 2;
 		GameUIController.Instance.lastCompleteScreen = 2;
 		MatchShapeTests.MatchAll(game);
-		game.Do(MatchShapeTests.Next, "wait 2");
+		game.Do(Harness.Next, "wait 2");
 		string printed = game.Do(play);
 		Assert.Single(printed.Split((char)10), l => l.Contains("♪ GiftBox: GiftBoxOpen"));
 		Assert.Equal(1, Toys());

@@ -77,15 +77,9 @@ public class TraceShapeTests
 	public void TeachingModeRunsThroughTheTickedShapesOnly()
 	{
 		TraceShape.shapeNum = 1;
-		Harness game = Harness.Start();
+		Harness game = SettingsTests.OpenSettings(Harness.Start());
 		const string Pictures = "Canvas/TeachingMode/WoodenBg/TeachImages_Panel/TeachImageMaskPanel/TeachImage_Panel/ParentObject/";
-		string words = game.Do("wait 6", "send Canvas/MainScreen OnSettingsButtonPressed", "wait 2", "show Canvas/GrownUpScreen/GrownUp_Content/Txt-RandomPassword");
-		string[] digits = { "Zero", "One", "Two", "Three", "Four", "Five", "Six", "Seven", "Eight", "Nine" };
-		foreach (Match word in Regex.Matches(Regex.Match(words, "\"(.*)\"").Groups[1].Value, @"\w+"))
-		{
-			game.Do("key " + Array.IndexOf(digits, word.Value));
-		}
-		game.Do("wait 2", "send Canvas/SettingScreen OnBtnTeachModeSettings", "wait 2",
+		game.Do("send Canvas/SettingScreen OnBtnTeachModeSettings", "wait 2",
 			"toggle " + Pictures + "Picture11", "toggle " + Pictures + "Picture7",
 			"toggle Canvas/TeachingMode/WoodenBg/TeachImages_Panel/BottomPanel/Toggle_Teachingmode", "wait 1", "tap 1210 210", "wait 6");
 		Assert.Equal("Heart/Star/", PlayerPrefs.GetString("SelectedShape"));
