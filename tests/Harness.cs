@@ -3,6 +3,8 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -13,6 +15,14 @@ public class Harness
 	// Taps the Next button a finished level brings in (trace shapes has its own, further right).
 	public const string Next = "tap 1720 265";
 
+	// The game's static numbers, flags and texts as a new process has them: each start puts them back, since one test
+	// process runs many games.
+	static readonly List<(FieldInfo field, object value)> statics = typeof(MainScreen).Assembly.GetTypes()
+		.Where(t => !t.ContainsGenericParameters)
+		.SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+		.Where(f => !f.IsLiteral && !f.IsInitOnly && (f.FieldType.IsPrimitive || f.FieldType.IsEnum || f.FieldType == typeof(string)))
+		.Select(f => (f, f.GetValue(null))).ToList();
+
 	readonly StringWriter output = new StringWriter();
 	readonly Commands commands = new Commands();
 	public readonly string Persistent;
@@ -22,10 +32,15 @@ public class Harness
 		Persistent = persistent;
 	}
 
-	// A new game: a new persistent folder unless one is given (a restart), options set before the boot.
+	// A new game, as a new process: the game's statics as they start, a new persistent folder unless one is given (a
+	// restart), options set before the boot.
 	public static Harness Start(string persistent = null, Action<Harness> before = null, bool internet = true, int seed = 1,
 		int width = 1920, int height = 1080, params string[] installed)
 	{
+		foreach ((FieldInfo field, object value) in statics)
+		{
+			field.SetValue(null, value);
+		}
 		Harness game = new Harness(persistent ?? Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N")));
 		Directory.CreateDirectory(game.Persistent);
 		Host.Out = game.output;

@@ -2,7 +2,6 @@
 // window 2 to drag them into the basket; then the rules of both windows.
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using UnityEngine.UI;
 using Xunit;
 
@@ -12,11 +11,9 @@ public class LearnColorsTests
 	const string Board = Screen + "/MainPanel/MainBoard";
 	const string Title = Board + "/Top-Board/BackGround/Img-Page/Img-Title/Text-Title";
 
-	// A fresh launch with the learn-colours button tapped, waited until window 1's items are in and input is free. The
-	// window count is static in the game (it outlives a scene), so it is set back to window 1 first.
+	// A fresh launch with the learn-colours button tapped, waited until window 1's items are in and input is free.
 	static Harness Open()
 	{
-		typeof(SelectColorObj).GetField("WindowCount", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 1);
 		Harness game = Harness.Start();
 		game.Do("wait 6", "tap 1320 270", "wait 6");
 		return game;

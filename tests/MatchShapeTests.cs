@@ -10,11 +10,10 @@ public class MatchShapeTests
 	public const string Screen = "Canvas/Mode3-MatchTheShape";
 	const string Panel = Screen + "/MainPanel";
 
-	// A fresh launch (the opened-gift flag is static, as in the game's process) with the match button tapped, waited
+	// A fresh launch with the match button tapped, waited
 	// until the three shapes are in and input is free.
 	public static Harness Open(int seed = 1)
 	{
-		ConstantData.isGiftBoxPressed = false;
 		Harness game = Harness.Start(seed: seed);
 		game.Do("wait 6", "tap 1320 590", "wait 8");
 		return game;

@@ -9,13 +9,11 @@ public class MoreAppsTests
 	const string Link = "https://play.google.com/store/apps/details?id=com.lannolin.shapes.colors.toddler";
 	const string GeneralText = "Free game for kids that teaches colors and shapes through fun learning games! Download now ";
 
-	// Holds the more-apps button until the catalogue opens, then waits out the main screen's 2 s guard against a second
-	// opening (ConstantData.MoreAPPLoaded, a static that would outlive the game into the next test).
+	// Holds the more-apps button until the catalogue opens.
 	internal static Harness OpenCatalogue(Harness game)
 	{
 		game.Do("wait 4");
 		game.Tap(MoreAppBtn, 3.2f);
-		game.Do("wait 2");
 		return game;
 	}
 

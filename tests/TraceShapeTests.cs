@@ -12,10 +12,9 @@ public class TraceShapeTests
 	const string ShapeView = Screen + "/MainPanel/ShapePanel/ShapeParent";
 	const string Next = "tap 1740 265";
 
-	// A fresh launch (the shape counter is static, as in the game's process) with the trace button pressed.
+	// A fresh launch with the trace button pressed.
 	static Harness OpenTraceMode(Action<Harness> before = null)
 	{
-		TraceShape.shapeNum = 1;
 		Harness game = Harness.Start(before: before);
 		game.Do("wait 6", "tap 600 590", "wait 5");
 		return game;
@@ -76,7 +75,6 @@ public class TraceShapeTests
 	[Fact]
 	public void TeachingModeRunsThroughTheTickedShapesOnly()
 	{
-		TraceShape.shapeNum = 1;
 		Harness game = SettingsTests.OpenSettings(Harness.Start());
 		const string Pictures = "Canvas/TeachingMode/WoodenBg/TeachImages_Panel/TeachImageMaskPanel/TeachImage_Panel/ParentObject/";
 		game.Do("send Canvas/SettingScreen OnBtnTeachModeSettings", "wait 2",
