@@ -123,6 +123,7 @@ public class CreateShapes : Singleton<CreateShapes>
             if (item.name.Contains("Part"))
             {
                 NumberOfParts++;        // get count of parts from loaded traces
+                ShapePartNumber.Add(NumberOfParts);
             }
         }
         if (!IsGameLoadFirst)		// on gameload 
@@ -413,7 +414,7 @@ public class CreateShapes : Singleton<CreateShapes>
                     Transform WrongPiece = null;
                     foreach (KeyValuePair<float, Transform> item in sortedKeyValuePairs)
                     {
-                        if (item.Key < 0.95f)
+                        if (item.Key < 0.95f && WrongPiece == null)
                             WrongPiece = item.Value; // stored that shortest distance part to variable WrongPiece
                     }
                     if (WrongPiece != null && SelectedShapePiece.name != WrongPiece.name)
@@ -485,7 +486,7 @@ public class CreateShapes : Singleton<CreateShapes>
                     soundCount += 1;
                     break;
             }
-           if(soundCount>=2)
+           if(soundCount>=3)
             {
                 soundCount = 0;
             }

@@ -175,7 +175,7 @@ public class MoreApps : MonoBehaviour
 			// Fades the parent badge over 1.2s after a 1.2s delay, records the tab as seen and
 			// clears the more-apps alerts on the main screen and the settings screen.
 			ParentActiveBtn.transform.parent.transform.Find("CountImg").GetComponent<Image>().DOFade(0, 1.2f).SetDelay(1.2f).SetEase(Ease.Linear);
-			ParentActiveBtn.transform.parent.transform.Find("CountImg").GetComponentInChildren<Text>().DOFade(0, 1.1f).SetDelay(1.15f).SetEase(Ease.Linear);
+			ParentActiveBtn.transform.parent.transform.Find("CountImg").GetComponentInChildren<Text>(true).DOFade(0, 1.1f).SetDelay(1.15f).SetEase(Ease.Linear);
 			PlayerPrefs.SetInt("MoreAppParentClicked", 1);
 			MainScreen.Instance.AlertMoreApps.SetActive(false);
 

@@ -171,21 +171,21 @@ public class SelectColorObj : MonoBehaviour
                 RunningColor = GetObjectColor();
                 ColorName = Singleton<ConstantData>.Instance.ColorIs(RunningColor);
             }
-            if (WindowCount == 1)
-            {
-                PlayHintSoundMode1(RunningColor);
-                ImageHeader.GetComponent<Text>().text = "TOUCH " + ColorName.ToUpper() + " COLOR";
-            }
-            else
-            {
-                PlayHintSoundMode2(RunningColor);
-                ImageHeader.GetComponent<Text>().text = "COLLECT " + ColorName.ToUpper() + " ITEMS";
-            }
             Sprite ObjImage = Resources.Load("Textures/Mode-5/Upper Images/" + ColorObject.ToString() + "_" + RunningColor.ToString() + "_U", typeof(Sprite)) as Sprite;
             if (!LoadImagesForSelectColor.Contains(ObjImage))
             {
                 LoadImagesForSelectColor.Add(ObjImage);
             }
+        }
+        if (WindowCount == 1)
+        {
+            PlayHintSoundMode1(RunningColor);
+            ImageHeader.GetComponent<Text>().text = "TOUCH " + ColorName.ToUpper() + " COLOR";
+        }
+        else
+        {
+            PlayHintSoundMode2(RunningColor);
+            ImageHeader.GetComponent<Text>().text = "COLLECT " + ColorName.ToUpper() + " ITEMS";
         }
         StartHint = true;
 
@@ -1108,15 +1108,16 @@ public class SelectColorObj : MonoBehaviour
             {
                 if (Uppr[i] != null)
                 {
-                    Uppr[i].transform.Find("Img-Obj").GetComponent<RectTransform>().DOScale(1.2f, 0.4f).SetEase(Ease.Linear).OnComplete(() =>
+                    RectTransform ObjRect = Uppr[i].transform.Find("Img-Obj").GetComponent<RectTransform>();
+                    ObjRect.DOScale(1.2f, 0.4f).SetEase(Ease.Linear).OnComplete(() =>
                     {
-                        Uppr[i].transform.Find("Img-Obj").GetComponent<RectTransform>().DOAnchorPosY(25f, 0.4f, false).SetEase(Ease.Linear);
+                        ObjRect.DOScale(1f, 0.4f).SetDelay(0.05f).SetEase(Ease.Linear).OnStart(() =>
+                        {
+                            ObjRect.DOAnchorPosY(0f, 0.4f, false).SetEase(Ease.Linear);
+                        });
                     }).OnStart(() =>
                     {
-                        Uppr[i].transform.Find("Img-Obj").GetComponent<RectTransform>().DOScale(1f, 0.4f).SetDelay(0.05f).SetEase(Ease.Linear).OnStart(() =>
-                        {
-                            Uppr[i].transform.Find("Img-Obj").GetComponent<RectTransform>().DOAnchorPosY(0f, 0.4f, false).SetEase(Ease.Linear);
-                        });
+                        ObjRect.DOAnchorPosY(25f, 0.4f, false).SetEase(Ease.Linear);
                     });
 
                     yield return new WaitForSeconds(0.5f);

@@ -73,6 +73,26 @@ public class MakeShapeTests
 		Assert.Equal(pieces, Pieces());
 	}
 
+	[Fact]
+	public void APieceBetweenTwoOtherSlotsFlashesTheNearerOne()
+	{
+		Harness game = Open(3);
+		// The piece rides 0.2 units over the finger and the outline grows under a held piece: there, the piece is 5 px
+		// nearer TrianglePart1's slot than TrianglePart2's, both within reach.
+		game.Do("drag " + Pieces()["TrianglePart3"] + " 977 431", "wait 0.2");
+		Assert.True(Harness.Find(Shapes + "/Triangle/Triangle_Bg/TrianglePart1/MaskImg").GetComponent<Image>().enabled);
+		Assert.False(Harness.Find(Shapes + "/Triangle/Triangle_Bg/TrianglePart2/MaskImg").GetComponent<Image>().enabled);
+	}
+
+	[Fact]
+	public void ThePraiseForEverySecondPieceTakesTurnsNicePerfectSuperb()
+	{
+		Harness game = Open(11);
+		string printed = Build(game) + game.Do(Harness.Next, "wait 6", Harness.Next, "wait 8") + Build(game);
+		Assert.Equal(new[] { "NiceVoice", "PerfectVoice", "SuperbVoice", "NiceVoice" },
+			printed.Split((char)10).Where(l => l.StartsWith("♪ Mode2-CreateShape: ") && l.EndsWith("Voice")).Select(l => l.Split(' ').Last()));
+	}
+
 	[Theory]
 	[InlineData(-60, true)]
 	[InlineData(-150, false)]
