@@ -72,7 +72,7 @@ public class LearnColorsTests
 		printed = game.Do("wait 12", Harness.Next, "wait 6", "show " + Screen);
 		Assert.Contains("♪ LearnColorSounds: ColorSound", printed);
 		Assert.Contains("CollectSticker [", printed);
-		game.Do("send " + Screen + " OnNext", "wait 8");
+		game.Do("wait 4", Harness.Next, "wait 8");
 		Assert.StartsWith("TOUCH ", Harness.Find(Title).GetComponent<Text>().text);
 		Assert.Equal(4, Items("FirstBoard").Count);
 	}

@@ -1,18 +1,18 @@
 // Job 16 (rewards) played through match the shape from the start, and the reward rules: the order, one reward a level,
-// the gift adding one toy.
+// the gift adding one toy, the sticker and the stamp saved.
 using System.Linq;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 public class RewardsTests
 {
 	const string Screen = MatchShapeTests.Screen;
-	const string Send = "send " + Screen + " OnNext";
 
 	static int Toys() => GameDataManager.Instance.xDocToys.Element("ToyData").Elements("Toy").Count();
 
 	[Fact]
-	public void FinishedLevelsBringGoodJobStickerGiftAndStampAndTheToyShowsInTheShowcaseAfterARestart()
+	public void FinishedLevelsBringGoodJobStickerGiftAndStampAndWhatWasWonShowsInTheShowcaseAfterARestart()
 	{
 		Harness game = MatchShapeTests.Open();
 		MatchShapeTests.MatchAll(game);
@@ -21,7 +21,9 @@ public class RewardsTests
 
 		MatchShapeTests.MatchAll(game);
 		Assert.Contains("CollectSticker [", game.Do(Harness.Next, "wait 2", "show " + Screen));
-		game.Do(Send, "wait 8");
+		string sticker = Harness.Find(Screen + "/CollectSticker/Img-StickerBoard/Img-Sticker").GetComponent<Image>().sprite.name;
+		Assert.Contains("NextButton [1610,155,", game.Do("wait 4", "show " + Screen + "/GamePlayClose"));
+		game.Do(Harness.Next, "wait 8");
 
 		MatchShapeTests.MatchAll(game);
 		Assert.Contains("gift_box_anim_rect [710,210,500,500]", game.Do(Harness.Next, "wait 2", "show " + Screen));
@@ -31,11 +33,20 @@ public class RewardsTests
 
 		MatchShapeTests.MatchAll(game);
 		Assert.Contains("StampCollection [", game.Do(Harness.Next, "wait 2", "show " + Screen));
+		string stamp = Harness.Find(Screen + "/StampCollection/Img-StampBoard/Img-Stamp").GetComponent<Image>().sprite.name;
+		game.Do("wait 4", Harness.Next, "wait 8");
+		Assert.False(Harness.Shown(Screen + "/StampCollection"));
+		Assert.Equal(3, MatchShapeTests.Shapes().Count);
 
 		game = game.Restart();
 		game.Do("wait 4");
 		Assert.True(Harness.Shown("Canvas/MainScreen/ShowCaseBtn"));
-		Assert.Contains("Showcase [", game.Do("tap 110 970", "wait 1", "show Canvas/Showcase"));
+		string shown = game.Do("tap 110 970", "wait 1", "show Canvas/Showcase");
+		Assert.Contains("Toy [", shown);
+		Assert.Contains("Sticker [", shown);
+		Assert.Contains("sprite=" + sticker, shown);
+		Assert.Contains("Stamp [", shown);
+		Assert.Contains("sprite=" + stamp, shown);
 	}
 
 	[Fact]

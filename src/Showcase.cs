@@ -1,0 +1,26 @@
+/*
+ * Shows the saved collections on the showcase screen: one image under Showcase_Content/Items for
+ * each toy, sticker and stamp won, its sprite loaded by the saved name.
+ */
+using UnityEngine;
+using UnityEngine.UI;
+using System.Xml.Linq;
+
+public class Showcase : MonoBehaviour
+{
+	void Start ()
+	{
+		ShowItems (Singleton<GameDataManager>.Instance.xDocToys.Element ("ToyData"), "Toys");
+		ShowItems (Singleton<GameDataManager>.Instance.xDocStickers.Element ("StickerData"), "Stickers");
+		ShowItems (Singleton<GameDataManager>.Instance.xdocStamp.Element ("StampCollection"), "Stamps");
+	}
+
+	void ShowItems (XElement Collection, string Folder)
+	{
+		foreach (XElement Item in Collection.Elements ()) {
+			Image ItemImg = new GameObject (Item.Name.LocalName).AddComponent<Image> ();
+			ItemImg.transform.SetParent (transform.Find ("Showcase_Content/Items"), false);
+			ItemImg.sprite = Resources.Load ("Textures/" + Folder + "/" + Item.Attribute ("name").Value, typeof(Sprite)) as Sprite;
+		}
+	}
+}
