@@ -195,9 +195,13 @@ public static class Scenes
 		GameObject holder = Ui("MoreAppsHolder", screen, 850, 250, 150, 150, typeof(Canvas), typeof(GraphicRaycaster), typeof(Animator));
 		holder.GetComponent<Canvas>().sortingOrder = 2;
 		GameObject moreApps = Ui("MoreAppBtn", holder, 0, 0, 150, 150, typeof(Image));
-		PointerTrigger trigger = Add<PointerTrigger>(moreApps);
-		Wire(trigger.PointerDown, screen, "OnMoreAppBtnPointerDown", null);
-		Wire(trigger.PointerUp, screen, "OnMoreAppBtnPointerUp", null);
+		EventTrigger trigger = Add<EventTrigger>(moreApps);
+		foreach ((EventTriggerType id, string method) in new[] { (EventTriggerType.PointerDown, "OnMoreAppBtnPointerDown"), (EventTriggerType.PointerUp, "OnMoreAppBtnPointerUp") })
+		{
+			EventTrigger.Entry entry = new EventTrigger.Entry { eventID = id };
+			Wire(entry.callback, screen, method, null);
+			trigger.triggers.Add(entry);
+		}
 		main.Loading1 = Inactive(Ui("Loading1", moreApps, 0, 0, 150, 150, typeof(Image)));
 		main.Loading2 = Inactive(Ui("Loading2", moreApps, 0, 0, 150, 150, typeof(Image)));
 		main.Loading2.GetComponent<Image>().fillAmount = 0;

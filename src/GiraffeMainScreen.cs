@@ -46,7 +46,7 @@ public class GiraffeMainScreen : MonoBehaviour {
 
     void GiraffeSkeletonAnimation_state_Event(Spine.AnimationState state, int trackIndex, Spine.Event e)
     {
-        if (e.Data.Name == "Blue_In")
+        if (e.Data.name == "Blue_In")
         {
             StartCoroutine("PlayPaintMixSound");
             Transform t = ParticleSpawner.ParticlePool.Spawn("colour_drop_splash_blue");
@@ -55,7 +55,7 @@ public class GiraffeMainScreen : MonoBehaviour {
             t.GetComponent<RectTransform>().localScale = Vector3.one;
 
         }
-        else if (e.Data.Name == "Blue_Out")
+        else if (e.Data.name == "Blue_Out")
         {
             StartCoroutine(MainScreen.Instance.PlayClip(PaintBrushInOutSound, 0));
             Transform t = ParticleSpawner.ParticlePool.Spawn("drops_blue");
@@ -63,7 +63,7 @@ public class GiraffeMainScreen : MonoBehaviour {
             t.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(3f, 0f, -10f);
             t.GetComponent<RectTransform>().localScale = Vector3.one;
         }
-        else if (e.Data.Name == "Pink_In")
+        else if (e.Data.name == "Pink_In")
         {
             StartCoroutine("PlayPaintMixSound");
             Transform t = ParticleSpawner.ParticlePool.Spawn("colour_drop_splash_pink");
@@ -71,7 +71,7 @@ public class GiraffeMainScreen : MonoBehaviour {
             t.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(3f, 20f, -10f);
             t.GetComponent<RectTransform>().localScale = Vector3.one;
         }
-        else if (e.Data.Name == "Pink_Out")
+        else if (e.Data.name == "Pink_Out")
         {
             StartCoroutine(MainScreen.Instance.PlayClip(PaintBrushInOutSound, 0));
             Transform t = ParticleSpawner.ParticlePool.Spawn("drops_pink");
@@ -79,14 +79,14 @@ public class GiraffeMainScreen : MonoBehaviour {
             t.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(3f, 0f, -10f);
             t.GetComponent<RectTransform>().localScale = Vector3.one;
         }
-        else if (e.Data.Name == "Pink_Splash")
+        else if (e.Data.name == "Pink_Splash")
         {
             Transform t = ParticleSpawner.ParticlePool.Spawn("tail_splash_drops");
             t.SetParent(BoardParticleParent.transform);
             t.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(15f,  15f, -10f);
             t.GetComponent<RectTransform>().localScale = Vector3.one;
         }
-        else if (e.Data.Name == "Green_Start")
+        else if (e.Data.name == "Green_Start")
         {
             if(AnimationNum == 4)
             {
@@ -97,7 +97,7 @@ public class GiraffeMainScreen : MonoBehaviour {
             GreenStart.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(0f,0f, -10f);
             GreenStart.GetComponent<RectTransform>().localScale = Vector3.one;
         }
-        else if (e.Data.Name == "Orange_Start")
+        else if (e.Data.name == "Orange_Start")
         {
             if (AnimationNum == 2)
             {
@@ -113,7 +113,7 @@ public class GiraffeMainScreen : MonoBehaviour {
             OrangeStart.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(0f, 0f, -10f);
             OrangeStart.GetComponent<RectTransform>().localScale = Vector3.one;
         }
-        else if (e.Data.Name == "Blue_Start")
+        else if (e.Data.name == "Blue_Start")
         {
             if (AnimationNum == 1)
             {
@@ -124,7 +124,7 @@ public class GiraffeMainScreen : MonoBehaviour {
             BlueStart.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(0f, 0f, -10f);
             BlueStart.GetComponent<RectTransform>().localScale = Vector3.one;
         }
-        else if (e.Data.Name == "Pink_Start")
+        else if (e.Data.name == "Pink_Start")
         {
             if(AnimationNum == 1)
             {
@@ -148,7 +148,7 @@ public class GiraffeMainScreen : MonoBehaviour {
             PinkStart.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(0f, 0f, -10f);
             PinkStart.GetComponent<RectTransform>().localScale = Vector3.one;
         }
-        else if (e.Data.Name == "Yellow_Start")
+        else if (e.Data.name == "Yellow_Start")
         {
             StartCoroutine(DestroyParticles(2f));
             YellowStart = ParticleSpawner.ParticlePool.Spawn("colour_yellow_drops");

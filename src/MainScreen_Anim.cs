@@ -132,7 +132,7 @@ public class MainScreen_Anim : MonoBehaviour {
 
 	void Crain_Anim_state_Event (Spine.AnimationState state, int trackIndex, Spine.Event e)
 	{
-		if (e.Data.Name == "Object_Put") {
+		if (e.Data.name == "Object_Put") {
 			Count_Homepart = currentPickedPart;
 			CrainePart[Count_Homepart].SetActive (false);
 			HomePart[Count_Homepart].SetActive (true);

@@ -63,7 +63,7 @@ public class RabbitStickerAndGift : MonoBehaviour
     {
         // Two confetti prefabs are spawned and mirrored at x ±95, y 120 under this transform.
         // Scale is reset to one after SetParent, because that call keeps world scale by default.
-        if (e.Data.Name == "Confetti_Start")
+        if (e.Data.name == "Confetti_Start")
         {
             GameObject confitte1 = (GameObject)Instantiate(Resources.Load("Prefabs/RabbitSpine/rabbit_throw_confetti"));
             confitte1.transform.SetParent(transform);

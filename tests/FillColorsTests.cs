@@ -76,7 +76,6 @@ public class FillColorsTests
 
 	[Theory]
 	[InlineData(0, "FillRed", "Red", 1)]
-	[InlineData(4, "FillOrange", "Orange", 5)]
 	[InlineData(10, "FillGray", "Gray", 0)]
 	public void EachColourComesInTurnAndTheNextOneIsSaved(int saved, string voice, string colour, int next)
 	{

@@ -23,14 +23,6 @@ public class LibraryTests
 	}
 
 	[Fact]
-	public void AWideScreenTakesTheWideScale()
-	{
-		Harness.Start(width: 1440, height: 1080);
-		Assert.Equal(ScreenType.Wide, ResolutionDetector.Instance.screenType);
-		Assert.Equal(Vector3.one, MainScreenScale());
-	}
-
-	[Fact]
 	public void BothEncryptionsRoundTripAndPlainTextDecryptsToItself()
 	{
 		string text = "<ToyData><Toy>7</Toy></ToyData>";

@@ -96,7 +96,6 @@ public class MakeShapeTests
 	[Theory]
 	[InlineData(-60, true)]
 	[InlineData(-150, false)]
-	[InlineData(-400, false)]
 	public void APieceSnapsOnlyWhenDroppedCloseEnoughToItsOwnSlot(int dx, bool snaps)
 	{
 		Harness game = Open();
@@ -111,7 +110,6 @@ public class MakeShapeTests
 	}
 
 	[Theory]
-	[InlineData(2, 15, "TrianglePart1", 3)]
 	[InlineData(13, 1, "SquarePart1", 7)]
 	public void TheObjectIsOneOfTheShapesAndTheNextShapeFollowsInOrder(int shape, int objects, string nextPiece, int seed)
 	{

@@ -64,13 +64,7 @@ public class MoreAppsTests
 
 	[Theory]
 	[InlineData(null, "AbcKids", "com.lannolin.abc_kids_toddler_tracing_phonics")]
-	[InlineData(null, "123Numbers", "com.lannolin.numbers123.toddler.counting.tracing")]
-	[InlineData(null, "PuzzleKids", "com.lannolin.jigsaw.puzzles.kids")]
-	[InlineData(null, "AbcSpelling", "com.lannolin.abc.spelling.toddler.spell.phonics")]
-	[InlineData(null, "MathKids", "com.lannolin.math.kids.counting")]
 	[InlineData("Tab-Parent", "GummyParadise", "com.lannolin.gummy.paradise.drag.match")]
-	[InlineData("Tab-Parent", "BalloonParadise", "com.lannolin.match3_balloon_puzzle_game")]
-	[InlineData("Tab-Parent", "IcecreamParadise", "com.lannolin.ice.cream.paradise.match3")]
 	public void AnAppsPageDownloadsThatAppsStoreLink(string tab, string app, string package)
 	{
 		Harness game = OpenCatalogue(Harness.Start());

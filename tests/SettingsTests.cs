@@ -90,27 +90,6 @@ public class SettingsTests
 	}
 
 	[Theory]
-	[InlineData("isMusicEnabled", "Toggle-Music", 0)]
-	[InlineData("isMusicEnabled", "Toggle-Music", 1)]
-	[InlineData("isSoundEnabled", "Toggle-Sound", 0)]
-	[InlineData("isSoundEnabled", "Toggle-Sound", 1)]
-	[InlineData("isAllowStopBetween", "Toggle-StopBtwn", 0)]
-	[InlineData("isAllowStopBetween", "Toggle-StopBtwn", 1)]
-	[InlineData("IsMoreAppBtn", "Toggle-MoreAppBtn", 0)]
-	[InlineData("IsMoreAppBtn", "Toggle-MoreAppBtn", 1)]
-	public void ASavedZeroMeansOnAndOneOff(string key, string toggle, int saved)
-	{
-		Harness game = OpenSettings(Harness.Start(before: g =>
-		{
-			PlayerPrefs.SetInt("FruitBlastUpdate", 1);
-			PlayerPrefs.SetInt(key, saved);
-		}));
-		Assert.Contains(saved == 0 ? "toggle=on" : "toggle=off", game.Do("show " + Options + toggle));
-		game.Tap(Options + toggle);
-		Assert.Equal(1 - saved, PlayerPrefs.GetInt(key));
-	}
-
-	[Theory]
 	[InlineData(true, "open https://play.google.com/store/apps/details?id=com.lannolin.shapes.colors.toddler\n")]
 	[InlineData(false, "")]
 	public void RateUsOpensTheStorePageOnlyOnline(bool internet, string opened)

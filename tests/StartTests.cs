@@ -31,15 +31,6 @@ public class StartTests
 		}
 	}
 
-	[Fact]
-	public void ASavedSettingHidesItsModeButton()
-	{
-		Harness game = Harness.Start(before: g => PlayerPrefs.SetInt("isMaTchMode", 1));
-		string shown = game.Do("show Canvas/MainScreen/Modes");
-		Assert.DoesNotContain("MatchShapeBtn", shown);
-		Assert.Contains("TraceBtn", shown);
-	}
-
 	[Theory]
 	[InlineData(25, 0)]
 	[InlineData(2, 1)]

@@ -14,11 +14,11 @@ namespace Spine
 
 	public class EventData
 	{
-		public string Name { get; }
+		public readonly string name;
 
 		public EventData(string name)
 		{
-			Name = name;
+			this.name = name;
 		}
 	}
 

@@ -1,4 +1,5 @@
-// Stand-in for Unity's Resources, written for this project: views (.prefab), data assets (.asset), text, and blank art placeholders.
+// Stand-in for Unity's Resources, written for this project: views (.prefab), data assets (.asset), text (null when missing),
+// and blank placeholders for missing art and effect prefabs.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -33,6 +34,8 @@ namespace UnityEngine
 			foreach (string ext in new[] { ".xml", ".txt" })
 				if ((any || type == typeof(TextAsset)) && File(path, ext) is string text)
 					return new TextAsset(System.IO.File.ReadAllText(text)) { name = last };
+			if (type == typeof(TextAsset) || typeof(ScriptableObject).IsAssignableFrom(type))
+				return null;
 			return Blank(any ? typeof(GameObject) : type, last);
 		}
 
@@ -62,10 +65,6 @@ namespace UnityEngine
 			}
 			else if (type == typeof(Texture) || type == typeof(Texture2D))
 				blank = new Texture2D(4, 4, TextureFormat.RGBA32, true);
-			else if (type == typeof(TextAsset))
-				blank = new TextAsset("");
-			else if (typeof(ScriptableObject).IsAssignableFrom(type))
-				blank = ScriptableObject.CreateInstance(type);
 			else if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
 			{
 				Engine.Building++;

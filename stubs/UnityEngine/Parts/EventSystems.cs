@@ -1,7 +1,9 @@
 // Stand-in for Unity's UnityEngine.EventSystems, written for this project: each frame the EventSystem reads the touch (or mouse),
-// hits the UI graphics under it by their rects and sends pointer events the way Unity's StandaloneInputModule does.
+// hits the UI graphics under it by their rects and sends pointer events the way Unity's StandaloneInputModule does; an
+// EventTrigger calls the entries wired for pointer down and up.
 using System;
 using System.Collections.Generic;
+using UnityEngine.Events;
 using UnityEngine.UI;
 
 namespace UnityEngine.EventSystems
@@ -279,5 +281,31 @@ namespace UnityEngine.EventSystems
 			Execute(target, e, f);
 			return target;
 		}
+	}
+
+	public enum EventTriggerType { PointerDown = 2, PointerUp = 3 }
+
+	public class EventTrigger : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
+	{
+		public class TriggerEvent : UnityEvent<BaseEventData> { }
+
+		public class Entry
+		{
+			public EventTriggerType eventID;
+			public TriggerEvent callback = new TriggerEvent();
+		}
+
+		public List<Entry> triggers = new List<Entry>();
+
+		void Execute(EventTriggerType id, BaseEventData eventData)
+		{
+			foreach (Entry entry in triggers)
+				if (entry.eventID == id)
+					entry.callback.Invoke(eventData);
+		}
+
+		public virtual void OnPointerDown(PointerEventData eventData) { Execute(EventTriggerType.PointerDown, eventData); }
+
+		public virtual void OnPointerUp(PointerEventData eventData) { Execute(EventTriggerType.PointerUp, eventData); }
 	}
 }
