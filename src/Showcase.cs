@@ -8,8 +8,11 @@ using System.Xml.Linq;
 
 public class Showcase : MonoBehaviour
 {
+	Transform Items;
+
 	void Start ()
 	{
+		Items = transform.Find ("Showcase_Content/Items");
 		ShowItems (Singleton<GameDataManager>.Instance.xDocToys.Element ("ToyData"), "Toys");
 		ShowItems (Singleton<GameDataManager>.Instance.xDocStickers.Element ("StickerData"), "Stickers");
 		ShowItems (Singleton<GameDataManager>.Instance.xdocStamp.Element ("StampCollection"), "Stamps");
@@ -19,7 +22,7 @@ public class Showcase : MonoBehaviour
 	{
 		foreach (XElement Item in Collection.Elements ()) {
 			Image ItemImg = new GameObject (Item.Name.LocalName).AddComponent<Image> ();
-			ItemImg.transform.SetParent (transform.Find ("Showcase_Content/Items"), false);
+			ItemImg.transform.SetParent (Items, false);
 			ItemImg.sprite = Resources.Load ("Textures/" + Folder + "/" + Item.Attribute ("name").Value, typeof(Sprite)) as Sprite;
 		}
 	}
