@@ -352,6 +352,7 @@ public class CreatPairDemo : MonoBehaviour, IPointerDownHandler, IPointerUpHandl
 		}
 
 		if (!IsGameLoadFirst) {
+			IsGameLoadFirst = true;
 			yield return new WaitForSeconds (2.2f);
 			StartCoroutine (PlayClip(CreatePairSounds.instance.MatchColor));
 			StartCoroutine(GamePlay_Lion.Instance.ShowingAlphabats (0f));
@@ -404,9 +405,10 @@ public class CreatPairDemo : MonoBehaviour, IPointerDownHandler, IPointerUpHandl
 			if (data.pointerCurrentRaycast.gameObject != null) {
 				CloseHandle.GetComponent<GraphicRaycaster>().enabled=false;
 				GamePlay_Lion.Instance.userIntract = true;
-				if (IsInvoking ("LionMotivation"))
+				if (IsInvoking ("LionMotivation")) {
 					CancelInvoke ("LionMotivation");				
-				InvokeRepeating ("LionMotivation", 13f, 14f);
+					InvokeRepeating ("LionMotivation", 13f, 14f);
+				}
 				Sprite SpriteName = GetSpriteName (data.pointerCurrentRaycast.gameObject);
 					if (!MatchSprite.Contains (SpriteName)) {
 					CloseHandle.GetComponent<GraphicRaycaster>().enabled=false;

@@ -493,7 +493,7 @@ public class CreateShapes : Singleton<CreateShapes>
         }
         if (MatchedCount == NumberOfParts)
         {
-            StartCoroutine(OnCompletion());
+            StartCoroutine("OnCompletion");
         }
         if(NumberOfParts!=MatchedCount)
         GamePlay_Lion.Instance.MotivateAnimation(MatchedCount);

@@ -6,6 +6,7 @@
  * with the Save methods.
  */
 using System;
+using System.Globalization;
 using UnityEngine;
 
 using System.Xml.Linq;
@@ -44,8 +45,8 @@ public class GameDataManager : Singleton<GameDataManager> {
     void CheckForWeek()
     {
         System.DateTime currentDateTime = GetCurrentDateTime();
-        string lastOpenedDateString = PlayerPrefs.GetString("LastOpenedDay", currentDateTime.ToString());
-        System.DateTime lastOpenedDateTime = System.Convert.ToDateTime(lastOpenedDateString);
+        string lastOpenedDateString = PlayerPrefs.GetString("LastOpenedDay", currentDateTime.ToString(CultureInfo.InvariantCulture));
+        System.DateTime lastOpenedDateTime = System.Convert.ToDateTime(lastOpenedDateString, CultureInfo.InvariantCulture);
 
         Debug.LogError("PLAYERDATA  lastOpenedDateString :: " + lastOpenedDateString);
 
@@ -67,7 +68,7 @@ public class GameDataManager : Singleton<GameDataManager> {
 
         }
 
-        PlayerPrefs.SetString("LastOpenedDay", currentDateTime.ToString());
+        PlayerPrefs.SetString("LastOpenedDay", currentDateTime.ToString(CultureInfo.InvariantCulture));
     }
 
     void ResetPlayerPrefs(bool isReset)
@@ -88,8 +89,8 @@ public class GameDataManager : Singleton<GameDataManager> {
         System.DateTime currentDateTime = GetCurrentDateTime();
         // With no saved value the default is now, so a first launch counts 0 hours and only copies
         // files that are missing.
-        string lastOpenedDateString = PlayerPrefs.GetString("LastOpenedDate", currentDateTime.ToString());
-        System.DateTime lastOpenedDateTime = System.Convert.ToDateTime(lastOpenedDateString);
+        string lastOpenedDateString = PlayerPrefs.GetString("LastOpenedDate", currentDateTime.ToString(CultureInfo.InvariantCulture));
+        System.DateTime lastOpenedDateTime = System.Convert.ToDateTime(lastOpenedDateString, CultureInfo.InvariantCulture);
 
         // The cast truncates: a last open 23.9 hours ago gives 23, so there is no reset with the
         // default 24, while 30 hours ago gives 30 and all three files are overwritten from
@@ -103,7 +104,7 @@ public class GameDataManager : Singleton<GameDataManager> {
         CreateDataXML("DataFiles", "StickerCollection", isReset);
         CreateDataXML("DataFiles", "StampData", isReset);
         
-        PlayerPrefs.SetString("LastOpenedDate", currentDateTime.ToString());
+        PlayerPrefs.SetString("LastOpenedDate", currentDateTime.ToString(CultureInfo.InvariantCulture));
  
     }
  
@@ -146,7 +147,7 @@ public class GameDataManager : Singleton<GameDataManager> {
         System.DateTime currentDateTime = GetCurrentDateTime();
         // Because the time is also saved here, elapsed hours are counted from the last close or
         // open, not from the last reset.
-        PlayerPrefs.SetString("LastOpenedDate", currentDateTime.ToString());
+        PlayerPrefs.SetString("LastOpenedDate", currentDateTime.ToString(CultureInfo.InvariantCulture));
     }
 
     System.DateTime GetCurrentDateTime()

@@ -31,7 +31,7 @@ public class GamePlay_Lion : MonoBehaviour
     public bool userIntract;
 
 
-    float AspectRatio = (float)Screen.width / (float)Screen.height;
+    float AspectRatio;
 
     public GameObject LionShadow;
 
@@ -43,6 +43,7 @@ public class GamePlay_Lion : MonoBehaviour
 
     void Awake()
     {
+        AspectRatio = (float)Screen.width / (float)Screen.height;
         if (Instance == null) {
             Instance = this;
         }

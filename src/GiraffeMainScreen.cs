@@ -39,7 +39,7 @@ public class GiraffeMainScreen : MonoBehaviour {
     GiraffeSkeleton.state.Event += GiraffeSkeletonAnimation_state_Event;
     }
 
-    void Disable()
+    void OnDisable()
     {
         AnimationNum = 0;
     }
@@ -272,7 +272,7 @@ public class GiraffeMainScreen : MonoBehaviour {
         }
 
         Transform t = ParticleSpawner.ParticlePool.Spawn("drops_"+ color);
-        t.SetParent(Bowl1.transform);
+        t.SetParent(color == "blue" ? Bowl2.transform : Bowl1.transform);
         t.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(0f, 0f, -10f);
         t.GetComponent<RectTransform>().localScale = Vector3.one;
     }

@@ -26,6 +26,7 @@ public class GrownUpScreen : MonoBehaviour
 	{
 		btn_DeleteEnterDigit.gameObject.SetActive(false);
 		IsEnterDIgit = 0;
+		CountWord = 0;
 		DisplayPassword.text = string.Empty;
 		PasswordToMatch = string.Empty;
 		GenerateRandomPassword();

@@ -23,7 +23,7 @@ public class LocaleText_uGUI : MonoBehaviour
         LocaleManager.OnLocaleChangedEvent += OnLocaleChanged;
         // With no identifier set, it asks LocaleManager for one that matches the label's current
         // text.
-        if (txtID == string.Empty)
+        if (txtID == string.Empty && LocaleManager.Instance != null)
         {
             txtID = LocaleManager.Instance.GetIDFromText(thisText.text);
         }

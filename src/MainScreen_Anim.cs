@@ -70,6 +70,8 @@ public class MainScreen_Anim : MonoBehaviour {
 		foreach (GameObject item in HomePart) {
 			item.SetActive (false);
 		}
+		if (Lion_Anim == null)	// not started yet
+			return;
 		Lion_Anim.state.ClearTracks ();
 		Lion_Anim.state.SetAnimation (0, "M_M_Idle", false);
 		Crain_Anim.state.ClearTracks ();

@@ -381,7 +381,7 @@ public class MatchTheShape : MonoBehaviour
                         {
                             NearUpperObj = false;
                             AfraidAnimation();
-                            TargetObjectPosition.transform.DOMove(new Vector3(0f, 0f, 0f), 0.2f).SetEase(Ease.Linear).OnComplete(delegate ()
+                            TargetObjectPosition.transform.DOLocalMove(new Vector3(0f, 0f, 0f), 0.2f).SetEase(Ease.Linear).OnComplete(delegate ()
                             {
                                 TargetObjectPosition.transform.Find("Img-ObjParent").GetComponent<Animator>().SetTrigger("Sad");
                                 TargetObjectPosition.transform.Find("Img-ObjParent/AnimaSmiley/Expression_Animation").GetComponent<Animator>().SetTrigger("Sad");

@@ -1,7 +1,7 @@
 /*
  * Keeps a music toggle in step with AudioManager. Start copies the current music state, and user
- * changes are forwarded with a 0.5s input lock. The status event is subscribed on enable and
- * removed on disable.
+ * changes are forwarded with a 0.5s input lock. The status event and the toggle's listener are
+ * added on enable and removed on disable.
  */
 using UnityEngine;
 using UnityEngine.UI;
@@ -29,6 +29,7 @@ public class MusicToggle : MonoBehaviour
 	void OnDisable()
 	{
 		AudioManager.Instance.OnMusicStatusChangedEvent -= OnMusicStatusChanged;
+		toggleMusic.onValueChanged.RemoveAllListeners();
 	}
 	void initMusicStatus()
 	{

@@ -16,7 +16,7 @@ public class RabbitBottomGamePlay : MonoBehaviour
 
     public static int CountForJumpAndBoard = 0;
 
-    public float AspectRatio = (float)Screen.width / (float)Screen.height;
+    public float AspectRatio;
 
     public static int countForCreateColorPair = 0;
     public static int CountCreatepair = 0;
@@ -32,10 +32,11 @@ public class RabbitBottomGamePlay : MonoBehaviour
     private Vector3 scaleOfSpineObj;
     public AudioClip FlyjumpSound;
     public AudioClip FlyHappySound;
-    public static float aspectRatio = (float)Screen.width / (float)Screen.height;
+    public static float aspectRatio;
 
     void Awake()
     {
+        AspectRatio = aspectRatio = (float)Screen.width / (float)Screen.height;
         if (instance == null)
             instance = this;
     }

@@ -6,10 +6,10 @@ using Spine.Unity;
 public class RabbitMoving : MonoBehaviour
 {
     public static RabbitMoving instance;
-    public static float aspectRatio = (float)Screen.width / (float)Screen.height;
+    public static float aspectRatio;
 
     private SkeletonAnimation RabbitSkelaton;
-    public float AspectRatio = (float)Screen.width / (float)Screen.height;
+    public float AspectRatio;
 
     private int rabbitdance;
     private bool isLastLetter;
@@ -25,6 +25,7 @@ public class RabbitMoving : MonoBehaviour
     public AudioClip wellDoneSound;
     void Awake()
     {
+        AspectRatio = aspectRatio = (float)Screen.width / (float)Screen.height;
         if (instance == null)
             instance = this;
     }

@@ -20,11 +20,10 @@ public class RabbitStickerAndGift : MonoBehaviour
 
     public GameObject Rabbit;
     /// <summary>
-    /// Width over height, read when the component is created: 2048×1536 gives 1.33, below 1.5, so
-    /// scale 0.33, while 1920×1080 gives 1.78, so scale 0.35. Being public, a serialized value can
-    /// replace it.
+    /// Width over height, read in Awake: 2048×1536 gives 1.33, below 1.5, so scale 0.33, while
+    /// 1920×1080 gives 1.78, so scale 0.35. A serialized value is replaced by the device's.
     /// </summary>
-    public float AspectRatio = (float)Screen.width / Screen.height;
+    public float AspectRatio;
     public string animationState = "Normal";
 
     /// <summary>
@@ -33,8 +32,8 @@ public class RabbitStickerAndGift : MonoBehaviour
     /// </summary>
     private int skateCount;
     /// <summary>
-    /// Set once both kicks finish and never reset in this class, so the confetti branch runs at
-    /// most once per component.
+    /// Set once both kicks finish and cleared when RabbitWithSketing starts, so the confetti branch
+    /// runs once per gift.
     /// </summary>
     private bool CompletePath;
 
@@ -45,6 +44,7 @@ public class RabbitStickerAndGift : MonoBehaviour
 
     private void Awake()
     {
+        AspectRatio = (float)Screen.width / Screen.height;
         // The first instance is kept; later ones leave instance unchanged and stay active.
         if (instance == null)
         {
@@ -187,6 +187,7 @@ public class RabbitStickerAndGift : MonoBehaviour
     public IEnumerator RabbitWithSketing()
     {
         animationState = "Gift";
+        CompletePath = false;
         Rabbit.SetActive(false);
         yield return new WaitForSeconds(.5f);
 

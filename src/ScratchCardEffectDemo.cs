@@ -9,6 +9,7 @@ public class ScratchCardEffectDemo : MonoBehaviour, IPointerClickHandler, IDragH
 {
     public static ScratchCardEffectDemo instance = null;
     public Image img;
+    Sprite DuplicatedSprite;
     public Texture2D brushImage;
 
     GameObject Brush;
@@ -20,7 +21,7 @@ public class ScratchCardEffectDemo : MonoBehaviour, IPointerClickHandler, IDragH
     GameObject slider, HandObj, BlackBackground;
     Image Erase;
     Transform Firework, Conffitee_Blast, Conffitee, HelpObject;
-    private float AspectRatio = (float)Screen.width / (float)Screen.height;
+    private float AspectRatio;
     private int targetFingerId = -1, FingerID = -1;
     private static int CompletionCount;
     int TotalPixels, GetAlphaZeroPixels, LionMotivationCount;
@@ -43,6 +44,7 @@ public class ScratchCardEffectDemo : MonoBehaviour, IPointerClickHandler, IDragH
 
     void Awake()
     {
+        AspectRatio = (float)Screen.width / (float)Screen.height;
         if (instance == null)
         {  
             instance = this;
@@ -1203,8 +1205,14 @@ public class ScratchCardEffectDemo : MonoBehaviour, IPointerClickHandler, IDragH
 
     Sprite ConvertToSprite(Texture2D tex)
     {
+        if (DuplicatedSprite != null)   // the last round's copy is no longer shown
+        {
+            Destroy(DuplicatedSprite.texture);
+            Destroy(DuplicatedSprite);
+        }
         Rect rec = new Rect(0, 0, tex.width, tex.height);
-        return Sprite.Create(tex, rec, new Vector2(0, 0), 100);
+        DuplicatedSprite = Sprite.Create(tex, rec, new Vector2(0, 0), 100);
+        return DuplicatedSprite;
     }
 
     public void OnDrag(PointerEventData eventData)

@@ -577,7 +577,7 @@ public class SelectColorObj : MonoBehaviour
                 }
                 else if (touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled)
                 {
-                    if (InputController.canInput)
+                    if (InputController.canInput || targetFingerId == touch.fingerId)
                     {
                         OnDragObjectEnd(touch.fingerId);
                     }

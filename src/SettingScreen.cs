@@ -172,6 +172,10 @@ public class SettingScreen : MonoBehaviour
                 AudioManager.Instance.SetMusicStatus(false);
             }
         }
+        else
+        {
+            Status.SetIsOnWithoutNotify(AudioManager.Instance.isMusicEnabled);
+        }
     }
     public void CheckSoundIsOn(Toggle Status)
     {
@@ -193,6 +197,10 @@ public class SettingScreen : MonoBehaviour
                 AudioManager.Instance.SetSoundStatus(false);
             }
         }
+        else
+        {
+            Status.SetIsOnWithoutNotify(AudioManager.Instance.isSoundEnabled);
+        }
     }
 	public void CheckAllowStpBtwnIsOn(Toggle Status)
 	{
@@ -213,6 +221,10 @@ public class SettingScreen : MonoBehaviour
 				ConstantData.StopBtwn = false;
 				PlayerPrefs.SetInt("isAllowStopBetween", 1);
 			}
+		}
+		else
+		{
+			Status.SetIsOnWithoutNotify(ConstantData.StopBtwn);
 		}
 	}
 
@@ -244,6 +256,10 @@ public class SettingScreen : MonoBehaviour
                 PlayerPrefs.SetInt("IsMoreAppBtn", 1);
 
             }
+        }
+        else
+        {
+            Status.SetIsOnWithoutNotify(ConstantData.IsMoreAppBtn);
         }
     }
     public void OnBtnSelectShape()

@@ -9,7 +9,7 @@ using UnityEngine.UI;
 public class TraceShape : MonoBehaviour
 {
     public static TraceShape instance;
-    float AspectRatio = ((float)Screen.width / (float)Screen.height);
+    float AspectRatio;
     public ShapeDataScripatable ShapeData;
     public static int shapeNum = 1;
     static int CompletionCount = 0;
@@ -111,6 +111,7 @@ public class TraceShape : MonoBehaviour
 
     private void Awake()
     {
+        AspectRatio = (float)Screen.width / (float)Screen.height;
         if (instance == null)
         {
             instance = this;
@@ -172,7 +173,7 @@ public class TraceShape : MonoBehaviour
             MAXTEACH = 0;
             if (PlayerPrefs.GetString("SelectedShape") != string.Empty)
             {
-                string[] str = null;
+                string[] str = { };
                 string temp = string.Empty;
                 temp = PlayerPrefs.GetString("SelectedShape");
 
@@ -189,6 +190,7 @@ public class TraceShape : MonoBehaviour
                     }
                 });
                 MAXTEACH = SelectedData.Count;
+                IsTeachMode = MAXTEACH > 0;   // nothing chosen: the shapes in their order
             }
         }
         ShapeLoad();
@@ -1029,7 +1031,7 @@ public class TraceShape : MonoBehaviour
     public void HandAnimation()
     {
         createLetterDotArray(ParentObject);
-        DOTween.Clear(HandObj);
+        HandObj.transform.DOKill();
         HandObj.transform.position = WhitePointsArray[0];
         if (HandObj != null)
         {
@@ -1192,6 +1194,8 @@ public class TraceShape : MonoBehaviour
                             FreeHandCount = 0;
                             LetterIndex = 0;
                             DestroyGreenCount = 0;
+                            TempDotList.Clear();
+                            pointsListHWTemp.Clear();
 
                             StartCoroutine(callingSetdots());
 
@@ -2066,7 +2070,7 @@ public class TraceShape : MonoBehaviour
     IEnumerator startNextContent()
     {
         yield return new WaitForSeconds(1f);
-        StartCoroutine(HighLightSpine());    // target end Start Highlight
+        StartCoroutine("HighLightSpine");    // target end Start Highlight
         yield return new WaitForSeconds(1.65f);
     }
     public IEnumerator OnClose()

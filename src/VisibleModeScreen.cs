@@ -87,6 +87,8 @@ public class VisibleModeScreen : MonoBehaviour {
 				}
 				ToggleIsOff (modeName);
 			}
+		} else {
+			Status.SetIsOnWithoutNotify (ConstantData.isTraceModeVisible);
 		}
 	}
 
@@ -109,6 +111,8 @@ public class VisibleModeScreen : MonoBehaviour {
 				}
 				ToggleIsOff (modeName);
             }
+		} else {
+			Status.SetIsOnWithoutNotify (ConstantData.isCreateShapeModeVisible);
 		}
 	}
 
@@ -131,6 +135,8 @@ public class VisibleModeScreen : MonoBehaviour {
 				}
 				ToggleIsOff (modeName);
             }
+		} else {
+			Status.SetIsOnWithoutNotify (ConstantData.isMatchShapeModeVisible);
 		}
 	}
 
@@ -153,6 +159,8 @@ public class VisibleModeScreen : MonoBehaviour {
 				}
 				ToggleIsOff (modeName);
             }
+		} else {
+			Status.SetIsOnWithoutNotify (ConstantData.isFillColorModeModeVisible);
 		}
 	}
 
@@ -175,6 +183,8 @@ public class VisibleModeScreen : MonoBehaviour {
 				}
 				ToggleIsOff (modeName);
             }
+		} else {
+			Status.SetIsOnWithoutNotify (ConstantData.isPairModeVisible);
 		}
 	}
 
@@ -197,6 +207,8 @@ public class VisibleModeScreen : MonoBehaviour {
 				}
 				ToggleIsOff (modeName);
             }
+		} else {
+			Status.SetIsOnWithoutNotify (ConstantData.isLearnColorModeVisible);
 		}
 	}
 

@@ -31,12 +31,11 @@ public class LearnColorsTests
 	// A tap, then a pause: after a right one the rabbit may bring its board in, which holds input for a moment.
 	static string Touch(Harness game, string at) => game.Do("tap " + at, "wait 2");
 
-	// A drag from the item into the basket; the finger stays on the basket a while, as the game locks input a moment
-	// after a drop and would lose the lift.
+	// A drag from the item into the basket, lifted at once.
 	static string Collect(Harness game, string from)
 	{
 		string basket = Harness.Centre(Harness.Find(Board + "/Basket").transform);
-		return game.Do("drag " + from + " " + basket + " 1400 410 900 410 1400 410 " + basket, "wait 2");
+		return game.Do("drag " + from + " " + basket, "wait 2");
 	}
 
 	static string PlayWindow1(Harness game)

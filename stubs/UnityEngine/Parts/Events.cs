@@ -77,6 +77,8 @@ namespace UnityEngine.Events
 		List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
 
 		public void AddListener(UnityAction<T0> call) { listeners.Add(call); }
+		// The listeners added in code; the view's wired calls stay.
+		public void RemoveAllListeners() { listeners.Clear(); }
 		public void Invoke(T0 arg0)
 		{
 			InvokePersistent(arg0);

@@ -44,6 +44,8 @@ namespace UnityEngine.UI
 			}
 		}
 
+		public void SetIsOnWithoutNotify(bool value) { m_IsOn = value; }
+
 		public virtual void OnPointerClick(PointerEventData eventData)
 		{
 			if (IsActive() && IsInteractable())
