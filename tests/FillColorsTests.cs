@@ -37,6 +37,7 @@ public class FillColorsTests
 		Harness game = Open();
 		Assert.Contains("\"Red Apple\"", game.Do("show " + Screen));
 		Assert.Equal(0, Erased());
+		Sprite cover = Harness.Find(Cover).GetComponent<Image>().sprite;
 
 		string printed = game.Do(Rub, "wait 5");
 		Assert.Contains("♪ Mode4-FillColors: DrawComplete", printed);
@@ -55,6 +56,8 @@ public class FillColorsTests
 
 		Assert.Contains("\"Good job!\"", game.Do(Harness.Next, "wait 6", "show " + Screen));
 		Assert.Contains("♪ Mode4-FillColors: FillGreen", game.Do(Harness.Next, "wait 10"));
+		// The rubbed copy of the last picture is let go with its texture once the next one is made.
+		Assert.True(cover == null && cover.texture == null);
 		Assert.Equal(2, PlayerPrefs.GetInt("Color"));
 		Assert.Contains("♪ Mode4-FillColors: FillYellow", Open(game).Output);
 	}

@@ -76,4 +76,20 @@ public class RewardsTests
 		Assert.Single(printed.Split((char)10), l => l.Contains("♪ GiftBox: GiftBoxOpen"));
 		Assert.Equal(1, Toys());
 	}
+
+	[Fact]
+	public void TheRabbitThrowsConfettiAtEveryGift()
+	{
+		Harness game = MatchShapeTests.Open();
+		for (int gift = 1; gift <= 2; gift++)
+		{
+			GameUIController.Instance.LevelCompleteCount = 2;
+			GameUIController.Instance.lastCompleteScreen = 2;
+			MatchShapeTests.MatchAll(game);
+			game.Do(Harness.Next, "wait 2");
+			Assert.Contains("♪ RabbitStickerAndGift: GiftConfitteSound", game.Do("tap 960 460", "wait 6"));
+			Assert.Equal(gift, Toys());
+			game.Do(Harness.Next, "wait 8");
+		}
+	}
 }

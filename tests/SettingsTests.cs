@@ -105,10 +105,14 @@ public class SettingsTests
 		game.Tap(Options + "btn_VisibleMode");
 		game.Tap(Modes + "Toggle-TraceMode");
 		game.Tap(Modes + "Toggle-MatchMode");
+		// A second press while the first one's input lock holds is not taken, and the toggle says so.
+		Assert.Contains("toggle=off", game.Do("toggle " + Modes + "Toggle-FillMode", "toggle " + Modes + "Toggle-FillMode", "show " + Modes + "Toggle-FillMode"));
+		game.Do("wait 1");
 		game.Tap(Modes + "Btn-Back");
 		string shown = game.Do("show Canvas/MainScreen/Modes");
 		Assert.DoesNotContain("TraceBtn", shown);
 		Assert.DoesNotContain("MatchShapeBtn", shown);
+		Assert.DoesNotContain("FillColorBtn", shown);
 		Assert.Contains("MakeShapeBtn", shown);
 
 		shown = game.Restart().Do("show Canvas/MainScreen/Modes");

@@ -70,6 +70,8 @@ public class TraceShapeTests
 		Assert.Contains("\"Good job!\"", game.Do(Next, "wait 6", "show " + Screen));
 		game.Do(Next, "wait 6");
 		Assert.Equal("CIRCLE", Header(game));
+		// Each line's guiding hand restarts its own tween only: the rabbit's dance, kept for its restarts, is still there.
+		Assert.Equal(1, DG.Tweening.DOTween.Kill("Dance"));
 	}
 
 	[Fact]
@@ -89,6 +91,18 @@ public class TraceShapeTests
 			shapes.Add(Header(game));
 		}
 		Assert.Equal(new[] { "HEART", "STAR", "HEART" }, shapes);
+	}
+
+	[Fact]
+	public void TeachingModeWithNoShapeChosenPlaysTheShapesInOrder()
+	{
+		Harness game = OpenTraceMode(g =>
+		{
+			PlayerPrefs.SetInt("teachmode", 1);
+			PlayerPrefs.SetString("SelectedShape", " ");
+		});
+		Assert.Equal("SQUARE", Header(game));
+		Assert.Contains("d_0_2 [", game.Do("show " + ShapeView + "/Dots"));
 	}
 
 	[Fact]
