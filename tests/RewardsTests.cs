@@ -62,17 +62,22 @@ public class RewardsTests
 		}
 	}
 
+	// Finishes the level with the gift as its reward, then plays the gift screen as given; returns what that printed.
+	static string Gift(Harness game, params string[] play)
+	{
+		GameUIController.Instance.LevelCompleteCount = 2;
+		GameUIController.Instance.lastCompleteScreen = 2;
+		MatchShapeTests.MatchAll(game);
+		game.Do(Harness.Next, "wait 2");
+		return game.Do(play);
+	}
+
 	[Theory]
 	[InlineData("tap 960 460", "wait 6", "tap 960 460")]
 	[InlineData("wait 6")]
 	public void TheGiftOpensOnATapOrByItselfAndAddsOneToy(params string[] play)
 	{
-		Harness game = MatchShapeTests.Open();
-		GameUIController.Instance.LevelCompleteCount = 2;
-		GameUIController.Instance.lastCompleteScreen = 2;
-		MatchShapeTests.MatchAll(game);
-		game.Do(Harness.Next, "wait 2");
-		string printed = game.Do(play);
+		string printed = Gift(MatchShapeTests.Open(), play);
 		Assert.Single(printed.Split((char)10), l => l.Contains("♪ GiftBox: GiftBoxOpen"));
 		Assert.Equal(1, Toys());
 	}
@@ -83,11 +88,7 @@ public class RewardsTests
 		Harness game = MatchShapeTests.Open();
 		for (int gift = 1; gift <= 2; gift++)
 		{
-			GameUIController.Instance.LevelCompleteCount = 2;
-			GameUIController.Instance.lastCompleteScreen = 2;
-			MatchShapeTests.MatchAll(game);
-			game.Do(Harness.Next, "wait 2");
-			Assert.Contains("♪ RabbitStickerAndGift: GiftConfitteSound", game.Do("tap 960 460", "wait 6"));
+			Assert.Contains("♪ RabbitStickerAndGift: GiftConfitteSound", Gift(game, "tap 960 460", "wait 6"));
 			Assert.Equal(gift, Toys());
 			game.Do(Harness.Next, "wait 8");
 		}
