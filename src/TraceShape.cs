@@ -173,16 +173,15 @@ public class TraceShape : MonoBehaviour
             MAXTEACH = 0;
             if (PlayerPrefs.GetString("SelectedShape") != string.Empty)
             {
-                string[] str = { };
-                string temp = string.Empty;
-                temp = PlayerPrefs.GetString("SelectedShape");
+                string[] shapeNames = { };
+                string savedShapes = PlayerPrefs.GetString("SelectedShape");
 
-                if (temp != " ")
+                if (savedShapes != " ")
                 {
-                    str = temp.Split('/');
+                    shapeNames = savedShapes.Split('/');
                 }
 
-                str.ToList().ForEach(o =>
+                shapeNames.ToList().ForEach(o =>
                 {
                     if (o != null && o != string.Empty)
                     {
@@ -378,7 +377,7 @@ public class TraceShape : MonoBehaviour
 
     void GenerateGreenDotLogic()
     {
-        List<Vector3> temp = new List<Vector3>();
+        List<Vector3> pathPoints = new List<Vector3>();
 
         // To Generate Redirect Traing shape
         if (AspectRatio < 1.5f)
@@ -403,34 +402,34 @@ public class TraceShape : MonoBehaviour
         for (int i = 1; i <= LineCount; i++)
         {
             itweenArray = null;
-            var z = ShapeName + "_" + i;
-            itweenArray = new Vector3[iTweenPath.GetPath(z).Length];
-            itweenArray = iTweenPath.GetPath(z);
-            temp.Clear();
+            var pathName = ShapeName + "_" + i;
+            itweenArray = new Vector3[iTweenPath.GetPath(pathName).Length];
+            itweenArray = iTweenPath.GetPath(pathName);
+            pathPoints.Clear();
             for (int k = 0; k < itweenArray.Length; k++)
             {
-                temp.Add(itweenArray[k]);
+                pathPoints.Add(itweenArray[k]);
             }
 
-            List<Vector3> C = new List<Vector3>();
-            C.Clear();
+            List<Vector3> lineDots = new List<Vector3>();
+            lineDots.Clear();
 
-            if (temp.Count < 2)  // for Single Dot
+            if (pathPoints.Count < 2)  // for Single Dot
             {
-                C = points;
+                lineDots = points;
             }
 
-            for (int j = 0; j < temp.Count; j++)
+            for (int j = 0; j < pathPoints.Count; j++)
             {
                 if (j > 0)
                 {
 
-                    var xx = Mathf.Abs(temp[j].x - temp[j - 1].x);
-                    var yy = Mathf.Abs(temp[j].y - temp[j - 1].y);
+                    var xx = Mathf.Abs(pathPoints[j].x - pathPoints[j - 1].x);
+                    var yy = Mathf.Abs(pathPoints[j].y - pathPoints[j - 1].y);
                     if (xx > 1 || yy > 1)
                     {
-                        Vector3 p1 = temp[j];
-                        Vector3 p2 = temp[j - 1];
+                        Vector3 p1 = pathPoints[j];
+                        Vector3 p2 = pathPoints[j - 1];
                         while (true)
                         {
                             Vector3 mid = new Vector3((p1.x + p2.x) / 2, (p1.y + p2.y) / 2, p1.z);
@@ -442,17 +441,17 @@ public class TraceShape : MonoBehaviour
                             }
                             else
                             {
-                                C.Add(mid);
+                                lineDots.Add(mid);
                                 var d3 = Mathf.Sqrt(Mathf.Pow(p1.x - p2.x, 2) + Mathf.Pow(p1.y - p2.y, 2));
                                 if (d3 > 1)
                                 {
-                                    p1 = temp[j];
+                                    p1 = pathPoints[j];
                                     p2 = mid;
                                     continue;
                                 }
                                 else
                                 {
-                                    C.Add(temp[j]);
+                                    lineDots.Add(pathPoints[j]);
                                     break;
                                 }
                             }
@@ -460,29 +459,29 @@ public class TraceShape : MonoBehaviour
                     }
                     else
                     {
-                        C.Add(temp[j]);
+                        lineDots.Add(pathPoints[j]);
                     }
                 }
 
                 else
                 {
-                    C.Add(temp[j]);
+                    lineDots.Add(pathPoints[j]);
                 }
             }
 
-            lineC.Add(C);
+            lineC.Add(lineDots);
         }
 
 
         lineCTemp.Clear();
         for (int i = 0; i < lineC.Count; i++)
         {
-            List<Vector3> C = new List<Vector3>();
+            List<Vector3> lineDots = new List<Vector3>();
             for (int j = 0; j < lineC[i].Count; j++)
             {
-                C.Add(lineC[i][j]);
+                lineDots.Add(lineC[i][j]);
             }
-            lineCTemp.Add(C);
+            lineCTemp.Add(lineDots);
         }
 
         GenerateGreenDots();
@@ -511,7 +510,7 @@ public class TraceShape : MonoBehaviour
         }
     }
 
-    public void GreenDotPositionChanges(int i, int j, GameObject line)
+    public void GreenDotPositionChanges(int i, int j, GameObject dot)
     {
         //p Line Change For Given Shape
 
@@ -519,7 +518,7 @@ public class TraceShape : MonoBehaviour
         {
             if (j == 0 || j == 1 || j == 9 || j == 10 || j == 11)
             {
-                line.GetComponent<Image>().sprite = Square;
+                dot.GetComponent<Image>().sprite = Square;
             }
 
 
@@ -528,51 +527,51 @@ public class TraceShape : MonoBehaviour
         {
             if (j == 0 || j == 1 || j == 13 || j == 14 || j == 15)
             {
-                line.GetComponent<Image>().sprite = Square;
+                dot.GetComponent<Image>().sprite = Square;
 
                 if (i == 0)
                 {
                     if (j == 14 || j == 15)
                     {
-                        line.GetComponent<RectTransform>().sizeDelta = new Vector2(100, 100);
+                        dot.GetComponent<RectTransform>().sizeDelta = new Vector2(100, 100);
                     }
-                    line.GetComponent<RectTransform>().localEulerAngles = new Vector3(0, 0, 31);
+                    dot.GetComponent<RectTransform>().localEulerAngles = new Vector3(0, 0, 31);
 
 
                 }
                 else if (i == 1 && j == 13)
                 {
-                    line.GetComponent<RectTransform>().sizeDelta = new Vector2(80, 60);
+                    dot.GetComponent<RectTransform>().sizeDelta = new Vector2(80, 60);
                 }
             }
             if (i == 2 && j == 13)
             {
-                line.GetComponent<Image>().sprite = Square;
-                line.GetComponent<RectTransform>().sizeDelta = new Vector2(100, 80);
-                line.GetComponent<RectTransform>().localEulerAngles = new Vector3(0, 0, -51);
+                dot.GetComponent<Image>().sprite = Square;
+                dot.GetComponent<RectTransform>().sizeDelta = new Vector2(100, 80);
+                dot.GetComponent<RectTransform>().localEulerAngles = new Vector3(0, 0, -51);
             }
         }
         else if (ShapeName == "Rectangle")
         {
             if (j == 0 || j == 15 || j == 17)
             {
-                line.GetComponent<Image>().sprite = Square;
-                line.GetComponent<RectTransform>().sizeDelta = new Vector2(80, 65);
+                dot.GetComponent<Image>().sprite = Square;
+                dot.GetComponent<RectTransform>().sizeDelta = new Vector2(80, 65);
             }
         }
         else if (ShapeName == "Oval")
         {
             if (j == 29)
             {
-                line.GetComponent<Image>().sprite = Square;
+                dot.GetComponent<Image>().sprite = Square;
             }
         }
         else if (ShapeName == "Semicircle")
         {
             if (j == 0 || j == 19 || j == 25)
             {
-                line.GetComponent<Image>().sprite = Square;
-                line.GetComponent<RectTransform>().sizeDelta = new Vector2(100, 80);
+                dot.GetComponent<Image>().sprite = Square;
+                dot.GetComponent<RectTransform>().sizeDelta = new Vector2(100, 80);
             }
         }
         else if (ShapeName == "Crescent")
@@ -581,9 +580,9 @@ public class TraceShape : MonoBehaviour
             {
                 if (j == 0 || j == 19)
                 {
-                    line.GetComponent<Image>().sprite = Square;
-                    line.GetComponent<RectTransform>().sizeDelta = new Vector2(45, 42);
-                    line.GetComponent<RectTransform>().localEulerAngles = new Vector3(0, 0, -40);
+                    dot.GetComponent<Image>().sprite = Square;
+                    dot.GetComponent<RectTransform>().sizeDelta = new Vector2(45, 42);
+                    dot.GetComponent<RectTransform>().localEulerAngles = new Vector3(0, 0, -40);
                 }
             }
         }
@@ -591,29 +590,29 @@ public class TraceShape : MonoBehaviour
         {
             if (j == 0 || j == 7 || j == 9)
             {
-                line.GetComponent<Image>().sprite = Square;
+                dot.GetComponent<Image>().sprite = Square;
 
                 if (i == 0 && j == 0)
                 {
-                    line.GetComponent<RectTransform>().sizeDelta = new Vector2(65, 80);
-                    line.GetComponent<RectTransform>().localEulerAngles = new Vector3(0, 0, 52);
+                    dot.GetComponent<RectTransform>().sizeDelta = new Vector2(65, 80);
+                    dot.GetComponent<RectTransform>().localEulerAngles = new Vector3(0, 0, 52);
                 }
                 else if (i == 1 && j == 0)
                 {
-                    line.GetComponent<RectTransform>().sizeDelta = new Vector2(80, 80);
-                    line.GetComponent<RectTransform>().localEulerAngles = new Vector3(0, 0, -19);
+                    dot.GetComponent<RectTransform>().sizeDelta = new Vector2(80, 80);
+                    dot.GetComponent<RectTransform>().localEulerAngles = new Vector3(0, 0, -19);
                 }
                 else if (i == 3 && j == 0)
                 {
-                    line.GetComponent<RectTransform>().sizeDelta = new Vector2(80, 80);
-                    line.GetComponent<RectTransform>().localEulerAngles = new Vector3(0, 0, 19);
+                    dot.GetComponent<RectTransform>().sizeDelta = new Vector2(80, 80);
+                    dot.GetComponent<RectTransform>().localEulerAngles = new Vector3(0, 0, 19);
                 }
                 else if (i == 4)
                 {
                     if (j == 0 || j == 7)
                     {
-                        line.GetComponent<RectTransform>().sizeDelta = new Vector2(65, 80);
-                        line.GetComponent<RectTransform>().localEulerAngles = new Vector3(0, 0, 42);
+                        dot.GetComponent<RectTransform>().sizeDelta = new Vector2(65, 80);
+                        dot.GetComponent<RectTransform>().localEulerAngles = new Vector3(0, 0, 42);
                     }
                 }
             }
@@ -622,9 +621,9 @@ public class TraceShape : MonoBehaviour
         {
             if (j == 0 || j == 13 || j == 15)
             {
-                line.GetComponent<Image>().sprite = Square;
-                line.GetComponent<RectTransform>().sizeDelta = new Vector2(65, 80);
-                line.GetComponent<RectTransform>().localEulerAngles = new Vector3(0, 0, 45);
+                dot.GetComponent<Image>().sprite = Square;
+                dot.GetComponent<RectTransform>().sizeDelta = new Vector2(65, 80);
+                dot.GetComponent<RectTransform>().localEulerAngles = new Vector3(0, 0, 45);
             }
 
         }
@@ -634,8 +633,8 @@ public class TraceShape : MonoBehaviour
             {
                 if (j == 0 || j == 17)
                 {
-                    line.GetComponent<Image>().sprite = Square;
-                    line.GetComponent<RectTransform>().sizeDelta = new Vector2(45, 90);
+                    dot.GetComponent<Image>().sprite = Square;
+                    dot.GetComponent<RectTransform>().sizeDelta = new Vector2(45, 90);
                 }
             }
         }
@@ -643,78 +642,78 @@ public class TraceShape : MonoBehaviour
         {
             if (j == 0 || j == 9 || j == 11)
             {
-                line.GetComponent<Image>().sprite = Square;
-                line.GetComponent<RectTransform>().sizeDelta = new Vector2(80, 90);
+                dot.GetComponent<Image>().sprite = Square;
+                dot.GetComponent<RectTransform>().sizeDelta = new Vector2(80, 90);
                 if (i == 0)
                 {
                     if (j == 0)
                     {
-                        line.GetComponent<RectTransform>().localEulerAngles = new Vector3(0, 0, 25);
+                        dot.GetComponent<RectTransform>().localEulerAngles = new Vector3(0, 0, 25);
                     }
                     else if (j == 11)
                     {
-                        line.GetComponent<RectTransform>().localEulerAngles = new Vector3(0, 0, -28);
+                        dot.GetComponent<RectTransform>().localEulerAngles = new Vector3(0, 0, -28);
                     }
                 }
                 else if (i == 1)
                 {
                     if (j == 0)
                     {
-                        line.GetComponent<RectTransform>().sizeDelta = new Vector2(100, 80);
-                        line.GetComponent<RectTransform>().localEulerAngles = new Vector3(0, 0, 60); ;
+                        dot.GetComponent<RectTransform>().sizeDelta = new Vector2(100, 80);
+                        dot.GetComponent<RectTransform>().localEulerAngles = new Vector3(0, 0, 60); ;
                     }
                     else if (j == 9)
                     {
-                        line.GetComponent<RectTransform>().sizeDelta = new Vector2(90, 45);
+                        dot.GetComponent<RectTransform>().sizeDelta = new Vector2(90, 45);
                     }
                 }
                 else if (i == 2)
                 {
                     if (j == 0)
                     {
-                        line.GetComponent<RectTransform>().sizeDelta = new Vector2(100, 80);
+                        dot.GetComponent<RectTransform>().sizeDelta = new Vector2(100, 80);
                     }
                     else if (j == 9)
                     {
-                        line.GetComponent<RectTransform>().sizeDelta = new Vector2(80, 90);
-                        line.GetComponent<RectTransform>().localEulerAngles = new Vector3(0, 0, 33);
+                        dot.GetComponent<RectTransform>().sizeDelta = new Vector2(80, 90);
+                        dot.GetComponent<RectTransform>().localEulerAngles = new Vector3(0, 0, 33);
                     }
                 }
                 else if (i == 3)
                 {
                     if (j == 0)
                     {
-                        line.GetComponent<RectTransform>().sizeDelta = new Vector2(80, 100);
-                        line.GetComponent<RectTransform>().localEulerAngles = new Vector3(0, 0, 30);
+                        dot.GetComponent<RectTransform>().sizeDelta = new Vector2(80, 100);
+                        dot.GetComponent<RectTransform>().localEulerAngles = new Vector3(0, 0, 30);
                     }
                     else if (j == 9)
                     {
-                        line.GetComponent<RectTransform>().sizeDelta = new Vector2(70, 100);
-                        line.GetComponent<RectTransform>().localEulerAngles = new Vector3(0, 0, -33);
+                        dot.GetComponent<RectTransform>().sizeDelta = new Vector2(70, 100);
+                        dot.GetComponent<RectTransform>().localEulerAngles = new Vector3(0, 0, -33);
                     }
                 }
                 else if (i == 4)
                 {
                     if (j == 0)
                     {
-                        line.GetComponent<RectTransform>().sizeDelta = new Vector2(80, 100);
-                        line.GetComponent<RectTransform>().localEulerAngles = new Vector3(0, 0, -30);
+                        dot.GetComponent<RectTransform>().sizeDelta = new Vector2(80, 100);
+                        dot.GetComponent<RectTransform>().localEulerAngles = new Vector3(0, 0, -30);
                     }
                     else if (j == 9)
                     {
-                        line.GetComponent<RectTransform>().sizeDelta = new Vector2(100, 60); ;
+                        dot.GetComponent<RectTransform>().sizeDelta = new Vector2(100, 60); ;
                     }
                 }
                 else if (i == 5)
                 {
                     if (j == 0)
                     {
-                        line.GetComponent<RectTransform>().sizeDelta = new Vector2(100, 60); ;
+                        dot.GetComponent<RectTransform>().sizeDelta = new Vector2(100, 60); ;
                     }
                     else if (j == 9)
                     {
-                        line.GetComponent<RectTransform>().sizeDelta = new Vector2(50, 90);
-                        line.GetComponent<RectTransform>().localEulerAngles = new Vector3(0, 0, 28);
+                        dot.GetComponent<RectTransform>().sizeDelta = new Vector2(50, 90);
+                        dot.GetComponent<RectTransform>().localEulerAngles = new Vector3(0, 0, 28);
                     }
                 }
             }
@@ -723,71 +722,71 @@ public class TraceShape : MonoBehaviour
         {
             if (j == 0)
             {
-                line.GetComponent<Image>().sprite = Square;
+                dot.GetComponent<Image>().sprite = Square;
                 if (i == 1)
                 {
-                    line.GetComponent<RectTransform>().sizeDelta = new Vector2(90, 45);
-                    line.GetComponent<RectTransform>().localEulerAngles = new Vector3(0, 0, 51.6f);
+                    dot.GetComponent<RectTransform>().sizeDelta = new Vector2(90, 45);
+                    dot.GetComponent<RectTransform>().localEulerAngles = new Vector3(0, 0, 51.6f);
                 }
                 else if (i == 2)
                 {
-                    line.GetComponent<RectTransform>().sizeDelta = new Vector2(50, 90);
-                    line.GetComponent<RectTransform>().localEulerAngles = new Vector3(0, 0, 70.4f);
+                    dot.GetComponent<RectTransform>().sizeDelta = new Vector2(50, 90);
+                    dot.GetComponent<RectTransform>().localEulerAngles = new Vector3(0, 0, 70.4f);
                 }
                 else if (i == 3)
                 {
-                    line.GetComponent<RectTransform>().sizeDelta = new Vector2(60, 90);
+                    dot.GetComponent<RectTransform>().sizeDelta = new Vector2(60, 90);
                 }
                 else if (i == 4)
                 {
-                    line.GetComponent<RectTransform>().sizeDelta = new Vector2(90, 50);
-                    line.GetComponent<RectTransform>().localEulerAngles = new Vector3(0, 0, 15.2f);
+                    dot.GetComponent<RectTransform>().sizeDelta = new Vector2(90, 50);
+                    dot.GetComponent<RectTransform>().localEulerAngles = new Vector3(0, 0, 15.2f);
                 }
             }
             if (j == 10 && i == 4)
             {
-                line.GetComponent<Image>().sprite = Square;
-                line.GetComponent<RectTransform>().sizeDelta = new Vector2(50, 90);
-                line.GetComponent<RectTransform>().localEulerAngles = new Vector3(0, 0, 40f);
+                dot.GetComponent<Image>().sprite = Square;
+                dot.GetComponent<RectTransform>().sizeDelta = new Vector2(50, 90);
+                dot.GetComponent<RectTransform>().localEulerAngles = new Vector3(0, 0, 40f);
             }
         }
         else if (ShapeName == "Arrow")
         {
             if (j == 1 || j == 2 || j == 3)
             {
-                line.GetComponent<RectTransform>().sizeDelta = new Vector2(50, 60);
+                dot.GetComponent<RectTransform>().sizeDelta = new Vector2(50, 60);
             }
 
             if (i == 1)
             {
                 if (j == 0)
                 {
-                    line.GetComponent<Image>().sprite = Square;
-                    line.GetComponent<RectTransform>().sizeDelta = new Vector2(80, 100);
-                    line.GetComponent<RectTransform>().localEulerAngles = new Vector3(0, 0, 66.5f);
+                    dot.GetComponent<Image>().sprite = Square;
+                    dot.GetComponent<RectTransform>().sizeDelta = new Vector2(80, 100);
+                    dot.GetComponent<RectTransform>().localEulerAngles = new Vector3(0, 0, 66.5f);
                 }
                 else if (j == 11)
                 {
-                    line.GetComponent<RectTransform>().sizeDelta = new Vector2(100, 80);
+                    dot.GetComponent<RectTransform>().sizeDelta = new Vector2(100, 80);
                 }
             }
             if (i == 2 && j == 0)
             {
-                line.GetComponent<Image>().sprite = Square;
-                line.GetComponent<RectTransform>().sizeDelta = new Vector2(140, 40);
+                dot.GetComponent<Image>().sprite = Square;
+                dot.GetComponent<RectTransform>().sizeDelta = new Vector2(140, 40);
             }
             if (i == 3 && j == 0)
             {
-                line.GetComponent<Image>().sprite = Square;
-                line.GetComponent<RectTransform>().sizeDelta = new Vector2(80, 66.65f);
-                line.GetComponent<RectTransform>().localEulerAngles = new Vector3(0, 0, 32.6f);
+                dot.GetComponent<Image>().sprite = Square;
+                dot.GetComponent<RectTransform>().sizeDelta = new Vector2(80, 66.65f);
+                dot.GetComponent<RectTransform>().localEulerAngles = new Vector3(0, 0, 32.6f);
             }
             if (i == 4)
             {
                 if (j == 0 || j == 4)
                 {
-                    line.GetComponent<Image>().sprite = Square;
-                    line.GetComponent<RectTransform>().sizeDelta = new Vector2(50, 31);
+                    dot.GetComponent<Image>().sprite = Square;
+                    dot.GetComponent<RectTransform>().sizeDelta = new Vector2(50, 31);
                 }
             }
         }
@@ -938,9 +937,9 @@ public class TraceShape : MonoBehaviour
     }
     IEnumerator setDots()
     {
-        var z = ShapeName + "_" + CurrentLine;
-        itweenArray = new Vector3[iTweenPath.GetPath(z).Length];
-        itweenArray = iTweenPath.GetPath(z);
+        var pathName = ShapeName + "_" + CurrentLine;
+        itweenArray = new Vector3[iTweenPath.GetPath(pathName).Length];
+        itweenArray = iTweenPath.GetPath(pathName);
 
         GameObject go = new GameObject();
         go.AddComponent<RectTransform>();
@@ -994,12 +993,12 @@ public class TraceShape : MonoBehaviour
                 Vector3 pointB = itweenArray[(itweenArray.Count() / 2) - 1];
                 Vector3 tempPoint = point - pointB;
                 float degree = Mathf.Atan2(tempPoint.y, tempPoint.x) * Mathf.Rad2Deg;
-                GameObject c = Instantiate(Resources.Load("Prefabs/GameplayPrefab/target_End")) as GameObject;
-                c.name = "targetend";
-                c.transform.SetParent(go.transform);
-                c.GetComponent<RectTransform>().localScale = Vector3.one;
-                c.transform.position = itweenArray[i];
-                c.transform.eulerAngles = new Vector3(0, 0, 90f + degree);
+                GameObject targetEnd = Instantiate(Resources.Load("Prefabs/GameplayPrefab/target_End")) as GameObject;
+                targetEnd.name = "targetend";
+                targetEnd.transform.SetParent(go.transform);
+                targetEnd.GetComponent<RectTransform>().localScale = Vector3.one;
+                targetEnd.transform.position = itweenArray[i];
+                targetEnd.transform.eulerAngles = new Vector3(0, 0, 90f + degree);
             }
             else
             {
@@ -1009,15 +1008,15 @@ public class TraceShape : MonoBehaviour
 
                     StartCoroutine(PlayClip(dotpresent));
 
-                    GameObject line = Instantiate(Resources.Load("Prefabs/GameplayPrefab/Dot")) as GameObject;
-                    line.name = "d_" + (CurrentLine - 1) + "_" + i;
-                    line.transform.SetParent(go.transform);
-                    line.GetComponent<RectTransform>().localScale = Vector3.one;
-                    line.transform.position = itweenArray[i];
+                    GameObject dot = Instantiate(Resources.Load("Prefabs/GameplayPrefab/Dot")) as GameObject;
+                    dot.name = "d_" + (CurrentLine - 1) + "_" + i;
+                    dot.transform.SetParent(go.transform);
+                    dot.GetComponent<RectTransform>().localScale = Vector3.one;
+                    dot.transform.position = itweenArray[i];
 
                     if (i == itweenArray.Length - 1)
                     {
-                        line.SetActive(false);
+                        dot.SetActive(false);
                     }
                 }
             }
@@ -1035,7 +1034,7 @@ public class TraceShape : MonoBehaviour
         HandObj.transform.position = WhitePointsArray[0];
         if (HandObj != null)
         {
-            HandObj.GetComponent<RectTransform>().DOPath(WhitePointsArray, 3f, PathType.Linear, PathMode.Full3D, resolution: 10, default).SetLoops(-1, LoopType.Restart);
+            HandObj.GetComponent<RectTransform>().DOPath(WhitePointsArray, 3f, PathType.Linear, PathMode.Full3D, resolution: 10).SetLoops(-1, LoopType.Restart);
         }
     }
 
@@ -1043,9 +1042,9 @@ public class TraceShape : MonoBehaviour
     {
         WhitePointsArray = new Vector3[Parent.transform.childCount];
         int i = 0;
-        foreach (Transform childB in Parent.transform)
+        foreach (Transform child in Parent.transform)
         {
-            WhitePointsArray[i] = childB.transform.position;
+            WhitePointsArray[i] = child.transform.position;
             i++;
         }
     }
@@ -1226,11 +1225,11 @@ public class TraceShape : MonoBehaviour
                         DestroyGreenCount = 0;
                         FreeHandCount = 0;
 
-                        foreach (var child in ShapeParent.transform.Find("Dots").transform)
+                        foreach (Transform child in ShapeParent.transform.Find("Dots").transform)
                         {
-                            if (!((Transform)child).name.Contains("(Clone)"))
+                            if (!child.name.Contains("(Clone)"))
                             {
-                                Destroy(((Transform)child).gameObject);
+                                Destroy(child.gameObject);
                             }
                         }
                         setDots1();
@@ -1283,10 +1282,10 @@ public class TraceShape : MonoBehaviour
 
         CloseHandle.GetComponent<GraphicRaycaster>().enabled = true;
 
-        GameObject CountCompleted = ParticleSpawner.ParticlePool.Spawn("conffitee_Blast").gameObject;
-        CountCompleted.transform.SetParent(transform);
-        CountCompleted.GetComponent<RectTransform>().anchoredPosition3D = Vector3.zero;
-        CountCompleted.GetComponent<RectTransform>().localScale = Vector3.one;
+        GameObject confettiBlast = ParticleSpawner.ParticlePool.Spawn("conffitee_Blast").gameObject;
+        confettiBlast.transform.SetParent(transform);
+        confettiBlast.GetComponent<RectTransform>().anchoredPosition3D = Vector3.zero;
+        confettiBlast.GetComponent<RectTransform>().localScale = Vector3.one;
 
         CompleteConfettiPart = Instantiate(ShapeCompleteConfetti);
         CompleteConfettiPart.transform.SetParent(gameObject.transform);
@@ -1338,9 +1337,9 @@ public class TraceShape : MonoBehaviour
 
     void setDots1()
     {
-        var z = ShapeName + "_" + CurrentLine;
-        itweenArray = new Vector3[iTweenPath.GetPath(z).Length];
-        itweenArray = iTweenPath.GetPath(z);
+        var pathName = ShapeName + "_" + CurrentLine;
+        itweenArray = new Vector3[iTweenPath.GetPath(pathName).Length];
+        itweenArray = iTweenPath.GetPath(pathName);
 
         GameObject go = new GameObject();
         go.AddComponent<RectTransform>();
@@ -1378,25 +1377,25 @@ public class TraceShape : MonoBehaviour
                 Vector3 pointB = itweenArray[(itweenArray.Count() / 2) - 1];
                 Vector3 tempPoint = point - pointB;
                 float degree = Mathf.Atan2(tempPoint.y, tempPoint.x) * Mathf.Rad2Deg;
-                GameObject c = Instantiate(Resources.Load("Prefabs/GameplayPrefab/target_End")) as GameObject;
-                c.name = "targetend";
-                c.transform.SetParent(go.transform);
-                c.GetComponent<RectTransform>().localScale = Vector3.one;
-                c.transform.position = itweenArray[i];
-                c.transform.eulerAngles = new Vector3(0, 0, 90f + degree);
+                GameObject targetEnd = Instantiate(Resources.Load("Prefabs/GameplayPrefab/target_End")) as GameObject;
+                targetEnd.name = "targetend";
+                targetEnd.transform.SetParent(go.transform);
+                targetEnd.GetComponent<RectTransform>().localScale = Vector3.one;
+                targetEnd.transform.position = itweenArray[i];
+                targetEnd.transform.eulerAngles = new Vector3(0, 0, 90f + degree);
             }
             else if (i % 2 == 0)
                 {
-                    GameObject line = Instantiate(Resources.Load("Prefabs/GameplayPrefab/Dot")) as GameObject;
+                    GameObject dot = Instantiate(Resources.Load("Prefabs/GameplayPrefab/Dot")) as GameObject;
 
-                    line.name = "d_" + (CurrentLine - 1) + "_" + i;
-                    line.transform.SetParent(go.transform);
-                    line.GetComponent<RectTransform>().localScale = Vector3.one;
-                    line.transform.position = itweenArray[i];
+                    dot.name = "d_" + (CurrentLine - 1) + "_" + i;
+                    dot.transform.SetParent(go.transform);
+                    dot.GetComponent<RectTransform>().localScale = Vector3.one;
+                    dot.transform.position = itweenArray[i];
 
                     if (i == itweenArray.Length - 1)
                     {
-                        line.SetActive(false);
+                        dot.SetActive(false);
                     }
 
             }
@@ -1450,8 +1449,8 @@ public class TraceShape : MonoBehaviour
                         // To Check Current Touch Postion Is Under Rectangle Shape (Collider) Of Dot Point
                         if (isInRange(mousepos.x, xmin, xmax) && isInRange(mousepos.y, ymin, ymax))
                         {
-                            Vector3 temp = lineC[CurrentLine - 1][LetterIndex];  // Current Dot Position
-                            if (!pointsListHWTemp.Contains(temp))
+                            Vector3 dotPosition = lineC[CurrentLine - 1][LetterIndex];  // Current Dot Position
+                            if (!pointsListHWTemp.Contains(dotPosition))
                             {
                                 var dist = 0.45f;
                                 if (pointsListHW.Count > 1)
@@ -1460,7 +1459,7 @@ public class TraceShape : MonoBehaviour
                                 }
                                 if (dist >= 0.45f)
                                 {
-                                    pointsListHWTemp.Add(temp);
+                                    pointsListHWTemp.Add(dotPosition);
                                     pointsListHW.Add(mousepos);
                                 }
                             }
@@ -1479,17 +1478,17 @@ public class TraceShape : MonoBehaviour
 
                 if (isInRange(mousepos.x, xmin, xmax) && isInRange(mousepos.y, ymin, ymax))
                 {
-                    var tempLetter = lineCTemp[CurrentLine - 1][LetterIndex];
-                    if (!TempDotList.Contains(tempLetter))
+                    var dotPosition = lineCTemp[CurrentLine - 1][LetterIndex];
+                    if (!TempDotList.Contains(dotPosition))
                     {
-                        DragObjectStart.transform.position = tempLetter;
+                        DragObjectStart.transform.position = dotPosition;
 
                         if (DragParticle != null)
                         {
-                            DragParticle.position = tempLetter;
+                            DragParticle.position = dotPosition;
                         }
 
-                        TempDotList.Add(tempLetter);
+                        TempDotList.Add(dotPosition);
                         if (!ConstantData.StopBtwn)
                         {
                             LetterIndex++;
@@ -1532,26 +1531,21 @@ public class TraceShape : MonoBehaviour
 
     public void DestrotGreenDots()
     {
-        string GreenLine = string.Empty;
-        string DestroyGreenTag = string.Empty;
-
-        DestroyGreenTag = "MainPanel/ShapePanel/ShapeParent/Shape/Green_" + (CurrentLine - 1) + "/l_" + (CurrentLine - 1) + "_" + DestroyGreenCount;
-        GreenLine = "MainPanel/ShapePanel/ShapeParent/Shape/Green_" + (CurrentLine - 1);
-        if (transform.Find(DestroyGreenTag))
+        string greenDotPath = "MainPanel/ShapePanel/ShapeParent/Shape/Green_" + (CurrentLine - 1) + "/l_" + (CurrentLine - 1) + "_" + DestroyGreenCount;
+        if (transform.Find(greenDotPath))
         {
-            Vector3 positon = transform.Find(DestroyGreenTag).transform.position;
-            DestroyDots(positon);
+            DestroyDots(transform.Find(greenDotPath).transform.position);
         }
 
-        if (transform.Find(DestroyGreenTag))
+        if (transform.Find(greenDotPath))
         {
             if (!ConstantData.StopBtwn)
             {
-                transform.Find(DestroyGreenTag).gameObject.SetActive(false);
+                transform.Find(greenDotPath).gameObject.SetActive(false);
             }
             else
             {
-                Destroy(transform.Find(DestroyGreenTag).gameObject);
+                Destroy(transform.Find(greenDotPath).gameObject);
             }
         }
         DestroyGreenCount++;
@@ -1583,19 +1577,19 @@ public class TraceShape : MonoBehaviour
 
         if (transform.Find(DotPath))
         {
-            Transform myList = transform.Find(DotPath);
-            for (int i = 0; i < myList.childCount; i++)
+            Transform lineDots = transform.Find(DotPath);
+            for (int i = 0; i < lineDots.childCount; i++)
             {
-                Transform log = myList.GetChild(i);
-                if (isInRange(log.position.x, xmin, xmax))
+                Transform dot = lineDots.GetChild(i);
+                if (isInRange(dot.position.x, xmin, xmax))
                 {
-                    if (isInRange(log.position.y, ymin, ymax))
+                    if (isInRange(dot.position.y, ymin, ymax))
                     {
-                        if (myList.GetChild(i).gameObject.activeSelf)
+                        if (lineDots.GetChild(i).gameObject.activeSelf)
                         {
                             StartCoroutine(TraceDotMusic());
                         }
-                        myList.GetChild(i).gameObject.SetActive(false);
+                        lineDots.GetChild(i).gameObject.SetActive(false);
                     }
                 }
             }
@@ -2129,7 +2123,7 @@ public class TraceShape : MonoBehaviour
         else
         {
             PositiveSoundCount = 0;
-            StartCoroutine(PlayPositiveSound(PositiveSoundCount = (PositiveSoundCount + 1)));
+            StartCoroutine(PlayPositiveSound(PositiveSoundCount += 1));
         }
 
         yield return new WaitForSeconds(1f);
