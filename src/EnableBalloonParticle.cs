@@ -19,17 +19,17 @@ public class EnableBalloonParticle : MonoBehaviour {
 		yield return new WaitForSeconds(3.0f);
 		// The emission module is a struct, but setting enabled on this copy still changes the
 		// particle system it came from.
-		ParticleSystem.EmissionModule subemitorvalue1 = this.transform.parent.Find("balloon-test").GetComponent<ParticleSystem>().emission;
-		subemitorvalue1.enabled= false;
+		ParticleSystem.EmissionModule balloonTestEmission = this.transform.parent.Find("balloon-test").GetComponent<ParticleSystem>().emission;
+		balloonTestEmission.enabled= false;
 		
-		ParticleSystem.EmissionModule subemitorvalue2 = this.transform.parent.Find("balloon-test/balloon-orange").GetComponent<ParticleSystem>().emission;
-		subemitorvalue2.enabled= false;
+		ParticleSystem.EmissionModule orangeEmission = this.transform.parent.Find("balloon-test/balloon-orange").GetComponent<ParticleSystem>().emission;
+		orangeEmission.enabled= false;
 		
-		ParticleSystem.EmissionModule subemitorvalue3 = this.transform.parent.Find("balloon-test/balloon-violet").GetComponent<ParticleSystem>().emission;
-		subemitorvalue3.enabled= false;
+		ParticleSystem.EmissionModule violetEmission = this.transform.parent.Find("balloon-test/balloon-violet").GetComponent<ParticleSystem>().emission;
+		violetEmission.enabled= false;
 		
-		ParticleSystem.EmissionModule subemitorvalue4 = this.transform.parent.Find("balloon-test/balloon-yellow").GetComponent<ParticleSystem>().emission;
-		subemitorvalue4.enabled= false;
+		ParticleSystem.EmissionModule yellowEmission = this.transform.parent.Find("balloon-test/balloon-yellow").GetComponent<ParticleSystem>().emission;
+		yellowEmission.enabled= false;
 		
 		yield return new WaitForSeconds(1.0f);
 		this.transform.Find("balloon").gameObject.SetActive(true);

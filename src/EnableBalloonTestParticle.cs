@@ -9,17 +9,17 @@ public class EnableBalloonTestParticle : MonoBehaviour {
 
 	public void OnDisable()
     {
-		ParticleSystem.EmissionModule subemitorvalue1 = this.transform.GetComponent<ParticleSystem>().emission;
-		subemitorvalue1.enabled= true;
+		ParticleSystem.EmissionModule balloonTestEmission = this.transform.GetComponent<ParticleSystem>().emission;
+		balloonTestEmission.enabled= true;
 		
-		ParticleSystem.EmissionModule subemitorvalue2 = this.transform.Find("balloon-orange").GetComponent<ParticleSystem>().emission;
-		subemitorvalue2.enabled= true;
+		ParticleSystem.EmissionModule orangeEmission = this.transform.Find("balloon-orange").GetComponent<ParticleSystem>().emission;
+		orangeEmission.enabled= true;
 		
-		ParticleSystem.EmissionModule subemitorvalue3 = this.transform.Find("balloon-violet").GetComponent<ParticleSystem>().emission;
-		subemitorvalue3.enabled= true;
+		ParticleSystem.EmissionModule violetEmission = this.transform.Find("balloon-violet").GetComponent<ParticleSystem>().emission;
+		violetEmission.enabled= true;
 		
-		ParticleSystem.EmissionModule subemitorvalue4 = this.transform.Find("balloon-yellow").GetComponent<ParticleSystem>().emission;
-		subemitorvalue4.enabled= true;
+		ParticleSystem.EmissionModule yellowEmission = this.transform.Find("balloon-yellow").GetComponent<ParticleSystem>().emission;
+		yellowEmission.enabled= true;
 	}
 
 }

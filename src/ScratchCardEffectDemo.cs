@@ -185,10 +185,10 @@ public class ScratchCardEffectDemo : MonoBehaviour, IPointerClickHandler, IDragH
         InvokeRepeating("LionMotivation", 13f, 14f);
     }
 
-    IEnumerator SelectFromRed(int a = 0)
+    IEnumerator SelectFromRed(int helpRound = 0)
     {
         int No = Random.Range(1, 6);
-        if (a == 1)
+        if (helpRound == 1)
         No = 1;
         yield return new WaitForSeconds(0);
         WhiteImage.GetComponent<Image>().sprite = Resources.Load("Textures/Mode-4/red objects/WhiteImage_" + No.ToString(), typeof(Sprite)) as Sprite;
@@ -196,7 +196,7 @@ public class ScratchCardEffectDemo : MonoBehaviour, IPointerClickHandler, IDragH
         WhiteImage.GetComponent<Image>().SetNativeSize();
         PaintImage.GetComponent<Image>().SetNativeSize();
         PaintImage.GetComponent<Animator>().enabled = true;
-        if(a!=1)
+        if(helpRound!=1)
         PaintImage.GetComponent<Animator>().SetTrigger("PuzzleWave");
         Texture2D DuplicateTexture = new Texture2D(WhiteImage.GetComponent<Image>().sprite.texture.width, WhiteImage.GetComponent<Image>().sprite.texture.height, TextureFormat.RGBA32, false);
         Color[] PixelArray = WhiteImage.GetComponent<Image>().sprite.texture.GetPixels();
@@ -764,12 +764,12 @@ public class ScratchCardEffectDemo : MonoBehaviour, IPointerClickHandler, IDragH
         }
     }
 
-    int FindNonTransparentPixels(Color[] Array)
+    int FindNonTransparentPixels(Color[] Pixels)
     {
         int count = 0;
-        for (int i = 0; i < Array.Length; i++)
+        for (int i = 0; i < Pixels.Length; i++)
         {
-            if (Array[i].a != 0)
+            if (Pixels[i].a != 0)
             {
                 count += 1;
             }
@@ -1574,8 +1574,7 @@ public class ScratchCardEffectDemo : MonoBehaviour, IPointerClickHandler, IDragH
     }
     int GetRandomNo(int count)
     {
-        int No = Random.Range(0, count);
-        return No;
+        return Random.Range(0, count);
     }
     IEnumerator TapOnBallon(Vector3 mouseposition, int fingerId)
     {
@@ -1689,65 +1688,65 @@ public class ScratchCardEffectDemo : MonoBehaviour, IPointerClickHandler, IDragH
         Singleton<InputController>.Instance.DisableInputForDelay(2.5f);
     }
 
-    void OnBalloonBlast(int ObjectColor, bool PlayedSound, GameObject Ballon1)
+    void OnBalloonBlast(int ObjectColor, bool PlayedSound, GameObject Ballon)
     {
         AudioClip ObjectClip = null;        
         switch (ObjectColor)
         {
             case 0:
                 ObjectClip = FillColorSounds.instance.Red;
-                StartCoroutine(GanerateBlastParticle("balloon_blast_red", Ballon1));
-                StartCoroutine(GanerateSplashParticle("balloon_clr_splash_red", Ballon1));
+                StartCoroutine(GanerateBlastParticle("balloon_blast_red", Ballon));
+                StartCoroutine(GanerateSplashParticle("balloon_clr_splash_red", Ballon));
                 break;
             case 1:
                 ObjectClip = FillColorSounds.instance.Green;
-                StartCoroutine(GanerateBlastParticle("balloon_blast_green", Ballon1));
-                StartCoroutine(GanerateSplashParticle("balloon_clr_splash_green", Ballon1));
+                StartCoroutine(GanerateBlastParticle("balloon_blast_green", Ballon));
+                StartCoroutine(GanerateSplashParticle("balloon_clr_splash_green", Ballon));
                 break;
             case 2:
                 ObjectClip = FillColorSounds.instance.Yellow;
-                StartCoroutine(GanerateBlastParticle("balloon_blast_yellow", Ballon1));
-                StartCoroutine(GanerateSplashParticle("balloon_clr_splash_yellow", Ballon1));
+                StartCoroutine(GanerateBlastParticle("balloon_blast_yellow", Ballon));
+                StartCoroutine(GanerateSplashParticle("balloon_clr_splash_yellow", Ballon));
                 break;
             case 3:
                 ObjectClip = FillColorSounds.instance.Blue;
-                StartCoroutine(GanerateBlastParticle("balloon_blast_blue", Ballon1));
-                StartCoroutine(GanerateSplashParticle("balloon_clr_splash_blue", Ballon1));
+                StartCoroutine(GanerateBlastParticle("balloon_blast_blue", Ballon));
+                StartCoroutine(GanerateSplashParticle("balloon_clr_splash_blue", Ballon));
                 break;
             case 4:
                 ObjectClip = FillColorSounds.instance.Orange;
-                StartCoroutine(GanerateBlastParticle("balloon_blast_orange", Ballon1));
-                StartCoroutine(GanerateSplashParticle("balloon_clr_splash_orange", Ballon1));
+                StartCoroutine(GanerateBlastParticle("balloon_blast_orange", Ballon));
+                StartCoroutine(GanerateSplashParticle("balloon_clr_splash_orange", Ballon));
                 break;
             case 5:
                 ObjectClip = FillColorSounds.instance.Purple;
-                StartCoroutine(GanerateBlastParticle("balloon_blast_parpal", Ballon1));
-                StartCoroutine(GanerateSplashParticle("balloon_clr_splash_purple", Ballon1));
+                StartCoroutine(GanerateBlastParticle("balloon_blast_parpal", Ballon));
+                StartCoroutine(GanerateSplashParticle("balloon_clr_splash_purple", Ballon));
                 break;
             case 6:
                 ObjectClip = FillColorSounds.instance.Pink;
-                StartCoroutine(GanerateBlastParticle("balloon_blast_pink", Ballon1));
-                StartCoroutine(GanerateSplashParticle("balloon_clr_splash_pink", Ballon1));
+                StartCoroutine(GanerateBlastParticle("balloon_blast_pink", Ballon));
+                StartCoroutine(GanerateSplashParticle("balloon_clr_splash_pink", Ballon));
                 break;
             case 7:
                 ObjectClip = FillColorSounds.instance.Brown;
-                StartCoroutine(GanerateBlastParticle("balloon_blast_brown", Ballon1));
-                StartCoroutine(GanerateSplashParticle("balloon_clr_splash_brown", Ballon1));
+                StartCoroutine(GanerateBlastParticle("balloon_blast_brown", Ballon));
+                StartCoroutine(GanerateSplashParticle("balloon_clr_splash_brown", Ballon));
                 break;
             case 8:
                 ObjectClip = FillColorSounds.instance.White;
-                StartCoroutine(GanerateBlastParticle("balloon_blast_white", Ballon1));
-                StartCoroutine(GanerateSplashParticle("balloon_clr_splash_white", Ballon1));
+                StartCoroutine(GanerateBlastParticle("balloon_blast_white", Ballon));
+                StartCoroutine(GanerateSplashParticle("balloon_clr_splash_white", Ballon));
                 break;
             case 9:
                 ObjectClip = FillColorSounds.instance.Black;
-                StartCoroutine(GanerateBlastParticle("balloon_blast_black", Ballon1));
-                StartCoroutine(GanerateSplashParticle("balloon_clr_splash_black", Ballon1));
+                StartCoroutine(GanerateBlastParticle("balloon_blast_black", Ballon));
+                StartCoroutine(GanerateSplashParticle("balloon_clr_splash_black", Ballon));
                 break;
             case 10:
                 ObjectClip = FillColorSounds.instance.Gray;
-                StartCoroutine(GanerateBlastParticle("balloon_blast_gray", Ballon1));
-                StartCoroutine(GanerateSplashParticle("balloon_clr_splash_gray", Ballon1));
+                StartCoroutine(GanerateBlastParticle("balloon_blast_gray", Ballon));
+                StartCoroutine(GanerateSplashParticle("balloon_clr_splash_gray", Ballon));
                 break;
         }
 
@@ -1808,9 +1807,9 @@ public class ScratchCardEffectDemo : MonoBehaviour, IPointerClickHandler, IDragH
      
     }
 
-    void SetSplashImage(string Name, int count)
+    void SetSplashImage(string Name, int BalloonNum)
     {
-        switch (count)
+        switch (BalloonNum)
         {
             case 1:
                 StartCoroutine(SplashImage1(Name));
@@ -2022,7 +2021,7 @@ public class ScratchCardEffectDemo : MonoBehaviour, IPointerClickHandler, IDragH
     public IEnumerator GoodJobScreen()
     {
         GetComponent<ScratchCardEffectDemo>().enabled = false;
-        GoodJob = (GameObject)(GameObject)Instantiate(Resources.Load("Prefabs/ToysAndStickerCollection/GoodJob"));
+        GoodJob = (GameObject)Instantiate(Resources.Load("Prefabs/ToysAndStickerCollection/GoodJob"));
         GoodJob.transform.SetParent(transform);
         GoodJob.name = GoodJob.name.Replace("(Clone)", string.Empty);
         GoodJob.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(-92f, 0, 0);
@@ -2036,7 +2035,7 @@ public class ScratchCardEffectDemo : MonoBehaviour, IPointerClickHandler, IDragH
     public IEnumerator CollectStickersScreen()
     {
         GetComponent<ScratchCardEffectDemo>().enabled = false;
-        GameObject StickerCollect = (GameObject)(GameObject)Instantiate(Resources.Load("Prefabs/ToysAndStickerCollection/CollectSticker"));
+        GameObject StickerCollect = (GameObject)Instantiate(Resources.Load("Prefabs/ToysAndStickerCollection/CollectSticker"));
         StickerCollect.transform.SetParent(transform);
         StickerCollect.name = StickerCollect.name.Replace("(Clone)", string.Empty);
         StickerCollect.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(1200f, 0, 0);
@@ -2047,7 +2046,7 @@ public class ScratchCardEffectDemo : MonoBehaviour, IPointerClickHandler, IDragH
     public IEnumerator GiftScreen()
     {
         GetComponent<ScratchCardEffectDemo>().enabled = false;
-        GameObject GiftCollection = (GameObject)(GameObject)Instantiate(Resources.Load("Prefabs/ToysAndStickerCollection/GiftBox"));
+        GameObject GiftCollection = (GameObject)Instantiate(Resources.Load("Prefabs/ToysAndStickerCollection/GiftBox"));
         GiftCollection.transform.SetParent(transform);
         GiftCollection.name = GiftCollection.name.Replace("(Clone)", string.Empty);
         GiftCollection.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(0, 0, 0);
@@ -2058,7 +2057,7 @@ public class ScratchCardEffectDemo : MonoBehaviour, IPointerClickHandler, IDragH
     public IEnumerator StampScreen()
     {
         GetComponent<ScratchCardEffectDemo>().enabled = false;
-        this.StampCollection = (GameObject)(GameObject)Instantiate(Resources.Load("Prefabs/ToysAndStickerCollection/StampCollect/StampCollection"));
+        this.StampCollection = (GameObject)Instantiate(Resources.Load("Prefabs/ToysAndStickerCollection/StampCollect/StampCollection"));
         this.StampCollection.transform.SetParent(transform);
         this.StampCollection.name = this.StampCollection.name.Replace("(Clone)", string.Empty);
         this.StampCollection.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(0, 0, 0);
