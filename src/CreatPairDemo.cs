@@ -86,14 +86,14 @@ public class CreatPairDemo : MonoBehaviour, IPointerDownHandler, IPointerUpHandl
 				tries--; continue;
 			}
 
-			Sprite Sprite1 = Resources.Load ("Textures/Mode-5/Upper Images/" + Object.ToString () + "_" + (Color).ToString () + "_U", typeof(Sprite)) as Sprite;
-			Sprite Sprite2 = Resources.Load ("Textures/Mode-5/Upper Images/" + Object.ToString () + "_" + (Color).ToString () + "_U", typeof(Sprite)) as Sprite;
+			Sprite TopSprite = Resources.Load ("Textures/Mode-5/Upper Images/" + Object.ToString () + "_" + (Color).ToString () + "_U", typeof(Sprite)) as Sprite;
+			Sprite BottomSprite = Resources.Load ("Textures/Mode-5/Upper Images/" + Object.ToString () + "_" + (Color).ToString () + "_U", typeof(Sprite)) as Sprite;
 
-			if (!LoadImagesTop.Contains (Sprite1))
-				LoadImagesTop.Add (Sprite1);
+			if (!LoadImagesTop.Contains (TopSprite))
+				LoadImagesTop.Add (TopSprite);
 			
-			if (!LoadImagesBottom.Contains (Sprite2))
-				LoadImagesBottom.Add (Sprite2);
+			if (!LoadImagesBottom.Contains (BottomSprite))
+				LoadImagesBottom.Add (BottomSprite);
 		}
 
 		int count = 0;
@@ -208,13 +208,13 @@ public class CreatPairDemo : MonoBehaviour, IPointerDownHandler, IPointerUpHandl
 
 		foreach (Transform child in transform.Find ("LowerObj-Panel").transform) {
 
-			int RandomData = Random.Range (0, LoadImagesBottom.Count);
-			int RingColor = GetRingColor (LoadImagesBottom [RandomData].name);
+			int RandomIndex = Random.Range (0, LoadImagesBottom.Count);
+			int RingColor = GetRingColor (LoadImagesBottom [RandomIndex].name);
 
 			child.Find ("CircleImage").GetComponent<Animator>().SetTrigger("Idle");
 			child.Find ("CircleImage").GetComponent<Image> ().sprite = Resources.Load ("Textures/Mode-5/Rings/" + RingColor.ToString (), typeof(Sprite)) as Sprite;
 			child.Find ("CircleImage").GetComponent<Image> ().SetNativeSize ();
-			child.Find ("CircleImage/ChildElement").GetComponent<Image> ().sprite = LoadImagesBottom [RandomData];
+			child.Find ("CircleImage/ChildElement").GetComponent<Image> ().sprite = LoadImagesBottom [RandomIndex];
 			string[] splitStr = child.Find ("CircleImage/ChildElement").GetComponent<Image> ().sprite.name.Split('_');
 			if (splitStr [0] == "1") {
 				child.Find ("CircleImage/ChildElement").GetComponent<RectTransform> ().sizeDelta = new Vector2 (57f, 114f);
@@ -315,7 +315,7 @@ public class CreatPairDemo : MonoBehaviour, IPointerDownHandler, IPointerUpHandl
 			else if (splitStr [0] == "33") {
 				child.Find ("CircleImage/ChildElement").GetComponent<RectTransform> ().sizeDelta = new Vector2 (119f, 90f);
 			}
-			LoadImagesBottom.RemoveAt (RandomData);
+			LoadImagesBottom.RemoveAt (RandomIndex);
 		}
 
 		LoadImagesTop.Clear ();
@@ -389,14 +389,12 @@ public class CreatPairDemo : MonoBehaviour, IPointerDownHandler, IPointerUpHandl
 
 	int GetObject()
 	{
-		int RandomIndex = Random.Range (1, 34);
-		return RandomIndex;
+		return Random.Range (1, 34);
 	}
 
 	int GetObjectColor()
 	{
-		int RandomIndex = Random.Range (1, 9);
-		return RandomIndex;
+		return Random.Range (1, 9);
 	}
 
 	public void OnPointerDown (PointerEventData data)
@@ -409,14 +407,14 @@ public class CreatPairDemo : MonoBehaviour, IPointerDownHandler, IPointerUpHandl
 					CancelInvoke ("LionMotivation");				
 					InvokeRepeating ("LionMotivation", 13f, 14f);
 				}
-				Sprite SpriteName = GetSpriteName (data.pointerCurrentRaycast.gameObject);
-					if (!MatchSprite.Contains (SpriteName)) {
+				Sprite itemSprite = GetItemSprite (data.pointerCurrentRaycast.gameObject);
+					if (!MatchSprite.Contains (itemSprite)) {
 					CloseHandle.GetComponent<GraphicRaycaster>().enabled=false;
 					Pointer_ID = data.pointerId;
 					domatchAgain = false;
 					StartPoint = data.pointerCurrentRaycast.gameObject.transform.GetComponent<RectTransform>().position;
 						FirstBlockGameobject = data.pointerCurrentRaycast.gameObject;
-						First = SpriteName;
+						First = itemSprite;
 						StartPoint.z = 0f;
 						MyLine = data.pointerCurrentRaycast.gameObject.transform.Find ("LineRenderer").gameObject;
 						MyLine.SetActive (true);
@@ -449,7 +447,7 @@ public class CreatPairDemo : MonoBehaviour, IPointerDownHandler, IPointerUpHandl
 				if (FirstBlockGameobject != data.pointerCurrentRaycast.gameObject) {
 					InMousePressed = true;
 					StartCoroutine (SecondBlock (data.pointerCurrentRaycast.gameObject));
-					Second = GetSpriteName (data.pointerCurrentRaycast.gameObject);
+					Second = GetItemSprite (data.pointerCurrentRaycast.gameObject);
 					if (!MatchSprite.Contains (Second)) {
 						CloseHandle.GetComponent<GraphicRaycaster>().enabled=false;
 						SecondBlockGameobject = data.pointerCurrentRaycast.gameObject;
@@ -497,7 +495,7 @@ public class CreatPairDemo : MonoBehaviour, IPointerDownHandler, IPointerUpHandl
 			InMousePressed = false;
 			StartCoroutine (ShowPopUp (First, Second));
 		} else {
-			Vector3 mousePos = Camera.main.ScreenToWorldPoint ((Vector3)data.position);
+			Vector3 mousePos = Camera.main.ScreenToWorldPoint (data.position);
 			mousePos.z = 0f;
 			EndPoint = mousePos;
 			if (!MatchSprite.Contains (First)) {
@@ -559,7 +557,7 @@ public class CreatPairDemo : MonoBehaviour, IPointerDownHandler, IPointerUpHandl
 
 	IEnumerator SecondBlock (GameObject GameObject)
 	{
-		Second = GetSpriteName (GameObject);
+		Second = GetItemSprite (GameObject);
 		if (GameObject.name == "CircleImage") {
 			if (FirstBlockGameobject != GameObject) {
 				if(!MatchSprite.Contains (GameObject.transform.Find("ChildElement").GetComponent<Image>().sprite))
@@ -730,9 +728,9 @@ public class CreatPairDemo : MonoBehaviour, IPointerDownHandler, IPointerUpHandl
 		}
 	}
 
-	void WriteText(Sprite Name , Transform PopUp) {
+	void WriteText(Sprite ItemSprite , Transform PopUp) {
 		// 1_1 , --> 1- Object , 1 -color
-		string[] SplitText = Name.ToString ().Split ('_');
+		string[] SplitText = ItemSprite.ToString ().Split ('_');
 		string colorName = string.Empty;
 		switch (int.Parse(SplitText [1])) {
 		case 1:
@@ -907,12 +905,12 @@ public class CreatPairDemo : MonoBehaviour, IPointerDownHandler, IPointerUpHandl
 	}
 
 
-	Sprite GetSpriteName (GameObject GameObject) {
-		Sprite CurrentObject = null;
+	Sprite GetItemSprite (GameObject GameObject) {
+		Sprite itemSprite = null;
 		if (GameObject.name == "CircleImage") {
-			CurrentObject = GameObject.transform.Find ("ChildElement").GetComponent<Image> ().sprite;
+			itemSprite = GameObject.transform.Find ("ChildElement").GetComponent<Image> ().sprite;
 		}
-		return CurrentObject;
+		return itemSprite;
 	}
 
 

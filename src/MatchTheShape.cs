@@ -43,7 +43,7 @@ public class MatchTheShape : MonoBehaviour
     static int CompletionCount;
     int matchCount, LionMotivationCount;
     bool ismousepress = false, IsGameLoadFirst, ShapeNamePlayed;
-    int randAnim = 1, RandomSound = 1;
+    int happyAnimTurn = 1, happySoundTurn = 1;
     [Header("Sound - MatchShapeMode :")]
     public AudioClip ModeName;
     public AudioClip ObjIntroSound;
@@ -196,7 +196,7 @@ public class MatchTheShape : MonoBehaviour
 
         yield return new WaitForSeconds(0.75f);
 
-        int count1 = 0;
+        int shapeIndex = 0;
         for (int i = 0; i < BottomObj.Length; i++)
         {
             if (PlayerPrefs.GetInt("MatchHint", 0) == 0 && i == 0)
@@ -210,9 +210,9 @@ public class MatchTheShape : MonoBehaviour
             }
             else
             {
-                if (BottomObj[0].GetComponent<Image>().sprite != Resources.Load("Textures/MatchObj/OrignalImage/" + ListOfObject[count1], typeof(Sprite)) as Sprite)
+                if (BottomObj[0].GetComponent<Image>().sprite != Resources.Load("Textures/MatchObj/OrignalImage/" + ListOfObject[shapeIndex], typeof(Sprite)) as Sprite)
                 {
-                    BottomObj[i].GetComponent<Image>().sprite = Resources.Load("Textures/MatchObj/OrignalImage/" + ListOfObject[count1],
+                    BottomObj[i].GetComponent<Image>().sprite = Resources.Load("Textures/MatchObj/OrignalImage/" + ListOfObject[shapeIndex],
                                                                          typeof(Sprite)) as Sprite;
                 }
                 else
@@ -233,7 +233,7 @@ public class MatchTheShape : MonoBehaviour
             BottomObj[i].name = BottomObj[i].GetComponent<Image>().sprite.name;
             yield return new WaitForSeconds(0.07f);
             SmileyObj[i].SetActive(true);
-            count1++;
+            shapeIndex++;
         }
         StartCoroutine(MatchHint());
         CancelInvoke("GlowUperImg");
@@ -585,23 +585,23 @@ public class MatchTheShape : MonoBehaviour
 
     void HappyAnimation(GameObject targetObj)
     {
-        if (randAnim == 1)
+        if (happyAnimTurn == 1)
         {
-            randAnim++;
+            happyAnimTurn++;
             targetObj.transform.Find("Img-ObjParent").GetComponent<Animator>().SetTrigger("Happy");
             PLAYHAPPYANIMASOUND();
             targetObj.transform.Find("Img-ObjParent/AnimaSmiley/Expression_Animation").GetComponent<Animator>().SetTrigger("ToHappy");
         }
-        else if (randAnim == 2)
+        else if (happyAnimTurn == 2)
         {
-            randAnim++;
+            happyAnimTurn++;
             targetObj.transform.Find("Img-ObjParent").GetComponent<Animator>().SetTrigger("Happy");
             PLAYHAPPYANIMASOUND();
             targetObj.transform.Find("Img-ObjParent/AnimaSmiley/Expression_Animation").GetComponent<Animator>().SetTrigger("HappyEyeClose");
         }
-        else if (randAnim == 3)
+        else if (happyAnimTurn == 3)
         {
-            randAnim = 1;
+            happyAnimTurn = 1;
             targetObj.transform.Find("Img-ObjParent").GetComponent<Animator>().SetTrigger("EBRotation");
             PLAYHAPPYANIMASOUND();
             targetObj.transform.Find("Img-ObjParent/AnimaSmiley/Expression_Animation").GetComponent<Animator>().SetTrigger("EB");
@@ -610,19 +610,19 @@ public class MatchTheShape : MonoBehaviour
 
     void PLAYHAPPYANIMASOUND()
     {
-        if (RandomSound == 1)
+        if (happySoundTurn == 1)
         {
-            RandomSound++;
+            happySoundTurn++;
             StartCoroutine(PlayClip(RightMatchAnimaSound1));
         }
-        else if (RandomSound == 2)
+        else if (happySoundTurn == 2)
         {
-            RandomSound++;
+            happySoundTurn++;
             StartCoroutine(PlayClip(RightMatchAnimaSound2));
         }
-        else if (RandomSound == 3)
+        else if (happySoundTurn == 3)
         {
-            RandomSound = 1;
+            happySoundTurn = 1;
             StartCoroutine(PlayClip(RightMatchAnimaSound3));
         }
     }
@@ -661,11 +661,10 @@ public class MatchTheShape : MonoBehaviour
             {
                 if (BottomObj[i].GetComponent<Image>().name.Equals(TopObj[RandomNumber].name))
                 {
-                    int btmTmpIndex = i;
                     if (SelectedAnimaObj == null)
                     {
-                        FaceAnim[btmTmpIndex].SetTrigger("Hint");
-                        BottomObj[btmTmpIndex].GetComponentInParent<Animator>().SetTrigger("Hint");
+                        FaceAnim[i].SetTrigger("Hint");
+                        BottomObj[i].GetComponentInParent<Animator>().SetTrigger("Hint");
                     }
                 }
             }
@@ -737,7 +736,7 @@ public class MatchTheShape : MonoBehaviour
 
     GameObject ReturnClickedObjects(RaycastHit2D hit, Vector3 _touch, int fingerId)
     {
-        GameObject sendData = null;
+        GameObject targetObject = null;
         TargetObjectPosition = null;
         if (hit.collider != null)
         {
@@ -748,16 +747,16 @@ public class MatchTheShape : MonoBehaviour
                 CancelInvoke("LionMotivation");
                 targetFingerId = fingerId;
                 hit.collider.transform.localScale = new Vector3(1.2f, 1.2f, 1.2f);
-                sendData = hit.collider.gameObject;
+                targetObject = hit.collider.gameObject;
                 ismousepress = true;
-                sendData.GetComponent<BoxCollider2D>().offset = new Vector3(0, 0);
-                if (sendData.GetComponent<Canvas>())
+                targetObject.GetComponent<BoxCollider2D>().offset = new Vector3(0, 0);
+                if (targetObject.GetComponent<Canvas>())
                 {
-                    sendData.GetComponent<Canvas>().overrideSorting = true;
+                    targetObject.GetComponent<Canvas>().overrideSorting = true;
                 }
             }
         }
-        return sendData;
+        return targetObject;
     }
 
     IEnumerator BacktoBottomBoard(GameObject LastWrongMatched = null)
@@ -942,20 +941,20 @@ public class MatchTheShape : MonoBehaviour
         int ScreenId = Singleton<GameUIController>.Instance.GetLevelCompleteScreen(GameUIController.GameModes.MatchShape);
         if (ScreenId != -1)
         {
-            GameUIController.LevelCompleteScreens v_ScreenName = (GameUIController.LevelCompleteScreens)ScreenId;
-            if (v_ScreenName == GameUIController.LevelCompleteScreens.good_job)
+            GameUIController.LevelCompleteScreens screenName = (GameUIController.LevelCompleteScreens)ScreenId;
+            if (screenName == GameUIController.LevelCompleteScreens.good_job)
             {
                 yield return StartCoroutine("GoodJobScreen");
             }
-            else if (v_ScreenName == GameUIController.LevelCompleteScreens.stickers)
+            else if (screenName == GameUIController.LevelCompleteScreens.stickers)
             {
                 yield return StartCoroutine("CollectStickersScreen");
             }
-            else if (v_ScreenName == GameUIController.LevelCompleteScreens.gift)
+            else if (screenName == GameUIController.LevelCompleteScreens.gift)
             {
                 yield return StartCoroutine("GiftScreen");
             }
-            else if (v_ScreenName == GameUIController.LevelCompleteScreens.stamp)
+            else if (screenName == GameUIController.LevelCompleteScreens.stamp)
             {
                 yield return StartCoroutine("StampScreen");
             }
