@@ -133,7 +133,7 @@ public class SelectColorObj : MonoBehaviour
         StartCoroutine(LoadData(0));
 
     }
-    IEnumerator LoadData(int a = 1)
+    IEnumerator LoadData(int afterNext = 1)
     {
         int ColorObject = 0;
         int PositionOfDifferentColor = 0;
@@ -203,7 +203,7 @@ public class SelectColorObj : MonoBehaviour
         {
             Basket.SetActive(false);
             FirstBoardObj.SetActive(true);
-            if (a == 1)
+            if (afterNext == 1)
             {
                 yield return new WaitForSeconds(2.5f);
                 Singleton<InputController>.Instance.DisableInputForDelay(2.5f);
@@ -334,9 +334,9 @@ public class SelectColorObj : MonoBehaviour
                 Hand.transform.Find("hand_click/shape").GetComponent<Image>().SetNativeSize();
                 Hand.GetComponent<RectTransform>().localScale = Vector3.one;
                 Hand.GetComponent<RectTransform>().anchoredPosition3D = Vector3.zero;
-                Vector3 pos1 = SecondObjImg[0].transform.Find("Img-Obj/Img-Glow").position;
-                pos1.z = Hand.transform.position.z;
-                Hand.transform.position = pos1;
+                Vector3 handPosition = SecondObjImg[0].transform.Find("Img-Obj/Img-Glow").position;
+                handPosition.z = Hand.transform.position.z;
+                Hand.transform.position = handPosition;
                 Hand.transform.Find("hand_click").GetComponent<HandClick_Anim>().StartPoint = SecondObjImg[0].transform.Find("Img-Obj/Img-Glow");
                 Hand.transform.Find("hand_click").GetComponent<HandClick_Anim>().EndPoint = GameObject.Find("Basket").transform.Find("pos_obj");
                 Hand.transform.Find("hand_click").GetComponent<Animator>().enabled = true;
@@ -444,9 +444,9 @@ public class SelectColorObj : MonoBehaviour
                 Hand.transform.Find("hand_click/shape").GetComponent<Image>().SetNativeSize();
                 Hand.GetComponent<RectTransform>().localScale = Vector3.one;
                 Hand.GetComponent<RectTransform>().anchoredPosition3D = Vector3.zero;
-                Vector3 pos1 = NonClickObj.transform.Find("Img-Obj/Img-Glow").position;
-                pos1.z = Hand.transform.position.z;
-                Hand.transform.position = pos1;
+                Vector3 handPosition = NonClickObj.transform.Find("Img-Obj/Img-Glow").position;
+                handPosition.z = Hand.transform.position.z;
+                Hand.transform.position = handPosition;
                 Hand.transform.Find("hand_click").GetComponent<HandClick_Anim>().StartPoint = NonClickObj.transform.Find("Img-Obj/Img-Glow");
                 Hand.transform.Find("hand_click").GetComponent<HandClick_Anim>().EndPoint = GameObject.Find("Basket").transform.Find("pos_obj");
                 Hand.transform.Find("hand_click").GetComponent<Animator>().enabled = true;
@@ -532,13 +532,11 @@ public class SelectColorObj : MonoBehaviour
 
     int GetRandomObject()
     {
-        int ColorObject = UnityEngine.Random.Range(1, 23);
-        return ColorObject;
+        return UnityEngine.Random.Range(1, 23);
     }
     int GetObjectColor()
     {
-        int ColorObject = UnityEngine.Random.Range(1, 9);
-        return ColorObject;
+        return UnityEngine.Random.Range(1, 9);
     }
     IEnumerator MatchHint()
     {
@@ -689,8 +687,7 @@ public class SelectColorObj : MonoBehaviour
     }
     int FindColor(string Name)
     {
-        string s = Name;
-        string[] words = s.Split('_');
+        string[] words = Name.Split('_');
         return int.Parse(words[1]);
 
     }
