@@ -20,14 +20,14 @@ public class BeeSpineAnimation : MonoBehaviour {
 
 	void Start () {
 
-		BEESkeletonAnimation.state.Complete += LionAnimationsCompleteCallbacks;
+		BEESkeletonAnimation.state.Complete += BeeAnimationsCompleteCallbacks;
 
 		}
 
 	void OnDestroy()
 	{
 		//unsubscribe from the complete events before destroying the object
-		BEESkeletonAnimation.state.Complete -= LionAnimationsCompleteCallbacks;
+		BEESkeletonAnimation.state.Complete -= BeeAnimationsCompleteCallbacks;
 		instance = null;
 	}
 		
@@ -57,7 +57,7 @@ public class BeeSpineAnimation : MonoBehaviour {
 		BEESkeletonAnimation.state.SetAnimation (0, "Saying_No", false);
 	}
 		
-	private void LionAnimationsCompleteCallbacks(AnimationState state,int trackIndex,int loopCount)
+	private void BeeAnimationsCompleteCallbacks(AnimationState state,int trackIndex,int loopCount)
 	{
 		if(state.ToString ().Equals ("Saying_No"))
 		{

@@ -357,8 +357,7 @@ public class CreateShapes : Singleton<CreateShapes>
                 {
                     if (SelectedShapePiece.name == child.name)
                     {
-                        Transform rightTransform = child;
-                        float distance = Vector2.Distance((Vector2)SelectedShapePiece.transform.position, rightTransform.transform.position);
+                        float distance = Vector2.Distance(SelectedShapePiece.transform.position, child.transform.position);
                         if (distance < 1f)
                         {
                             RightPiece = child;                            
@@ -406,7 +405,7 @@ public class CreateShapes : Singleton<CreateShapes>
                     keyValuePairs.Clear();
                     foreach (Transform child in ObjMain)
                     {
-                        float distance = Vector2.Distance((Vector2)SelectedShapePiece.transform.position, child.transform.position);
+                        float distance = Vector2.Distance(SelectedShapePiece.transform.position, child.transform.position);
                         if (!keyValuePairs.ContainsKey(distance))
                             keyValuePairs.Add(distance, child);
                     }
@@ -442,11 +441,11 @@ public class CreateShapes : Singleton<CreateShapes>
     }
     IEnumerator OnRightSetPiece(Transform RightPiece)
     {
-        for (int randomNum = 0; randomNum < ShapePartNumber.Count; randomNum++)
+        for (int i = 0; i < ShapePartNumber.Count; i++)
         {
-            if (RightPiece.name.Contains(ShapePartNumber[randomNum].ToString()))
+            if (RightPiece.name.Contains(ShapePartNumber[i].ToString()))
             {
-                ShapePartNumber.RemoveAt(randomNum);
+                ShapePartNumber.RemoveAt(i);
                 break;
             }
         }

@@ -437,10 +437,10 @@ public class GamePlay_Lion : MonoBehaviour
 
     void SkidParticle()
     {
-        Transform varPlistPrefab = ParticleSpawner.ParticlePool.Spawn("sket_smoke");
-        varPlistPrefab.SetParent(this.transform);
-        varPlistPrefab.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(-49.4F, 0.3F, -1);
-        varPlistPrefab.localScale = new Vector3(1, 1, 1);
+        Transform skidSmoke = ParticleSpawner.ParticlePool.Spawn("sket_smoke");
+        skidSmoke.SetParent(this.transform);
+        skidSmoke.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(-49.4F, 0.3F, -1);
+        skidSmoke.localScale = new Vector3(1, 1, 1);
     }
 
 
