@@ -16,7 +16,7 @@ public class GrownUpScreen : MonoBehaviour
 
 	public Text DisplayPassword;
 	private string PasswordToMatch; 
-	int IsEnterDIgit;
+	int EnteredDigitCount;
 	public Button btn_DeleteEnterDigit;
 	string[] numbers = { "Zero", "One", "Two", "Three", "Four", "Five", "Six", "Seven", "Eight", "Nine" };
 	int[] LastWordLength = new int[4];
@@ -25,7 +25,7 @@ public class GrownUpScreen : MonoBehaviour
 	void OnEnable()
 	{
 		btn_DeleteEnterDigit.gameObject.SetActive(false);
-		IsEnterDIgit = 0;
+		EnteredDigitCount = 0;
 		CountWord = 0;
 		DisplayPassword.text = string.Empty;
 		PasswordToMatch = string.Empty;
@@ -36,25 +36,25 @@ public class GrownUpScreen : MonoBehaviour
 	{
 		// Random.Range with ints excludes the upper bound, giving 0 to 9, which is always a valid
 		// index into numbers.
-		int RandomVar1 = UnityEngine.Random.Range(0, 10);
-		int RandomVar2 = UnityEngine.Random.Range(0, 10);
-		int RandomVar3 = UnityEngine.Random.Range(0, 10);
-		int RandomVar4 = UnityEngine.Random.Range(0, 10);
+		int digit1 = UnityEngine.Random.Range(0, 10);
+		int digit2 = UnityEngine.Random.Range(0, 10);
+		int digit3 = UnityEngine.Random.Range(0, 10);
+		int digit4 = UnityEngine.Random.Range(0, 10);
 		// For digits 3, 0, 7, 7 the reference is "ThreeZeroSevenSeven" and the label reads "Three,
 		// Zero, Seven, Seven".
-		RandomTextReference = numbers[RandomVar1] + (numbers[RandomVar2]) + numbers[RandomVar3] + numbers[RandomVar4];
-        RandomPassword.text = (numbers[RandomVar1] + ", " + (numbers[RandomVar2]) + ", " + numbers[RandomVar3] + ", " + numbers[RandomVar4]);
+		RandomTextReference = numbers[digit1] + (numbers[digit2]) + numbers[digit3] + numbers[digit4];
+        RandomPassword.text = (numbers[digit1] + ", " + (numbers[digit2]) + ", " + numbers[digit3] + ", " + numbers[digit4]);
 	}
-	public void OnBtnNumPadPress(int Numpad)
+	public void OnBtnNumPadPress(int digit)
 	{
 		if (InputController.canInput)
 		{
-			// IsEnterDIgit is raised only in ConcatString, so this must run first for the same
+			// EnteredDigitCount is raised only in ConcatString, so this must run first for the same
 			// key. With three digits entered, both calls still see 3 and accept the fourth.
-			if (IsEnterDIgit < 4)
+			if (EnteredDigitCount < 4)
 			{
 				AudioManager.Instance.PlayButtonClickSound();
-				DisplayPassword.text = DisplayPassword.text + Numpad;
+				DisplayPassword.text = DisplayPassword.text + digit;
 			}						
 		}
 	}
@@ -68,10 +68,10 @@ public class GrownUpScreen : MonoBehaviour
 	{
 		if (InputController.canInput)
 		{
-			if (IsEnterDIgit < 4)
+			if (EnteredDigitCount < 4)
 			{
-				IsEnterDIgit++;
-				if (IsEnterDIgit == 1)
+				EnteredDigitCount++;
+				if (EnteredDigitCount == 1)
 				{
 					btn_DeleteEnterDigit.gameObject.SetActive(true);
 				}
@@ -99,12 +99,12 @@ public class GrownUpScreen : MonoBehaviour
 		if (InputController.canInput)
 		{
 			AudioManager.Instance.PlayButtonClickSound();
-			if (IsEnterDIgit > 0)
+			if (EnteredDigitCount > 0)
 			{
 				PasswordToMatch = PasswordToMatch.Substring(0, PasswordToMatch.Length - LastWordLength[--CountWord]);
 				DisplayPassword.text = DisplayPassword.text.Substring(0, DisplayPassword.text.Length - 1);
-				IsEnterDIgit--;
-				if (IsEnterDIgit == 0)
+				EnteredDigitCount--;
+				if (EnteredDigitCount == 0)
 				{
 					btn_DeleteEnterDigit.gameObject.SetActive(false);
 				}
@@ -113,7 +113,7 @@ public class GrownUpScreen : MonoBehaviour
 			{
 				// With nothing entered, delete only resets both counters.
 				CountWord = 0;
-				IsEnterDIgit = 0;
+				EnteredDigitCount = 0;
 			}
 		}
 	}

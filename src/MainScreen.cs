@@ -370,8 +370,7 @@ public class MainScreen : Singleton<MainScreen> {
 			AlertMoreApps.transform.parent.parent.GetComponent<Animator>().SetTrigger("NextHighlight");
 			AlertMoreApps.transform.parent.parent.GetComponent<Canvas>().sortingOrder = 2;
 			blackBg.GetComponent<Canvas>().sortingOrder = 7;
-			GameObject MoreApps = StackManager.Instance.SpawnUIScreen("MoreApps",false,true);
-			MoreApps.GetComponent<Canvas>().sortingOrder = 8;
+			StackManager.Instance.SpawnUIScreen("MoreApps",false,true).GetComponent<Canvas>().sortingOrder = 8;
 			Invoke("DeactiveBlackBg",0.15f);
 		}
 	}

@@ -199,17 +199,17 @@ public class MainScreen_Anim : MonoBehaviour {
     }
 
     // Active Crain Or active Home part
-    private void ActiveCraineHomePart(bool isCrainPart = true,int count = -1){
+    private void ActiveCraineHomePart(bool isCrainPart = true,int partIndex = -1){
 		//crain
-		if (count == -1) {
+		if (partIndex == -1) {
 			if (currentPickedPart == -1) {
 				currentPickedPart = 0;
 			}
-			count = currentPickedPart;
+			partIndex = currentPickedPart;
 			currentPickedPart = currentPickedPart== -1 ? 0: currentPickedPart;
 		}
 		if(isCrainPart){
-			switch (count) {
+			switch (partIndex) {
 				case 0:
 					Obj_Crain.GetComponent<RectTransform> ().anchoredPosition3D = new Vector3 (-615f, -588f, -1);		
 					break;
@@ -229,12 +229,12 @@ public class MainScreen_Anim : MonoBehaviour {
 					
 					break;
 			}
-			CrainePart [count].SetActive (true);
+			CrainePart [partIndex].SetActive (true);
 		}else{
-			if(count == 4){
+			if(partIndex == 4){
 				houseAnimCompleted = true;
 			}
-			HomePart [count].SetActive (true);
+			HomePart [partIndex].SetActive (true);
 		}
 		
 	}

@@ -127,7 +127,7 @@ public class SettingScreen : MonoBehaviour
 	/// </summary>
 	void WhyitsFree()
 	{
-		var res = StackManager.Instance.SpawnUIScreen("WhyItsFree", false, true);
+		StackManager.Instance.SpawnUIScreen("WhyItsFree", false, true);
 	}
 
     public void OnRateButtonPressed()

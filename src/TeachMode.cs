@@ -26,8 +26,8 @@ public class TeachMode : MonoBehaviour {
 		}
 	}
 	public void PageAnimation(){
-		int num = UnityEngine.Random.Range (1,14);
-		transform.Find ("WoodenBg/TeachImages_Panel/TeachImageMaskPanel/TeachImage_Panel/ParentObject/Picture" + num).transform.parent.GetComponent<Animator> ().SetTrigger ("idle");
+		int pictureNumber = UnityEngine.Random.Range (1,14);
+		transform.Find ("WoodenBg/TeachImages_Panel/TeachImageMaskPanel/TeachImage_Panel/ParentObject/Picture" + pictureNumber).transform.parent.GetComponent<Animator> ().SetTrigger ("idle");
 	}
 
 
@@ -74,8 +74,7 @@ public class TeachMode : MonoBehaviour {
 			}
 		}
 		else {
-			Color32 _color = new Color32 (255, 255, 255, 175);
-			BtnStart.GetComponent<Image> ().color = _color;
+			BtnStart.GetComponent<Image> ().color = new Color32 (255, 255, 255, 175);
 			BtnStart.GetComponent<Button> ().interactable = false;
 		}
 		yield return new WaitForSeconds (0.5f);
@@ -114,41 +113,37 @@ public class TeachMode : MonoBehaviour {
 		} 
 
 	}
-	public void OnShapeSelection(Toggle isOn)
+	public void OnShapeSelection(Toggle shapeToggle)
 	{
 		if (!IsSoundIntialize) {
 			Singleton<AudioManager>.Instance.PlayButtonClickSound();
-			isOn.transform.parent.GetComponent<Animator> ().SetTrigger ("tab_click");
+			shapeToggle.transform.parent.GetComponent<Animator> ().SetTrigger ("tab_click");
 		}
-		if (isOn.isOn) {			
-			if (!ShapeSelection.Contains (isOn.transform.parent.transform.Find ("Shape-Name").gameObject.GetComponent<Text> ().text)) {
-				ShapeSelection.Add (isOn.transform.parent.transform.Find ("Shape-Name").gameObject.GetComponent<Text> ().text);
+		if (shapeToggle.isOn) {			
+			if (!ShapeSelection.Contains (shapeToggle.transform.parent.transform.Find ("Shape-Name").gameObject.GetComponent<Text> ().text)) {
+				ShapeSelection.Add (shapeToggle.transform.parent.transform.Find ("Shape-Name").gameObject.GetComponent<Text> ().text);
 			}
 			if(ShapeSelection.Count==0){
-				Color32 _color = new Color32 (255, 255, 255, 175);
-				BtnStart.GetComponent<Image> ().color = _color;
+				BtnStart.GetComponent<Image> ().color = new Color32 (255, 255, 255, 175);
 				BtnStart.GetComponent<Button> ().interactable = false;
 			}else if(istoggle){
 				BtnStart.GetComponent<Button> ().interactable = true;
 				BtnStart.GetComponent<Image> ().color = new Color (255, 255, 255, 255);
 			}else {
-				Color32 _color = new Color32 (255, 255, 255, 175);
-				BtnStart.GetComponent<Image> ().color = _color;
+				BtnStart.GetComponent<Image> ().color = new Color32 (255, 255, 255, 175);
 				BtnStart.GetComponent<Button> ().interactable = false;
 			}
 
 		} else {
-			ShapeSelection.Remove (isOn.transform.parent.transform.Find ("Shape-Name").gameObject.GetComponent<Text> ().text);
+			ShapeSelection.Remove (shapeToggle.transform.parent.transform.Find ("Shape-Name").gameObject.GetComponent<Text> ().text);
 			if(ShapeSelection.Count==0){
-				Color32 _color = new Color32 (255, 255, 255, 175);
-				BtnStart.GetComponent<Image> ().color = _color;
+				BtnStart.GetComponent<Image> ().color = new Color32 (255, 255, 255, 175);
 				BtnStart.GetComponent<Button> ().interactable = false;
 			}else if(istoggle){
 				BtnStart.GetComponent<Button> ().interactable = true;
 				BtnStart.GetComponent<Image> ().color = new Color (255, 255, 255, 255);
 			}else {
-				Color32 _color = new Color32 (255, 255, 255, 175);
-				BtnStart.GetComponent<Image> ().color = _color;
+				BtnStart.GetComponent<Image> ().color = new Color32 (255, 255, 255, 175);
 				BtnStart.GetComponent<Button> ().interactable = false;
 			}
 		}
@@ -159,8 +154,7 @@ public class TeachMode : MonoBehaviour {
 				BtnStart.GetComponent<Button> ().interactable = true;
 				BtnStart.GetComponent<Image> ().color = new Color (255, 255, 255, 255);
 			}else if(ShapeSelection.Count==0){
-				Color32 _color = new Color32 (255, 255, 255, 175);
-				BtnStart.GetComponent<Image> ().color = _color;
+				BtnStart.GetComponent<Image> ().color = new Color32 (255, 255, 255, 175);
 				BtnStart.GetComponent<Button> ().interactable = false;
 			}
 		}
@@ -182,7 +176,7 @@ public class TeachMode : MonoBehaviour {
 							PlayerPrefs.SetInt ("teachmode", 1);
 							ShapeSelection = ShapeSelection.Distinct ().ToList ();
 							foreach (string Data in ShapeSelection) {
-								ShapeString = ShapeString + Data.ToString () + "/";
+								ShapeString = ShapeString + Data + "/";
 							}
 							PlayerPrefs.SetString ("SelectedShape", ShapeString);
 						} else {
@@ -219,7 +213,7 @@ public class TeachMode : MonoBehaviour {
                         ShapeSelection = ShapeSelection.Distinct ().ToList ();
                         ShapeString = string.Empty;
                         foreach (string Data in ShapeSelection) {
-                            ShapeString = ShapeString + Data.ToString () + "/";
+                            ShapeString = ShapeString + Data + "/";
                         }
                         PlayerPrefs.SetString ("SelectedShape", ShapeString);
                     } else {
@@ -237,8 +231,8 @@ public class TeachMode : MonoBehaviour {
 	}
 
 
-	public void ToggleSelectBtn(Toggle btn){
-		if (btn.isOn) {
+	public void ToggleSelectBtn(Toggle teachingModeToggle){
+		if (teachingModeToggle.isOn) {
 			istoggle = true;
 		} else {
 			istoggle = false;
@@ -246,7 +240,7 @@ public class TeachMode : MonoBehaviour {
 		if (!IsSoundIntialize) {
 			Singleton<AudioManager>.Instance.PlayButtonClickSound ();
 		}
-		if (btn.isOn) {
+		if (teachingModeToggle.isOn) {
 			IsToggelSelected = true;
 			if (ShapeSelection.Count != 0) {
 				PlayerPrefs.SetInt ("teachmode", 1);
@@ -255,20 +249,18 @@ public class TeachMode : MonoBehaviour {
 			} else {
 				PlayerPrefs.SetInt ("teachmode", 0);
 				PlayerPrefs.SetString ("SelectedShape", null);
-				Color32 _color = new Color32 (255, 255, 255, 175);
-				BtnStart.GetComponent<Image> ().color = _color;
+				BtnStart.GetComponent<Image> ().color = new Color32 (255, 255, 255, 175);
 				BtnStart.GetComponent<Button> ().interactable = false;
 			}
 		} else {
 			IsToggelSelected = false;
 			PlayerPrefs.SetInt ("teachmode", 0);
 			PlayerPrefs.SetString ("SelectedShape", null);
-			Color32 _color = new Color32 (255, 255, 255, 175);
-			BtnStart.GetComponent<Image> ().color = _color;
+			BtnStart.GetComponent<Image> ().color = new Color32 (255, 255, 255, 175);
 			BtnStart.GetComponent<Button> ().interactable = false;
 		}
 	}
-	public void OnStartButtton(Toggle btn){
+	public void OnStartButtton(Toggle teachingModeToggle){
 		if (!IsSoundIntialize) {
 			Singleton<AudioManager>.Instance.PlayButtonClickSound ();
 		}
@@ -277,14 +269,14 @@ public class TeachMode : MonoBehaviour {
 		}
 		if (ShapeSelection.Count!=0) {
 			Singleton<InputController>.Instance.DisableInputForDelay (0.9f);
-			if (btn.isOn) {
+			if (teachingModeToggle.isOn) {
 				PlayerPrefs.SetInt ("teachmode", 1);
 				string ShapeString = string.Empty;
 				if (ShapeSelection.Count > 0) {
 					ShapeSelection = ShapeSelection.Distinct ().ToList ();
 					ShapeString = string.Empty;
 					foreach (string Data in ShapeSelection) {
-						ShapeString = ShapeString + Data.ToString () + "/";
+						ShapeString = ShapeString + Data + "/";
 					}
 					PlayerPrefs.SetString ("SelectedShape", ShapeString);
 					OnBackBtnPressed ();
@@ -306,10 +298,8 @@ public class TeachMode : MonoBehaviour {
     
     void DestroyOnClick()
 	{
-		GameObject Obj = Singleton<StackManager> .Instance.PopScreeen();
-		Destroy (Obj);
-		GameObject Obj1 = Singleton<StackManager> .Instance.PopScreeen();
-		Destroy (Obj1);
+		Destroy (Singleton<StackManager> .Instance.PopScreeen());
+		Destroy (Singleton<StackManager> .Instance.PopScreeen());
 	}
 
 
@@ -330,7 +320,7 @@ public class TeachMode : MonoBehaviour {
                     ShapeString = string.Empty;
                     foreach (string Data in ShapeSelection)
                     {
-                        ShapeString = ShapeString + Data.ToString() + "/";
+                        ShapeString = ShapeString + Data + "/";
                     }
                     PlayerPrefs.SetString("SelectedShape", ShapeString);
                 }
