@@ -234,10 +234,10 @@ public class MoreApps : MonoBehaviour
 	/// Stops the why-free animation and spawns MoreAppsInstall, then passes the app key to it
 	/// through its static Instance. The key must come after the spawn.
 	/// </summary>
-	void LoadClickApp(string name)
+	void LoadClickApp(string GameName)
 	{
 		ControllerWhyFree.SetTrigger("Stop");
 		StackManager.Instance.SpawnUIScreen("MoreAppsInstall", false, true);
-		MoreAppsInstall.Instance.ScreenToVisible(name);
+		MoreAppsInstall.Instance.ScreenToVisible(GameName);
 	}
 }

@@ -6,8 +6,8 @@ public class MoreAppsInstall : Singleton<MoreAppsInstall> {
 	public GameObject MaskContainer;
 	List<string> ListOfGame = new List<string>();
 	int IndexOfGame;
-	string CurrentActiveLink = string.Empty;
-	int TotalMemberInList;
+	string CurrentActiveGame = string.Empty;
+	int LastGameIndex;
 	string NumberAndTracingURL = "https://play.google.com/store/apps/details?id=com.lannolin.numbers123.toddler.counting.tracing";
 	string SpellKidsURL = "https://play.google.com/store/apps/details?id=com.lannolin.abc.spelling.toddler.spell.phonics";
 	string AbcKidsURL = "https://play.google.com/store/apps/details?id=com.lannolin.abc_kids_toddler_tracing_phonics";
@@ -29,7 +29,7 @@ public class MoreAppsInstall : Singleton<MoreAppsInstall> {
 			ListOfGame.Add("PuzzleKids");
 			ListOfGame.Add("AbcSpelling");
 			ListOfGame.Add("MathKids");
-			TotalMemberInList = 4;
+			LastGameIndex = 4;
 		}
 		else if(!ConstantData.IsMoreAppKids)
 		{
@@ -37,9 +37,9 @@ public class MoreAppsInstall : Singleton<MoreAppsInstall> {
 			ListOfGame.Add("GummyParadise");
 			ListOfGame.Add("BalloonParadise");
 			ListOfGame.Add("IcecreamParadise");
-			TotalMemberInList = 2;
+			LastGameIndex = 2;
 		}
-		CurrentActiveLink = GameName;
+		CurrentActiveGame = GameName;
 		MaskContainer.transform.Find(GameName).gameObject.SetActive(true);
 		MaskContainer.transform.Find(GameName).GetComponent<RectTransform>().anchoredPosition3D = new Vector2(0,MaskContainer.transform.Find(GameName).GetComponent<RectTransform>().anchoredPosition3D.y);
 		IndexOfGame = ListOfGame.IndexOf(GameName);
@@ -54,23 +54,23 @@ public class MoreAppsInstall : Singleton<MoreAppsInstall> {
 			AudioManager.Instance.PlayButtonClickSound();
 			InputController.Instance.DisableInputForDelay(0.65f);
 			IndexOfGame ++;
-			if(IndexOfGame > TotalMemberInList)
+			if(IndexOfGame > LastGameIndex)
 			{
 				IndexOfGame = 0;
 			}
 			
-			CurrentActiveLink = ListOfGame[IndexOfGame];
+			CurrentActiveGame = ListOfGame[IndexOfGame];
 			
 			GameObject GameToDisplay =  MaskContainer.transform.Find(ListOfGame[IndexOfGame]).gameObject;
 			GameToDisplay.GetComponent<RectTransform>().anchoredPosition3D = new Vector2(1080,0);
 			GameToDisplay.SetActive(true);
 			GameToDisplay.transform.DOLocalMoveX(0,0.5f);
 			
-			if(IndexOfGame == 0 && MaskContainer.transform.Find(ListOfGame[TotalMemberInList]).gameObject.activeSelf)
+			if(IndexOfGame == 0 && MaskContainer.transform.Find(ListOfGame[LastGameIndex]).gameObject.activeSelf)
 			{
-				MaskContainer.transform.Find(ListOfGame[TotalMemberInList]).DOLocalMoveX(-1080,0.5f).OnComplete(()=>
+				MaskContainer.transform.Find(ListOfGame[LastGameIndex]).DOLocalMoveX(-1080,0.5f).OnComplete(()=>
 				{
-					MaskContainer.transform.Find(ListOfGame[TotalMemberInList]).gameObject.SetActive(false);
+					MaskContainer.transform.Find(ListOfGame[LastGameIndex]).gameObject.SetActive(false);
 				});
 			}
 			else
@@ -93,16 +93,16 @@ public class MoreAppsInstall : Singleton<MoreAppsInstall> {
 			IndexOfGame --;
 			if(IndexOfGame < 0)
 			{
-				IndexOfGame = TotalMemberInList;
+				IndexOfGame = LastGameIndex;
 			}
 			
-			CurrentActiveLink = ListOfGame[IndexOfGame];
+			CurrentActiveGame = ListOfGame[IndexOfGame];
 
 			GameObject GameToDisplay =  MaskContainer.transform.Find(ListOfGame[IndexOfGame]).gameObject;
 			GameToDisplay.GetComponent<RectTransform>().anchoredPosition3D = new Vector2(-1080,0);
 			GameToDisplay.SetActive(true);
 			GameToDisplay.transform.DOLocalMoveX(0,0.5f);
-			if(IndexOfGame == TotalMemberInList && MaskContainer.transform.Find(ListOfGame[0]).gameObject.activeSelf)
+			if(IndexOfGame == LastGameIndex && MaskContainer.transform.Find(ListOfGame[0]).gameObject.activeSelf)
 			{
 				MaskContainer.transform.Find(ListOfGame[0]).DOLocalMoveX(1080,0.5f).OnComplete(()=>
 				{
@@ -132,36 +132,36 @@ public class MoreAppsInstall : Singleton<MoreAppsInstall> {
 	void InstallNow()
 	{	
 		
-		if(CurrentActiveLink == "123Numbers")
+		if(CurrentActiveGame == "123Numbers")
 		{
 			Application.OpenURL(ConstantData.KIDS123NumbersURL);
 		}
-		else if(CurrentActiveLink == "AbcSpelling")
+		else if(CurrentActiveGame == "AbcSpelling")
 		{
 			Application.OpenURL(ConstantData.SPELLKIDSURL);
 		}
-		else if(CurrentActiveLink == "MathKids")
+		else if(CurrentActiveGame == "MathKids")
 		{
 			Application.OpenURL(ConstantData.MATHKIDSURL);
 		}
-		else if(CurrentActiveLink == "PuzzleKids")
+		else if(CurrentActiveGame == "PuzzleKids")
 		{
 			Application.OpenURL(ConstantData.PUZZLEKIDSURL);
 		}
-		else if(CurrentActiveLink == "AbcKids")
+		else if(CurrentActiveGame == "AbcKids")
 		{
 			Application.OpenURL(ConstantData.ABCKIDSURL);
 		}
 		
-		else if(CurrentActiveLink == "GummyParadise")
+		else if(CurrentActiveGame == "GummyParadise")
 		{
 			Application.OpenURL(ConstantData.GUMMYPARADISEURL);
 		}
-		else if(CurrentActiveLink == "BalloonParadise")
+		else if(CurrentActiveGame == "BalloonParadise")
 		{
 			Application.OpenURL(ConstantData.BALLOONPARADISEURL);
 		}
-		else if(CurrentActiveLink == "IcecreamParadise")
+		else if(CurrentActiveGame == "IcecreamParadise")
 		{
 			Application.OpenURL(ConstantData.ICECREANPARADISEURL);
 		}
