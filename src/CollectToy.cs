@@ -145,12 +145,11 @@ public class CollectToy : MonoBehaviour
                 StartCoroutine (RabbitStickerAndGift.instance.RabbitWithSketing ());
 			// Adds a Toy element named after the loaded sprite under the ToyData root and then
 			// saves. Winning the same toy twice adds a second entry.
-			XElement gameData = Singleton<GameDataManager>.Instance.xDocToys.Element ("ToyData");
-			XElement gameElement = new XElement ("Toy");
-			XAttribute xAttribute = new XAttribute ("name", ToyObj.GetComponent<Image> ().sprite.name);
-			gameElement.Add (xAttribute);
+			XElement toyData = Singleton<GameDataManager>.Instance.xDocToys.Element ("ToyData");
+			XElement toyElement = new XElement ("Toy");
+			toyElement.Add (new XAttribute ("name", ToyObj.GetComponent<Image> ().sprite.name));
 
-			gameData.Add (gameElement);
+			toyData.Add (toyElement);
 			Singleton<GameDataManager>.Instance.SaveToyData ();
         }
     }
@@ -168,10 +167,10 @@ public class CollectToy : MonoBehaviour
         Balloon.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(0f, 0f, 0f);
         Balloon.transform.localScale = new Vector3(1f, 1f, 1f);
 
-        Transform Balloon1 = ParticleSpawner.ParticlePool.Spawn("balloon-test");
-        Balloon1.transform.SetParent(transform);
-        Balloon1.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(0f, -400f, 0f);
-        Balloon1.transform.localScale = new Vector3(1f, 1f, 1f);
+        Transform BalloonTest = ParticleSpawner.ParticlePool.Spawn("balloon-test");
+        BalloonTest.transform.SetParent(transform);
+        BalloonTest.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(0f, -400f, 0f);
+        BalloonTest.transform.localScale = new Vector3(1f, 1f, 1f);
         StartCoroutine(PlayClip(wow, 0f));
 
         yield return new WaitForSeconds(0.7f);

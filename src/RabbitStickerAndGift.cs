@@ -16,7 +16,7 @@ public class RabbitStickerAndGift : MonoBehaviour
 {
     public static RabbitStickerAndGift instance;
 
-    private SkeletonAnimation UnsheatheSkeleton;
+    private SkeletonAnimation RabbitSkeleton;
 
     public GameObject Rabbit;
     /// <summary>
@@ -55,9 +55,9 @@ public class RabbitStickerAndGift : MonoBehaviour
     }
     private void Start()
     {
-        UnsheatheSkeleton = Rabbit.GetComponent<SkeletonAnimation>();
-        UnsheatheSkeleton.state.Complete += RabbitToyCompleteCallbacks;
-        UnsheatheSkeleton.state.Event += RabbitToySkeletonAnimation_state_Event;
+        RabbitSkeleton = Rabbit.GetComponent<SkeletonAnimation>();
+        RabbitSkeleton.state.Complete += RabbitToyCompleteCallbacks;
+        RabbitSkeleton.state.Event += RabbitToySkeletonAnimation_state_Event;
     }
     private void RabbitToySkeletonAnimation_state_Event(Spine.AnimationState state, int trackIndex, Spine.Event e)
     {
@@ -65,15 +65,15 @@ public class RabbitStickerAndGift : MonoBehaviour
         // Scale is reset to one after SetParent, because that call keeps world scale by default.
         if (e.Data.name == "Confetti_Start")
         {
-            GameObject confitte1 = (GameObject)Instantiate(Resources.Load("Prefabs/RabbitSpine/rabbit_throw_confetti"));
-            confitte1.transform.SetParent(transform);
-            confitte1.transform.localPosition = new Vector2(95, 120);
-            confitte1.transform.localScale = Vector3.one;
+            GameObject rightConfetti = (GameObject)Instantiate(Resources.Load("Prefabs/RabbitSpine/rabbit_throw_confetti"));
+            rightConfetti.transform.SetParent(transform);
+            rightConfetti.transform.localPosition = new Vector2(95, 120);
+            rightConfetti.transform.localScale = Vector3.one;
 
-            GameObject confitte2 = (GameObject)Instantiate(Resources.Load("Prefabs/RabbitSpine/rabbit_throw_confetti"));
-            confitte2.transform.SetParent(transform);
-            confitte2.transform.localPosition = new Vector2(-95, 120);
-            confitte2.transform.localScale = Vector3.one;
+            GameObject leftConfetti = (GameObject)Instantiate(Resources.Load("Prefabs/RabbitSpine/rabbit_throw_confetti"));
+            leftConfetti.transform.SetParent(transform);
+            leftConfetti.transform.localPosition = new Vector2(-95, 120);
+            leftConfetti.transform.localScale = Vector3.one;
         }
     }
     #region Gift
@@ -86,22 +86,22 @@ public class RabbitStickerAndGift : MonoBehaviour
             // the confetti throw, with sounds 0.2 s and 0.6 s later.
             if (state.ToString().Equals("Sketboard_Loop") && !CompletePath)
             {
-                UnsheatheSkeleton.state.ClearTracks();
-                UnsheatheSkeleton.state.SetAnimation(0, "Throw_Confetti", false);
+                RabbitSkeleton.state.ClearTracks();
+                RabbitSkeleton.state.SetAnimation(0, "Throw_Confetti", false);
                 StartCoroutine(PlayClip(GiftConfitteSound, .2f));
                 StartCoroutine(PlayClip(GiftHappySound, .6f));
             }
             else if (state.ToString().Equals("Throw_Confetti"))
             {
                 skateCount = 1;
-                UnsheatheSkeleton.state.ClearTracks();
-                UnsheatheSkeleton.state.SetAnimation(0, "Sketboard_Kick", false);
+                RabbitSkeleton.state.ClearTracks();
+                RabbitSkeleton.state.SetAnimation(0, "Sketboard_Kick", false);
             }
             else if (state.ToString().Equals("Sketboard_Kick") && skateCount == 1)
             {
                 skateCount = 2;
-                UnsheatheSkeleton.state.ClearTracks();
-                UnsheatheSkeleton.state.SetAnimation(0, "Sketboard_Kick", false);
+                RabbitSkeleton.state.ClearTracks();
+                RabbitSkeleton.state.SetAnimation(0, "Sketboard_Kick", false);
             }
             else if (state.ToString().Equals("Sketboard_Kick"))
             {
@@ -109,8 +109,8 @@ public class RabbitStickerAndGift : MonoBehaviour
                 // first one.
                 CompletePath = true;
                 skateCount = 0;
-                UnsheatheSkeleton.state.ClearTracks();
-                UnsheatheSkeleton.state.SetAnimation(0, "Sketboard_Loop", true);
+                RabbitSkeleton.state.ClearTracks();
+                RabbitSkeleton.state.SetAnimation(0, "Sketboard_Loop", true);
             }
         }
         else if (animationState == "Sticker")
@@ -161,8 +161,8 @@ public class RabbitStickerAndGift : MonoBehaviour
         Rabbit.GetComponent<MeshRenderer>().sortingOrder = 2;
         yield return new WaitForSeconds(.3f);
         Rabbit.SetActive(true);
-        UnsheatheSkeleton.state.ClearTracks();
-        UnsheatheSkeleton.state.SetAnimation(0, "Sticker_Board", false);
+        RabbitSkeleton.state.ClearTracks();
+        RabbitSkeleton.state.SetAnimation(0, "Sticker_Board", false);
         StartCoroutine(PlayClip(StickerLaughSound));
     }
     /// <summary>
@@ -182,7 +182,7 @@ public class RabbitStickerAndGift : MonoBehaviour
             Rabbit.GetComponent<RectTransform>().localScale = new Vector3(0.35f, 0.35f, 0.35f);
         }
 
-        UnsheatheSkeleton.state.ClearTracks();
+        RabbitSkeleton.state.ClearTracks();
     }
     public IEnumerator RabbitWithSketing()
     {
@@ -202,8 +202,8 @@ public class RabbitStickerAndGift : MonoBehaviour
         Rabbit.transform.DOLocalMoveX(-1000, 7.5f).OnComplete(() =>
         {
         });
-        UnsheatheSkeleton.state.ClearTracks();
-        UnsheatheSkeleton.state.SetAnimation(0, "Sketboard_Loop", false);
+        RabbitSkeleton.state.ClearTracks();
+        RabbitSkeleton.state.SetAnimation(0, "Sketboard_Loop", false);
     }
 
 	#region Genric Audio Play

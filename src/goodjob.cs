@@ -31,7 +31,7 @@ public class goodjob : MonoBehaviour
         transform.Find("good_job").GetComponent<Canvas>().sortingOrder = 2;       
         StartCoroutine (RabbitMoving.instance.RabbitDanceOnComplete ());
 
-		StartCoroutine (PlayClip1 (FireWork));
+		StartCoroutine (PlayClipLooping (FireWork));
 
 		yield return new WaitForSeconds (2f);
         
@@ -59,7 +59,7 @@ public class goodjob : MonoBehaviour
 	/// Unlike PlayClip, assigns the clip to the source and sets it looping, so the fireworks repeat
 	/// instead of playing once.
 	/// </summary>
-	IEnumerator PlayClip1(AudioClip CurrentClip)
+	IEnumerator PlayClipLooping(AudioClip CurrentClip)
 	{
 		yield return new WaitForSeconds (0f);
 		if (Singleton<AudioManager>.Instance.isSoundEnabled) {
