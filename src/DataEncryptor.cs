@@ -42,13 +42,13 @@ public class DataEncryptor : MonoBehaviour {
 		byte[] keyArray = UTF8Encoding.UTF8.GetBytes("ENCRYPTION_KEY_PLACEHOLDER_32BYT");
 		// Input that isn't valid Base64 throws FormatException here and is returned unchanged;
 		// other exception types propagate to the caller.
-		byte[] toEncryptArray = Convert.FromBase64String(toDecrypt);
+		byte[] toDecryptArray = Convert.FromBase64String(toDecrypt);
 		var rDel = new RijndaelManaged();
 		rDel.Key = keyArray;
 		rDel.Mode = CipherMode.ECB;
 		rDel.Padding = PaddingMode.PKCS7;
 		ICryptoTransform cTransform = rDel.CreateDecryptor();
-		byte[] resultArray = cTransform.TransformFinalBlock(toEncryptArray, 0, toEncryptArray.Length);
+		byte[] resultArray = cTransform.TransformFinalBlock(toDecryptArray, 0, toDecryptArray.Length);
 		return UTF8Encoding.UTF8.GetString(resultArray);
 		}
 		catch(FormatException e) 
@@ -62,8 +62,8 @@ public class DataEncryptor : MonoBehaviour {
 	{
 		try
 		{
-			byte[] keyArray = UTF8Encoding.UTF8.GetBytes(toEncrypt);
-			return Convert.ToBase64String(keyArray);
+			byte[] toEncryptArray = UTF8Encoding.UTF8.GetBytes(toEncrypt);
+			return Convert.ToBase64String(toEncryptArray);
 		}
 		catch(FormatException e) 
 		{
@@ -76,8 +76,8 @@ public class DataEncryptor : MonoBehaviour {
 	{
 		try
 		{
-			byte[] keyArray = Convert.FromBase64String(toDecrypt);
-			return UTF8Encoding.UTF8.GetString(keyArray);
+			byte[] resultArray = Convert.FromBase64String(toDecrypt);
+			return UTF8Encoding.UTF8.GetString(resultArray);
 		}
 		catch(FormatException e) 
 		{

@@ -125,8 +125,8 @@ public class GameDataManager : Singleton<GameDataManager> {
         if(XMLParser.fileExists(path + "/" + fileName + ".xml",XMLParser.FileLocation.ApplicationResource))
         {
 
-           XDocument xDr = XMLParser.ParseXML(path + "/" + fileName, XMLParser.FileLocation.ApplicationResource);
-           XMLParser.SaveXMLToPath(xDr, fileName + ".xml");
+           XDocument xDoc = XMLParser.ParseXML(path + "/" + fileName, XMLParser.FileLocation.ApplicationResource);
+           XMLParser.SaveXMLToPath(xDoc, fileName + ".xml");
 
              return true;
         }

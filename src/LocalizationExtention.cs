@@ -44,10 +44,10 @@ public static class LocalizationExtention
         // overwrites the one the label already has.
         if (!value.Equals(string.Empty))
         {
-            LocaleText_uGUI txt = _txt.GetComponent<LocaleText_uGUI>();
-            if (txt != null)
+            LocaleText_uGUI localeText = _txt.GetComponent<LocaleText_uGUI>();
+            if (localeText != null)
             {
-                txt.txtID = _txtID;
+                localeText.txtID = _txtID;
             }
         }
         // An empty result keeps the current text, and a wording of exactly "@" clears the label.
@@ -59,10 +59,10 @@ public static class LocalizationExtention
         string value = GetTextFromID(_txtID);
         if (!value.Equals(string.Empty))
         {
-            LocaleText_uGUI txt = _txt.GetComponent<LocaleText_uGUI>();
-            if (txt != null)
+            LocaleText_uGUI localeText = _txt.GetComponent<LocaleText_uGUI>();
+            if (localeText != null)
             {
-                txt.txtID = _txtID;
+                localeText.txtID = _txtID;
             }
             // Every occurrence of the key is replaced, so the wording "Score: {0}" with Key "{0}"
             // and Value "12" becomes "Score: 12".
@@ -79,10 +79,10 @@ public static class LocalizationExtention
         string value = GetTextFromID(_txtID);
         if (!value.Equals(string.Empty))
         {
-            LocaleText_uGUI txt = _txt.GetComponent<LocaleText_uGUI>();
-            if (txt != null)
+            LocaleText_uGUI localeText = _txt.GetComponent<LocaleText_uGUI>();
+            if (localeText != null)
             {
-                txt.txtID = _txtID;
+                localeText.txtID = _txtID;
             }
         }
         _txt.text = !value.Equals(string.Empty) ? value : _txt.text;
@@ -93,10 +93,10 @@ public static class LocalizationExtention
         string value = GetTextFromID(_txtID);
         if (!value.Equals(string.Empty))
         {
-            LocaleText_uGUI txt = _txt.GetComponent<LocaleText_uGUI>();
-            if (txt != null)
+            LocaleText_uGUI localeText = _txt.GetComponent<LocaleText_uGUI>();
+            if (localeText != null)
             {
-                txt.txtID = _txtID;
+                localeText.txtID = _txtID;
             }
             if (value.Contains(formation.Key))
             {
@@ -118,11 +118,11 @@ public static class LocalizationExtention
         {
             if (LocaleManager.Instance.xDocLocale != null)
             {
-                XElement locale = LocaleManager.Instance.xDocLocale.Descendants("string").Where(txt => txt.Attribute("name").Value == _txtID).FirstOrDefault();
+                XElement found = LocaleManager.Instance.xDocLocale.Descendants("string").Where(element => element.Attribute("name").Value == _txtID).FirstOrDefault();
 
-                if (locale != null && locale.Value != string.Empty)
+                if (found != null && found.Value != string.Empty)
                 {
-                    return locale.Value;
+                    return found.Value;
                 }
             }
 
