@@ -63,14 +63,14 @@ public class BgmusicChange : MonoBehaviour
     void OnEnable()
     {
         // Subscribing here and unsubscribing in OnDisable keeps the handler attached only while
-        // this object is active; reading Singleton<AudioManager>.Instance creates an AudioManager
+        // this object is active; reading AudioManager.Instance creates an AudioManager
         // object if none is in the scene.
-        Singleton<AudioManager>.Instance.OnMusicStatusChangedEvent += AudioManager_OnMusicStatusChangedEvent;
+        AudioManager.Instance.OnMusicStatusChangedEvent += AudioManager_OnMusicStatusChangedEvent;
     }
 
     void OnDisable()
     {
-        Singleton<AudioManager>.Instance.OnMusicStatusChangedEvent -= AudioManager_OnMusicStatusChangedEvent;
+        AudioManager.Instance.OnMusicStatusChangedEvent -= AudioManager_OnMusicStatusChangedEvent;
 
     }
 
@@ -79,7 +79,7 @@ public class BgmusicChange : MonoBehaviour
 
         // The event argument is ignored; the current isMusicEnabled flag decides whether the
         // source restarts its clip from the beginning or stops.
-        if (Singleton<AudioManager>.Instance.isMusicEnabled)
+        if (AudioManager.Instance.isMusicEnabled)
         {
             BgSource.PlayDelayed(0f);
             transform.GetComponent<AudioSource>().Play();
@@ -98,7 +98,7 @@ public class BgmusicChange : MonoBehaviour
 
     IEnumerator  ChangeToGamePlayMusic()
     {
-        if (Singleton<AudioManager>.Instance.isMusicEnabled)
+        if (AudioManager.Instance.isMusicEnabled)
         {
 
             // we fade out the currrent bg music  source with in 1.1f
@@ -123,7 +123,7 @@ public class BgmusicChange : MonoBehaviour
     //it is the function call when a game is completed  that is painting,dressing,etc
     public IEnumerator TaskComplete(bool Mode=false)
     {
-        if (Singleton<AudioManager>.Instance.isMusicEnabled)
+        if (AudioManager.Instance.isMusicEnabled)
         {
             // we fade out the currrent bg music  source with in 1.1f
             BgSource.DOFade(0.3f, 1.1f).SetEase(Ease.InCubic);
@@ -161,7 +161,7 @@ public class BgmusicChange : MonoBehaviour
     //rest view of the task complete  
     public IEnumerator TaskComplete23()
     {
-        if (Singleton<AudioManager>.Instance.isMusicEnabled)
+        if (AudioManager.Instance.isMusicEnabled)
         {
             // we fade out the currrent bg music  source with in 1.1f
             BgSource.DOFade(0.3f, 1.1f).SetEase(Ease.InCubic);
@@ -181,7 +181,7 @@ public class BgmusicChange : MonoBehaviour
     //it is function call when's we are the bg music for toy and sticker 
     public IEnumerator ToyStickerBgMusic()
     {
-        if (Singleton<AudioManager>.Instance.isMusicEnabled)
+        if (AudioManager.Instance.isMusicEnabled)
         {
             // we fade out the currrent bg music  source with in 1.1f
             BgSource.DOFade(0.3f, 1.1f).SetEase(Ease.InCubic);
@@ -202,7 +202,7 @@ public class BgmusicChange : MonoBehaviour
        //it is function call when's we are the bg music for stamp 
     public IEnumerator StampBgMusic()
     {
-        if (Singleton<AudioManager>.Instance.isMusicEnabled)
+        if (AudioManager.Instance.isMusicEnabled)
         {
             // we fade out the currrent bg music  source with in 1.1f
             BgSource.DOFade(0.3f, 1.1f).SetEase(Ease.InCubic);
@@ -222,7 +222,7 @@ public class BgmusicChange : MonoBehaviour
 
     public IEnumerator MainMenuMusic()
     {
-        if (Singleton<AudioManager>.Instance.isMusicEnabled)
+        if (AudioManager.Instance.isMusicEnabled)
         {
             // we fade out the currrent bg music  source with in 0.6f
             BgSource.DOFade (0.3f, 0.6f).SetEase(Ease.InCubic);
@@ -241,7 +241,7 @@ public class BgmusicChange : MonoBehaviour
     {
         // The 0.3 s delay comes before the music check, so the setting is read after the delay.
         yield return new WaitForSeconds(0.3f);
-        if (Singleton<AudioManager>.Instance.isMusicEnabled)
+        if (AudioManager.Instance.isMusicEnabled)
         {
             // When MainScreen is inactive the gameplay transition runs; when it is active, Bg1
             // fades back in at 0.8 after a 0.9 s fade-out.

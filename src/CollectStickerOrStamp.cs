@@ -26,12 +26,12 @@ public class CollectStickerOrStamp : MonoBehaviour
 		Image Reward = transform.Find ("Img-" + Kind + "Board/Img-" + Kind).GetComponent<Image> ();
 		Reward.sprite = Resources.Load ("Textures/" + Kind + "s/" + Random.Range (1, 26), typeof(Sprite)) as Sprite;
 
-		XDocument Collection = IsStamp ? Singleton<GameDataManager>.Instance.xdocStamp : Singleton<GameDataManager>.Instance.xDocStickers;
+		XDocument Collection = IsStamp ? GameDataManager.Instance.xdocStamp : GameDataManager.Instance.xDocStickers;
 		Collection.Element (IsStamp ? "StampCollection" : "StickerData").Add (new XElement (Kind, new XAttribute ("name", Reward.sprite.name)));
 		if (IsStamp)
-			Singleton<GameDataManager>.Instance.SaveStampData ();
+			GameDataManager.Instance.SaveStampData ();
 		else
-			Singleton<GameDataManager>.Instance.SaveStickerData ();
+			GameDataManager.Instance.SaveStickerData ();
 
 		yield return new WaitForSeconds (3f);
 		transform.parent.Find ("GamePlayClose/NextButton").transform.DOLocalMoveY (-275, 0.2f, true).SetEase (Ease.Linear);

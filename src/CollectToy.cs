@@ -44,7 +44,7 @@ public class CollectToy : MonoBehaviour
 	/// </summary>
 	IEnumerator ChangeBGMusic (string str)
 	{
-		if (Singleton<AudioManager>.Instance.isMusicEnabled) {
+		if (AudioManager.Instance.isMusicEnabled) {
 			BgmusicChange.BgSource.DOFade (0.3f, 0.6f).SetEase (Ease.Linear);
 			yield return new WaitForSeconds (0.5f);
 			BgmusicChange.BgSource.loop = true;
@@ -59,7 +59,7 @@ public class CollectToy : MonoBehaviour
         StartCoroutine(BgmusicChange.instance.ToyStickerBgMusic());
         // Input stays off through the intro waits, 0.3 + 0.3 + 0.9 = 1.5 seconds, so the box
         // cannot be tapped before the toy sprite is set up.
-        Singleton<InputController>.Instance.DisableInput ();  
+        InputController.Instance.DisableInput ();  
 
         HandParent = transform.Find ("HandclickParent").gameObject;
         RabbitStickerAndGift.instance.Invoke("RabbitForGiftScreen", 0.5f);
@@ -83,7 +83,7 @@ public class CollectToy : MonoBehaviour
         StartCoroutine("giftBoxHint");
         yield return new WaitForSeconds(0.9f);
         
-        Singleton<InputController>.Instance.EnableInput();
+        InputController.Instance.EnableInput();
         // Adding this 1.8 second delay to the 1.5 seconds already waited, the box opens by itself
         // about 3.3 seconds after Start begins.
         Invoke("OpenGiftBox", 1.8f);
@@ -145,12 +145,12 @@ public class CollectToy : MonoBehaviour
                 StartCoroutine (RabbitStickerAndGift.instance.RabbitWithSketing ());
 			// Adds a Toy element named after the loaded sprite under the ToyData root and then
 			// saves. Winning the same toy twice adds a second entry.
-			XElement toyData = Singleton<GameDataManager>.Instance.xDocToys.Element ("ToyData");
+			XElement toyData = GameDataManager.Instance.xDocToys.Element ("ToyData");
 			XElement toyElement = new XElement ("Toy");
 			toyElement.Add (new XAttribute ("name", ToyObj.GetComponent<Image> ().sprite.name));
 
 			toyData.Add (toyElement);
-			Singleton<GameDataManager>.Instance.SaveToyData ();
+			GameDataManager.Instance.SaveToyData ();
         }
     }
 
@@ -222,7 +222,7 @@ public class CollectToy : MonoBehaviour
     /// </summary>
     IEnumerator PlayClip(AudioClip CurrentClip, float Delay = 0)
     {
-        if (Singleton<AudioManager>.Instance.isSoundEnabled)
+        if (AudioManager.Instance.isSoundEnabled)
         {
             if (Delay != 0)
             {

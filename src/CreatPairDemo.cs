@@ -568,7 +568,7 @@ public class CreatPairDemo : MonoBehaviour, IPointerDownHandler, IPointerUpHandl
 	}
 
 	void DisableInput () {
-		Singleton<InputController>.Instance.DisableInputForDelay(0.3f);
+		InputController.Instance.DisableInputForDelay(0.3f);
 	}
 
 
@@ -705,7 +705,7 @@ public class CreatPairDemo : MonoBehaviour, IPointerDownHandler, IPointerUpHandl
 	IEnumerator ShowPopUp(Sprite First, Sprite Second) {
 		string[] SplitLetter = First.name.Split('_');
 		StartCoroutine (PlayClip (PopUpIn, 0.7f));
-		Singleton<InputController>.Instance.DisableInputForDelay(3.7f);
+		InputController.Instance.DisableInputForDelay(3.7f);
 		yield return new WaitForSeconds (0.8f);
 		PopUp_Present = ParticleSpawner.ParticlePool.Spawn ("ShowPopUp");
 		PopUp_Present.Find ("girl/PopUpImage").GetComponent<Image> ().sprite = First;
@@ -972,7 +972,7 @@ public class CreatPairDemo : MonoBehaviour, IPointerDownHandler, IPointerUpHandl
 			CancelInvoke ("LionMotivation");
 		ConstantData.isGiftBoxPressed = false;
 		GamePlay_Lion.Instance.userIntract = false;
-		Singleton<InputController>.Instance.DisableInputForDelay(1.5f);
+		InputController.Instance.DisableInputForDelay(1.5f);
 		yield return new WaitForSeconds (0.7f);
 		GamePlay_Lion.Instance.Idle ();
 		Destroy (gameObject);
@@ -1060,8 +1060,8 @@ public class CreatPairDemo : MonoBehaviour, IPointerDownHandler, IPointerUpHandl
 	{
 		if (InputController.canInput == true) {
 			WaveCount=0;
-			Singleton<InputController>.Instance.DisableInputForDelay(5.5f);
-			Singleton<AudioManager>.Instance.PlayButtonClickSound();
+			InputController.Instance.DisableInputForDelay(5.5f);
+			AudioManager.Instance.PlayButtonClickSound();
 			NxtBtn.transform.DOLocalMoveY(-610f,0.2f,true).SetEase(Ease.Linear);
 			CancelInvoke ("WaveTopObj");
 			StopCoroutine ("WaveAnimTopObj");
@@ -1101,9 +1101,9 @@ public class CreatPairDemo : MonoBehaviour, IPointerDownHandler, IPointerUpHandl
 			Destroy (StampCollection);
 			CompletionCount = 0;
 		}else {
-			Singleton<GameUIController>.Instance.LevelCompleteCount++;
+			GameUIController.Instance.LevelCompleteCount++;
 		}
-		int ScreenId = Singleton<GameUIController>.Instance.GetLevelCompleteScreen (GameUIController.GameModes.ColorPair);
+		int ScreenId = GameUIController.Instance.GetLevelCompleteScreen (GameUIController.GameModes.ColorPair);
 		if(ScreenId != -1){
 			GameUIController.LevelCompleteScreens screenName = (GameUIController.LevelCompleteScreens)ScreenId;
 			if (screenName == GameUIController.LevelCompleteScreens.good_job)
@@ -1122,7 +1122,7 @@ public class CreatPairDemo : MonoBehaviour, IPointerDownHandler, IPointerUpHandl
 			StartCoroutine (GamePlay_Lion.Instance.LionTransation ());
 			yield return new WaitForSeconds (0.7f);
 
-			Singleton<GameDataManager>.Instance.Bg.SetTrigger ("AnimGamePlayBg");
+			GameDataManager.Instance.Bg.SetTrigger ("AnimGamePlayBg");
 			Invoke ("NextCall", 0f);
 			yield return new WaitForSeconds (0.5f);
 			LoadNewMain ();
@@ -1201,7 +1201,7 @@ public class CreatPairDemo : MonoBehaviour, IPointerDownHandler, IPointerUpHandl
 	}
 
 	IEnumerator PlayClip(AudioClip CurrentClip,float Delay=0f) {
-		if (Singleton<AudioManager> .Instance.isSoundEnabled) {
+		if (AudioManager.Instance.isSoundEnabled) {
 			if (Delay != 0f) {
 				yield return new WaitForSeconds (Delay);
 				GetComponent<AudioSource> ().PlayOneShot (CurrentClip);

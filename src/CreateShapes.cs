@@ -108,7 +108,7 @@ public class CreateShapes : Singleton<CreateShapes>
     }
     IEnumerator OnLoadShapeImage()		// Display the Instantiated shapes on Gameplay canvas.
     {
-        Singleton<InputController>.Instance.DisableInputForDelay(2.3f);
+        InputController.Instance.DisableInputForDelay(2.3f);
         CloseHandle.GetComponent<GraphicRaycaster>().enabled = true;
         StartCoroutine(GamePlay_Lion.Instance.ShowingAlphabats(IsGameLoadFirst == false ? 0.8f : 0.55f));
         StartCoroutine(RabbitBottomGamePlay.instance.BottomEntry1());
@@ -592,7 +592,7 @@ public class CreateShapes : Singleton<CreateShapes>
         StartCoroutine(PlayClip(WrongMatchSound));
         if (WrongPiece != null && WrongPiece.transform.Find("MaskImg") != null)
         {
-            Singleton<InputController>.Instance.DisableInputForDelay(0.3f);
+            InputController.Instance.DisableInputForDelay(0.3f);
             GamePlay_Lion.Instance.WrongAnimationCall();
             WrongPiece.transform.Find("MaskImg").GetComponent<Image>().enabled = true;
             WrongPiece.transform.Find("MaskImg").GetComponent<Image>().color = new Vector4(189f / 255f, 61f / 255f, 47f / 255f, 0f);
@@ -613,7 +613,7 @@ public class CreateShapes : Singleton<CreateShapes>
         }
         else
         {
-            Singleton<InputController>.Instance.DisableInputForDelay(0.3f);
+            InputController.Instance.DisableInputForDelay(0.3f);
             SelectedShapePiece.transform.DOMove(new Vector3(oldposition.x, oldposition.y, oldposition.z), 0.1f, false).SetEase(Ease.Linear).OnComplete(() =>
             {
                 if (DragTrail != null)
@@ -637,7 +637,7 @@ public class CreateShapes : Singleton<CreateShapes>
             RabbitBottomGamePlay.instance.RabbitGoesDown();
         }
         ConstantData.isGiftBoxPressed = false;
-        Singleton<InputController>.Instance.DisableInputForDelay(1.5f); // to avoid other inputs during close
+        InputController.Instance.DisableInputForDelay(1.5f); // to avoid other inputs during close
         IsGameLoadFirst = false; // to start from first lelel while close
         yield return new WaitForSeconds(0.7f);
         GamePlay_Lion.Instance.Idle();
@@ -647,11 +647,11 @@ public class CreateShapes : Singleton<CreateShapes>
     {
         if (InputController.canInput)
         {
-            Singleton<AudioManager>.Instance.PlayButtonClickSound();
+            AudioManager.Instance.PlayButtonClickSound();
             CancelInvoke("Hint");
             StopCoroutine("OnShowHint");
             GamePlay_Lion.Instance.userIntract = false;
-            Singleton<InputController>.Instance.DisableInputForDelay(2.5f);
+            InputController.Instance.DisableInputForDelay(2.5f);
             StartCoroutine("OnNextFun");
             NxtBtn.transform.DOLocalMoveY(-610f, 0.2f, true).SetEase(Ease.Linear);
         }
@@ -698,10 +698,10 @@ public class CreateShapes : Singleton<CreateShapes>
                 
                 PlayerPrefs.SetInt("ShapeNumber", 0);
             }
-            Singleton<GameUIController>.Instance.LevelCompleteCount++;
+            GameUIController.Instance.LevelCompleteCount++;
         }
 
-        var ScreenId = Singleton<GameUIController>.Instance.GetLevelCompleteScreen(GameUIController.GameModes.BuildShape);
+        var ScreenId = GameUIController.Instance.GetLevelCompleteScreen(GameUIController.GameModes.BuildShape);
         if (ScreenId != -1)
         {
             var screenName = (GameUIController.LevelCompleteScreens)ScreenId;
@@ -730,7 +730,7 @@ public class CreateShapes : Singleton<CreateShapes>
             StartCoroutine(BgmusicChange.instance.StartPlayAgain());
             yield return new WaitForSeconds(0.7f);
             transform.Find("MainBoard").transform.DOLocalMoveX(80f, 2.6f, true).SetEase(Ease.Linear);
-            Singleton<GameDataManager>.Instance.Bg.SetTrigger("AnimGamePlayBg");
+            GameDataManager.Instance.Bg.SetTrigger("AnimGamePlayBg");
             ShapePref.GetComponent<Animator>().enabled = false;
             HeaderText.GetComponent<Animator>().enabled = false;
             StartCoroutine(OnDisplayHeaderExit());
@@ -797,7 +797,7 @@ public class CreateShapes : Singleton<CreateShapes>
     }
     IEnumerator PlayClip(AudioClip CurrentClip, float Delay=0f)
     {
-        if (Singleton<AudioManager>.Instance.isSoundEnabled)
+        if (AudioManager.Instance.isSoundEnabled)
         {
             if (Delay != 0)
             {

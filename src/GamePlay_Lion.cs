@@ -538,7 +538,7 @@ public class GamePlay_Lion : MonoBehaviour
 
 	IEnumerator PlayClip(AudioClip CurrentClip , float Delay = 0 )
 	{
-		if(Singleton<AudioManager>.Instance.isSoundEnabled)
+		if(AudioManager.Instance.isSoundEnabled)
 		{
 			if(Delay != 0)
 			{

@@ -240,26 +240,26 @@ public class MainScreen_Anim : MonoBehaviour {
 	}
 
 	void LionSayHi(){
-		if (Singleton<AudioManager>.Instance.isSoundEnabled  && (Singleton<StackManager>.Instance.PeekScreen().name == "MainScreen" && MainScreen.Instance.gameObject.activeSelf)) {
+		if (AudioManager.Instance.isSoundEnabled  && (StackManager.Instance.PeekScreen().name == "MainScreen" && MainScreen.Instance.gameObject.activeSelf)) {
 			GetComponent<AudioSource> ().PlayOneShot (LionSayHiSound);
 		}
 	}
 
 	void GladUrHereSound(){
-		if (Singleton<AudioManager>.Instance.isSoundEnabled  && (Singleton<StackManager>.Instance.PeekScreen().name == "MainScreen" && MainScreen.Instance.gameObject.activeSelf)) {
+		if (AudioManager.Instance.isSoundEnabled  && (StackManager.Instance.PeekScreen().name == "MainScreen" && MainScreen.Instance.gameObject.activeSelf)) {
 			GetComponent<AudioSource> ().PlayOneShot (gladUrHereSound);
 		}
 	}
 
 	void ToyPut_Sound(){
-		if (Singleton<AudioManager>.Instance.isSoundEnabled   && (Singleton<StackManager>.Instance.PeekScreen().name == "MainScreen" && MainScreen.Instance.gameObject.activeSelf)) {
+		if (AudioManager.Instance.isSoundEnabled   && (StackManager.Instance.PeekScreen().name == "MainScreen" && MainScreen.Instance.gameObject.activeSelf)) {
 			GetComponent<AudioSource> ().PlayOneShot (ToyPutSound);
 		}
 	}
 
     void CrainSound()
     {
-        if (Singleton<AudioManager>.Instance.isSoundEnabled   && (Singleton<StackManager>.Instance.PeekScreen().name == "MainScreen" && MainScreen.Instance.gameObject.activeSelf))
+        if (AudioManager.Instance.isSoundEnabled   && (StackManager.Instance.PeekScreen().name == "MainScreen" && MainScreen.Instance.gameObject.activeSelf))
         {
             GetComponent<AudioSource>().PlayOneShot(remoteSound);
         }

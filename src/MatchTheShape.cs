@@ -77,7 +77,7 @@ public class MatchTheShape : MonoBehaviour
     }
     void OnDisable()
     {
-        Singleton<InputController>.Instance.EnableInput();
+        InputController.Instance.EnableInput();
         if (Firework != null)
         {
             Destroy(Firework.gameObject);
@@ -109,7 +109,7 @@ public class MatchTheShape : MonoBehaviour
 
         Lion = transform.parent.Find("GamePlay-Lion").gameObject;
         Lion.SetActive(true);
-        mainPanel = Singleton<StackManager>.Instance.SpawnPrefabFromResources("Prefabs/GameplayPrefab/MatchShapes/MainPanel", false);
+        mainPanel = StackManager.Instance.SpawnPrefabFromResources("Prefabs/GameplayPrefab/MatchShapes/MainPanel", false);
         mainPanel.transform.SetParent(transform);
         mainPanel.GetComponent<RectTransform>().localScale = Vector3.one;
         mainPanel.GetComponent<RectTransform>().anchoredPosition3D = Vector3.zero;
@@ -250,9 +250,9 @@ public class MatchTheShape : MonoBehaviour
         InvokeRepeating("RandomIdleExpression", 3, 3);
 
         yield return new WaitForSeconds(0.7f);
-        Singleton<InputController>.Instance.EnableInput();
+        InputController.Instance.EnableInput();
         yield return new WaitForSeconds(0.01f);
-        Singleton<InputController>.Instance.DisableInputForDelay(1.5f);
+        InputController.Instance.DisableInputForDelay(1.5f);
         closeBtn.SetActive(true);
         if (IsInvoking("LionMotivation"))
         {
@@ -370,7 +370,7 @@ public class MatchTheShape : MonoBehaviour
 
                 if (Diss1 <= 1.4f || Diss2 <= 1.4f || Diss3 <= 1.4f)
                 {
-                    Singleton<InputController>.Instance.DisableInputForDelay(1f);
+                    InputController.Instance.DisableInputForDelay(1f);
                     if (Diss1 <= 1.4f)
                     {
                         if (TopObj[0].transform.name == TargetObjectPosition.transform.Find("Img-ObjParent").GetChild(0).name)
@@ -761,7 +761,7 @@ public class MatchTheShape : MonoBehaviour
 
     IEnumerator BacktoBottomBoard(GameObject LastWrongMatched = null)
     {
-        Singleton<InputController>.Instance.DisableInputForDelay(0.7f);
+        InputController.Instance.DisableInputForDelay(0.7f);
         RightMatch = false;
         GamePlay_Lion.Instance.userIntract = false;
         TargetObjectPosition.GetComponent<RectTransform>().localScale = new Vector3(0.8f, 0.8f, 0.8f);
@@ -860,7 +860,7 @@ public class MatchTheShape : MonoBehaviour
 
     public IEnumerator OnClose()
     {
-        Singleton<InputController>.Instance.EnableInput();
+        InputController.Instance.EnableInput();
         if (StampCollection != null)
         {
             CompletionCount = 0;
@@ -868,7 +868,7 @@ public class MatchTheShape : MonoBehaviour
         CancelInvoke("LionMotivation");
         ConstantData.isGiftBoxPressed = false;
         GamePlay_Lion.Instance.userIntract = false;
-        Singleton<InputController>.Instance.DisableInputForDelay(1.5f);
+        InputController.Instance.DisableInputForDelay(1.5f);
         yield return new WaitForSeconds(0.7f);
         GamePlay_Lion.Instance.Idle();
         Destroy(gameObject);
@@ -879,8 +879,8 @@ public class MatchTheShape : MonoBehaviour
         if (InputController.canInput)
         {
             isNextPressed = true;
-            Singleton<InputController>.Instance.DisableInput();
-            Singleton<AudioManager>.Instance.PlayButtonClickSound();
+            InputController.Instance.DisableInput();
+            AudioManager.Instance.PlayButtonClickSound();
             NxtBtn.transform.DOLocalMoveY(-610.0f, 0.2f, true).SetEase(Ease.Linear);
             CancelInvoke("WaveTopObj");
 
@@ -931,14 +931,14 @@ public class MatchTheShape : MonoBehaviour
         }
         else
         {
-            Singleton<GameUIController>.Instance.LevelCompleteCount += 1;
+            GameUIController.Instance.LevelCompleteCount += 1;
         }
         if (mainPanel != null)
         {
             Destroy(mainPanel);
         }
 
-        int ScreenId = Singleton<GameUIController>.Instance.GetLevelCompleteScreen(GameUIController.GameModes.MatchShape);
+        int ScreenId = GameUIController.Instance.GetLevelCompleteScreen(GameUIController.GameModes.MatchShape);
         if (ScreenId != -1)
         {
             GameUIController.LevelCompleteScreens screenName = (GameUIController.LevelCompleteScreens)ScreenId;
@@ -965,14 +965,14 @@ public class MatchTheShape : MonoBehaviour
             StartCoroutine(BgmusicChange.instance.StartPlayAgain());
             StartCoroutine(GamePlay_Lion.Instance.LionTransation());
             yield return new WaitForSeconds(0.7f);
-            Singleton<GameDataManager>.Instance.Bg.SetTrigger("AnimGamePlayBg");
+            GameDataManager.Instance.Bg.SetTrigger("AnimGamePlayBg");
             Invoke("NextCall", 0.2f);
             Invoke("LoadNewMain", 1f);
         }
     }
     public IEnumerator GoodJobScreen()
     {
-        Singleton<InputController>.Instance.EnableInput();
+        InputController.Instance.EnableInput();
         GoodJob = (GameObject)Instantiate(Resources.Load("Prefabs/ToysAndStickerCollection/GoodJob"));
         GoodJob.transform.SetParent(transform);
         GoodJob.name = GoodJob.name.Replace("(Clone)", string.Empty);
@@ -987,7 +987,7 @@ public class MatchTheShape : MonoBehaviour
 
     public IEnumerator CollectStickersScreen()
     {
-        Singleton<InputController>.Instance.EnableInput();
+        InputController.Instance.EnableInput();
         GameObject StickerCollect = (GameObject)Instantiate(Resources.Load("Prefabs/ToysAndStickerCollection/CollectSticker"));
         StickerCollect.transform.SetParent(transform);
         StickerCollect.name = StickerCollect.name.Replace("(Clone)", string.Empty);
@@ -999,7 +999,7 @@ public class MatchTheShape : MonoBehaviour
 
     public IEnumerator GiftScreen()
     {
-        Singleton<InputController>.Instance.EnableInput();
+        InputController.Instance.EnableInput();
         GameObject GiftCollection = (GameObject)Instantiate(Resources.Load("Prefabs/ToysAndStickerCollection/GiftBox"));
         GiftCollection.transform.SetParent(transform);
         GiftCollection.name = GiftCollection.name.Replace("(Clone)", string.Empty);
@@ -1010,7 +1010,7 @@ public class MatchTheShape : MonoBehaviour
     }
     public IEnumerator StampScreen()
     {
-        Singleton<InputController>.Instance.EnableInput();
+        InputController.Instance.EnableInput();
         StampCollection = (GameObject)Instantiate(Resources.Load("Prefabs/ToysAndStickerCollection/StampCollect/StampCollection"));
         StampCollection.transform.SetParent(transform);
         StampCollection.name = StampCollection.name.Replace("(Clone)", string.Empty);
@@ -1027,7 +1027,7 @@ public class MatchTheShape : MonoBehaviour
     void NextCall()
     {
         isNextPressed = false;
-        mainPanel = Singleton<StackManager>.Instance.SpawnPrefabFromResources("Prefabs/GameplayPrefab/MatchShapes/MainPanel", false);
+        mainPanel = StackManager.Instance.SpawnPrefabFromResources("Prefabs/GameplayPrefab/MatchShapes/MainPanel", false);
         mainPanel.transform.SetParent(transform);
         mainPanel.GetComponent<RectTransform>().localScale = Vector3.one;
         mainPanel.GetComponent<RectTransform>().anchoredPosition3D = Vector3.zero;
@@ -1097,7 +1097,7 @@ public class MatchTheShape : MonoBehaviour
 
     IEnumerator PlayClip(AudioClip CurrentClip, float Delay = 0)
     {
-        if (Singleton<AudioManager>.Instance.isSoundEnabled)
+        if (AudioManager.Instance.isSoundEnabled)
         {
             if (Delay != 0)
             {

@@ -410,7 +410,7 @@ public class ObjSound : MonoBehaviour
     }
     IEnumerator PlayClip(AudioClip CurrentClip, float Delay = 0)
     {
-        if (Singleton<AudioManager>.Instance.isSoundEnabled)
+        if (AudioManager.Instance.isSoundEnabled)
         {
             if (Delay != 0)
             {

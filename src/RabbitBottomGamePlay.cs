@@ -345,7 +345,7 @@ public class RabbitBottomGamePlay : MonoBehaviour
     }
     IEnumerator PlayClip(AudioClip CurrentClip, float Delay = 0f)
     {
-        if (Singleton<AudioManager>.Instance.isSoundEnabled)
+        if (AudioManager.Instance.isSoundEnabled)
         {
             if (Delay != 0)
             {

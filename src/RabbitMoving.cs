@@ -221,7 +221,7 @@ public class RabbitMoving : MonoBehaviour
             gameObject.transform.DOKill();
             GoodJob.SetActive(false);
             WellDone.SetActive(false);
-            Singleton<InputController>.Instance.DisableInput();
+            InputController.Instance.DisableInput();
             RabbitBottomGamePlay.instance.isRabbitInScreen = true;
             gameObject.SetActive(false);
             gameObject.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(650f, -316.4f, -10f);
@@ -255,7 +255,7 @@ public class RabbitMoving : MonoBehaviour
                 if (i == 2)
                 {
                     RabbitBottomGamePlay.instance.isRabbitInScreen = false;
-                    Singleton<InputController>.Instance.EnableInput();
+                    InputController.Instance.EnableInput();
                 }
             }
         }
@@ -265,7 +265,7 @@ public class RabbitMoving : MonoBehaviour
     {
         animationState = "GoodJobBoard";
         RabbitEnterWithBoardCount++;
-        Singleton<InputController>.Instance.DisableInputForDelay(1.2f);
+        InputController.Instance.DisableInputForDelay(1.2f);
         if (RabbitEnterWithBoardCount % 2 != 0)
         {
             GoodJob.SetActive(true);
@@ -313,7 +313,7 @@ public class RabbitMoving : MonoBehaviour
     }
     public IEnumerator PlayClip(AudioClip CurrentClip, float Delay = 0f)
     {
-        if (Singleton<AudioManager>.Instance.isSoundEnabled)
+        if (AudioManager.Instance.isSoundEnabled)
         {
             if (Delay != 0)
             {

@@ -211,7 +211,7 @@ public class RabbitStickerAndGift : MonoBehaviour
 	{
 		// Sound is checked only at the start, so turning sound off during the delay does not stop
 		// the clip.
-		if (Singleton<AudioManager>.Instance.isSoundEnabled)
+		if (AudioManager.Instance.isSoundEnabled)
 		{
 			if (Delay != 0)
 			{

@@ -1299,7 +1299,7 @@ public class ScratchCardEffectDemo : MonoBehaviour, IPointerClickHandler, IDragH
         CloseHandle.GetComponent<GraphicRaycaster>().enabled = true;
         ConstantData.isGiftBoxPressed = false;
         GamePlay_Lion.Instance.userIntract = false;
-        Singleton<InputController>.Instance.DisableInputForDelay(1.5f);
+        InputController.Instance.DisableInputForDelay(1.5f);
         yield return new WaitForSeconds(0.7f);
         GamePlay_Lion.Instance.Idle();
         Destroy(this.gameObject);
@@ -1333,8 +1333,8 @@ public class ScratchCardEffectDemo : MonoBehaviour, IPointerClickHandler, IDragH
         if (InputController.canInput == true)
         {
             BlastCount = 0;
-            Singleton<InputController>.Instance.DisableInputForDelay(5);
-            Singleton<AudioManager>.Instance.PlayButtonClickSound();
+            InputController.Instance.DisableInputForDelay(5);
+            AudioManager.Instance.PlayButtonClickSound();
             NxtBtn.transform.DOLocalMoveY(-610, 0.2f, true).SetEase(Ease.Linear);
             CancelInvoke("WaveTopObj");
             StopCoroutine("WaveAnimTopObj");
@@ -1392,7 +1392,7 @@ public class ScratchCardEffectDemo : MonoBehaviour, IPointerClickHandler, IDragH
                 break;
             case 4:
                 Ballon4.transform.DOLocalMoveY(-144, 1.2f).SetEase(Ease.Linear).SetLoops(-1, LoopType.Yoyo);
-                Singleton<InputController>.Instance.EnableInput();
+                InputController.Instance.EnableInput();
                 break;
             default:
                 break;
@@ -1420,7 +1420,7 @@ public class ScratchCardEffectDemo : MonoBehaviour, IPointerClickHandler, IDragH
         slider.transform.Find("Background").gameObject.SetActive(false);
         slider.transform.Find("CloseTargetImage").gameObject.SetActive(false);
         CloseHandle.GetComponent<GraphicRaycaster>().enabled = false;
-        Singleton<InputController>.Instance.DisableInputForDelay(2.2f);
+        InputController.Instance.DisableInputForDelay(2.2f);
 
         Ballon1.gameObject.SetActive(true);
         Ballon1.transform.DOLocalMoveY(100, BalloonUptime).OnComplete(delegate ()
@@ -1655,7 +1655,7 @@ public class ScratchCardEffectDemo : MonoBehaviour, IPointerClickHandler, IDragH
 
     IEnumerator RemainingBallonBlast()
     {
-        Singleton<InputController>.Instance.DisableInputForDelay(2.5f);
+        InputController.Instance.DisableInputForDelay(2.5f);
         bool playedOnce = false;
         if (Ballon1.GetComponent<Image>().enabled)
         {
@@ -1685,7 +1685,7 @@ public class ScratchCardEffectDemo : MonoBehaviour, IPointerClickHandler, IDragH
             SetSplashImage(Ballon4.GetComponent<Image>().sprite.name, 4);
             yield return new WaitForSeconds(0.5f);
         }
-        Singleton<InputController>.Instance.DisableInputForDelay(2.5f);
+        InputController.Instance.DisableInputForDelay(2.5f);
     }
 
     void OnBalloonBlast(int ObjectColor, bool PlayedSound, GameObject Ballon)
@@ -1773,7 +1773,7 @@ public class ScratchCardEffectDemo : MonoBehaviour, IPointerClickHandler, IDragH
         if(InputController.canInput || IsDisable==false)
         {
             if(IsDisable==true)
-            Singleton<InputController>.Instance.DisableInputForDelay(0.2f);
+            InputController.Instance.DisableInputForDelay(0.2f);
             BlastCount++;
             switch (BlastCount)
             {
@@ -1981,10 +1981,10 @@ public class ScratchCardEffectDemo : MonoBehaviour, IPointerClickHandler, IDragH
         }
         else
         {
-            Singleton<GameUIController>.Instance.LevelCompleteCount += 1;
+            GameUIController.Instance.LevelCompleteCount += 1;
         }
 
-        int ScreenId = Singleton<GameUIController>.Instance.GetLevelCompleteScreen(GameUIController.GameModes.Painting);
+        int ScreenId = GameUIController.Instance.GetLevelCompleteScreen(GameUIController.GameModes.Painting);
         if (ScreenId != -1)
         {
             GameUIController.LevelCompleteScreens screenName = (GameUIController.LevelCompleteScreens)ScreenId;
@@ -2012,7 +2012,7 @@ public class ScratchCardEffectDemo : MonoBehaviour, IPointerClickHandler, IDragH
             StartCoroutine(GamePlay_Lion.Instance.LionTransation());
             PaintImage.GetComponent<Image>().DOFade(1, 0f);
             yield return new WaitForSeconds(0.7f);
-            Singleton<GameDataManager>.Instance.Bg.SetTrigger("AnimGamePlayBg");
+            GameDataManager.Instance.Bg.SetTrigger("AnimGamePlayBg");
             Invoke("NextCall", 0f);
             PaintImage.GetComponent<Image>().enabled = false;
             Invoke("LoadNewMain", 2.5f);
@@ -2123,7 +2123,7 @@ public class ScratchCardEffectDemo : MonoBehaviour, IPointerClickHandler, IDragH
     }
     IEnumerator PlayClip(AudioClip CurrentClip, float Delay = 0)
     {
-        if (Singleton<AudioManager>.Instance.isSoundEnabled)
+        if (AudioManager.Instance.isSoundEnabled)
         {
             if (Delay != 0)
             {

@@ -169,7 +169,7 @@ public class SelectColorObj : MonoBehaviour
             if (j == 0 && WindowCount == 1)
             {
                 RunningColor = GetObjectColor();
-                ColorName = Singleton<ConstantData>.Instance.ColorIs(RunningColor);
+                ColorName = ConstantData.Instance.ColorIs(RunningColor);
             }
             Sprite ObjImage = Resources.Load("Textures/Mode-5/Upper Images/" + ColorObject.ToString() + "_" + RunningColor.ToString() + "_U", typeof(Sprite)) as Sprite;
             if (!LoadImagesForSelectColor.Contains(ObjImage))
@@ -206,7 +206,7 @@ public class SelectColorObj : MonoBehaviour
             if (afterNext == 1)
             {
                 yield return new WaitForSeconds(2.5f);
-                Singleton<InputController>.Instance.DisableInputForDelay(2.5f);
+                InputController.Instance.DisableInputForDelay(2.5f);
             }
             for (int i = 0; i < FirstObjImg.Count; i++)
             {
@@ -628,7 +628,7 @@ public class SelectColorObj : MonoBehaviour
     }
     void DisableInputForDelay()
     {
-        Singleton<InputController>.Instance.DisableInputForDelay(0.3f);
+        InputController.Instance.DisableInputForDelay(0.3f);
     }
     void ToDidGreenCheckMark(GameObject TapObject)
     {
@@ -919,7 +919,7 @@ public class SelectColorObj : MonoBehaviour
         }
 
         yield return new WaitForSeconds(1.2f);
-        if (Singleton<AudioManager>.Instance.isSoundEnabled)
+        if (AudioManager.Instance.isSoundEnabled)
         {
             StartCoroutine(LearnColorSounds.instance.LastColorSound(ColorName));
         }
@@ -1072,7 +1072,7 @@ public class SelectColorObj : MonoBehaviour
         }
 
         yield return new WaitForSeconds(0.5f);
-        if (Singleton<AudioManager>.Instance.isSoundEnabled)
+        if (AudioManager.Instance.isSoundEnabled)
         {
             StartCoroutine(LearnColorSounds.instance.LastColorSound(ColorName));
         }
@@ -1161,7 +1161,7 @@ public class SelectColorObj : MonoBehaviour
         CloseHandle.GetComponent<GraphicRaycaster>().enabled = true;
         ConstantData.isGiftBoxPressed = false;
         GamePlay_Lion.Instance.userIntract = false;
-        Singleton<InputController>.Instance.DisableInputForDelay(1.5f);
+        InputController.Instance.DisableInputForDelay(1.5f);
         yield return new WaitForSeconds(0.7f);
         GamePlay_Lion.Instance.Idle();
         WindowCount = 1;
@@ -1174,8 +1174,8 @@ public class SelectColorObj : MonoBehaviour
             WaveCount = 0;
             Uppr.Clear();
             isNextPressed = true;
-            Singleton<InputController>.Instance.DisableInputForDelay(3f);
-            Singleton<AudioManager>.Instance.PlayButtonClickSound();
+            InputController.Instance.DisableInputForDelay(3f);
+            AudioManager.Instance.PlayButtonClickSound();
             GamePlay_Lion.Instance.userIntract = false;
             NxtBtn.transform.DOLocalMoveY(-610f, 0.2f, true).SetEase(Ease.Linear);
             CancelInvoke("WaveTopObj");
@@ -1240,10 +1240,10 @@ public class SelectColorObj : MonoBehaviour
         }
         else
         {
-            Singleton<GameUIController>.Instance.LevelCompleteCount++;
+            GameUIController.Instance.LevelCompleteCount++;
         }
 
-        int ScreenId = Singleton<GameUIController>.Instance.GetLevelCompleteScreen(GameUIController.GameModes.CollectColorObj);
+        int ScreenId = GameUIController.Instance.GetLevelCompleteScreen(GameUIController.GameModes.CollectColorObj);
         if (ScreenId != -1)
         {
             GameUIController.LevelCompleteScreens screenName = (GameUIController.LevelCompleteScreens)ScreenId;
@@ -1280,8 +1280,8 @@ public class SelectColorObj : MonoBehaviour
             StartCoroutine(BgmusicChange.instance.StartPlayAgain());
             StartCoroutine(GamePlay_Lion.Instance.LionTransation());
             yield return new WaitForSeconds(0.7f);
-            Singleton<GameDataManager>.Instance.Bg.SetTrigger("AnimGamePlayBg");
-            Singleton<InputController>.Instance.DisableInputForDelay(4.5f);
+            GameDataManager.Instance.Bg.SetTrigger("AnimGamePlayBg");
+            InputController.Instance.DisableInputForDelay(4.5f);
             Invoke("NextCall", 0f);
             yield return new WaitForSeconds(0.5f);
             LoadNewMain();
@@ -1337,7 +1337,7 @@ public class SelectColorObj : MonoBehaviour
     {
         
         isNextPressed = false;
-        mainPanel = Singleton<StackManager>.Instance.SpawnPrefabFromResources("Prefabs/GameplayPrefab/Mode6/MainPanel",false);
+        mainPanel = StackManager.Instance.SpawnPrefabFromResources("Prefabs/GameplayPrefab/Mode6/MainPanel",false);
         mainPanel.transform.SetParent(transform);
         mainPanel.SetActive(false);
         mainPanel.GetComponent<RectTransform>().localScale = Vector3.one;
@@ -1395,7 +1395,7 @@ public class SelectColorObj : MonoBehaviour
     }
     IEnumerator PlayClip(AudioClip CurrentClip, float Delay = 0)
     {
-        if (Singleton<AudioManager>.Instance.isSoundEnabled)
+        if (AudioManager.Instance.isSoundEnabled)
         {
             if (Delay != 0)
             {

@@ -59,8 +59,8 @@ public class SharingOnMedia : MonoBehaviour {
 
 	public void FacebookSharing() {
 		if (InputController.canInput) {
-			Singleton<InputController>.Instance.DisableInputForDelay(0.5f);
-			Singleton<AudioManager>.Instance.PlayButtonClickSound();
+			InputController.Instance.DisableInputForDelay(0.5f);
+			AudioManager.Instance.PlayButtonClickSound();
 			StartCoroutine(FacebookShare());
 		}
 	}
@@ -80,8 +80,8 @@ public class SharingOnMedia : MonoBehaviour {
 
 	public void ShareOnWhatsapp() {
 		if (InputController.canInput) {
-			Singleton<InputController>.Instance.DisableInputForDelay(0.5f);
-			Singleton<AudioManager>.Instance.PlayButtonClickSound();
+			InputController.Instance.DisableInputForDelay(0.5f);
+			AudioManager.Instance.PlayButtonClickSound();
 			StartCoroutine("WhatsappShare");
        
 		}
@@ -101,8 +101,8 @@ public class SharingOnMedia : MonoBehaviour {
 
 	public void ShareOnTwitter() {
 		if (InputController.canInput) {
-			Singleton<InputController>.Instance.DisableInputForDelay(0.5f);
-			Singleton<AudioManager>.Instance.PlayButtonClickSound();
+			InputController.Instance.DisableInputForDelay(0.5f);
+			AudioManager.Instance.PlayButtonClickSound();
 			StartCoroutine("TwitterShare");
 		}
 	}
@@ -122,8 +122,8 @@ public class SharingOnMedia : MonoBehaviour {
 
 	public void ShareOnGmail(){
 		if (InputController.canInput) {
-			Singleton<InputController>.Instance.DisableInputForDelay(0.5f);
-			Singleton<AudioManager>.Instance.PlayButtonClickSound();
+			InputController.Instance.DisableInputForDelay(0.5f);
+			AudioManager.Instance.PlayButtonClickSound();
 			StartCoroutine("GmailShare");
 		}
 	}
@@ -142,8 +142,8 @@ public class SharingOnMedia : MonoBehaviour {
 
 	public void GeneralShare(){
 		if (InputController.canInput) {
-			Singleton<InputController>.Instance.DisableInputForDelay(0.5f);
-			Singleton<AudioManager>.Instance.PlayButtonClickSound();
+			InputController.Instance.DisableInputForDelay(0.5f);
+			AudioManager.Instance.PlayButtonClickSound();
 			StartCoroutine("GeneralShareUpdate");
 		}
 	}

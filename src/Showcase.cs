@@ -13,9 +13,9 @@ public class Showcase : MonoBehaviour
 	void Start ()
 	{
 		Items = transform.Find ("Showcase_Content/Items");
-		ShowItems (Singleton<GameDataManager>.Instance.xDocToys.Element ("ToyData"), "Toys");
-		ShowItems (Singleton<GameDataManager>.Instance.xDocStickers.Element ("StickerData"), "Stickers");
-		ShowItems (Singleton<GameDataManager>.Instance.xdocStamp.Element ("StampCollection"), "Stamps");
+		ShowItems (GameDataManager.Instance.xDocToys.Element ("ToyData"), "Toys");
+		ShowItems (GameDataManager.Instance.xDocStickers.Element ("StickerData"), "Stickers");
+		ShowItems (GameDataManager.Instance.xdocStamp.Element ("StampCollection"), "Stamps");
 	}
 
 	void ShowItems (XElement Collection, string Folder)

@@ -116,7 +116,7 @@ public class TeachMode : MonoBehaviour {
 	public void OnShapeSelection(Toggle shapeToggle)
 	{
 		if (!IsSoundIntialize) {
-			Singleton<AudioManager>.Instance.PlayButtonClickSound();
+			AudioManager.Instance.PlayButtonClickSound();
 			shapeToggle.transform.parent.GetComponent<Animator> ().SetTrigger ("tab_click");
 		}
 		if (shapeToggle.isOn) {			
@@ -167,9 +167,9 @@ public class TeachMode : MonoBehaviour {
           
 
 			if (InputController.canInput) {
-				Singleton<InputController>.Instance.DisableInputForDelay (0.9f);
+				InputController.Instance.DisableInputForDelay (0.9f);
 				if (ShapeSelection.Count!=0) {
-					Singleton<InputController>.Instance.DisableInputForDelay (0.9f);
+					InputController.Instance.DisableInputForDelay (0.9f);
 					if (istoggle) {
 						string ShapeString = string.Empty;
 						if (ShapeSelection.Count > 0) {
@@ -198,14 +198,14 @@ public class TeachMode : MonoBehaviour {
 	public void OnBackBtnPressed()
 	{
 		if (InputController.canInput) {
-			Singleton<StackManager>.Instance.OnBackButtonPressed (false);
-			Singleton<AudioManager>.Instance.PlayButtonClickSound ();
+			StackManager.Instance.OnBackButtonPressed (false);
+			AudioManager.Instance.PlayButtonClickSound ();
 
-			Singleton<InputController>.Instance.DisableInputForDelay (0.9f);
+			InputController.Instance.DisableInputForDelay (0.9f);
 
             
 			if (ShapeSelection.Count!=0) {
-				Singleton<InputController>.Instance.DisableInputForDelay (0.9f);
+				InputController.Instance.DisableInputForDelay (0.9f);
 				if (istoggle) {
 					string ShapeString = string.Empty;
 					if (ShapeSelection.Count > 0) {
@@ -238,7 +238,7 @@ public class TeachMode : MonoBehaviour {
 			istoggle = false;
 		}
 		if (!IsSoundIntialize) {
-			Singleton<AudioManager>.Instance.PlayButtonClickSound ();
+			AudioManager.Instance.PlayButtonClickSound ();
 		}
 		if (teachingModeToggle.isOn) {
 			IsToggelSelected = true;
@@ -262,13 +262,13 @@ public class TeachMode : MonoBehaviour {
 	}
 	public void OnStartButtton(Toggle teachingModeToggle){
 		if (!IsSoundIntialize) {
-			Singleton<AudioManager>.Instance.PlayButtonClickSound ();
+			AudioManager.Instance.PlayButtonClickSound ();
 		}
 		if (IsToggelSelected) {
 			BtnStart.GetComponent<Button> ().interactable = true;
 		}
 		if (ShapeSelection.Count!=0) {
-			Singleton<InputController>.Instance.DisableInputForDelay (0.9f);
+			InputController.Instance.DisableInputForDelay (0.9f);
 			if (teachingModeToggle.isOn) {
 				PlayerPrefs.SetInt ("teachmode", 1);
 				string ShapeString = string.Empty;
@@ -280,8 +280,8 @@ public class TeachMode : MonoBehaviour {
 					}
 					PlayerPrefs.SetString ("SelectedShape", ShapeString);
 					OnBackBtnPressed ();
-					Singleton<InputController>.Instance.EnableInput ();
-					Singleton<MainScreen>.Instance.OnTrace (null);
+					InputController.Instance.EnableInput ();
+					MainScreen.Instance.OnTrace (null);
 					Invoke ("DestroyOnClick", 1f);
 
 
@@ -298,8 +298,8 @@ public class TeachMode : MonoBehaviour {
     
     void DestroyOnClick()
 	{
-		Destroy (Singleton<StackManager> .Instance.PopScreeen());
-		Destroy (Singleton<StackManager> .Instance.PopScreeen());
+		Destroy (StackManager.Instance.PopScreeen());
+		Destroy (StackManager.Instance.PopScreeen());
 	}
 
 
@@ -309,7 +309,7 @@ public class TeachMode : MonoBehaviour {
     {
         if (ShapeSelection.Count != 0)
         {
-            Singleton<InputController>.Instance.DisableInputForDelay(0.9f);
+            InputController.Instance.DisableInputForDelay(0.9f);
             if (istoggle)
             {
                 string ShapeString = string.Empty;

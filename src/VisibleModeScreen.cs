@@ -65,14 +65,14 @@ public class VisibleModeScreen : MonoBehaviour {
 		if (transform.parent.transform.Find ("SettingScreen") && !transform.parent.transform.Find ("MoreApps")) {
 			SettingScreen.Instance.AnimStart ();
 		}
-		Singleton<MainScreen>.Instance.CheckVisibility (ConstantData.isTraceModeVisible, ConstantData.isCreateShapeModeVisible, ConstantData.isMatchShapeModeVisible, ConstantData.isFillColorModeModeVisible, ConstantData.isPairModeVisible, ConstantData.isLearnColorModeVisible);
+		MainScreen.Instance.CheckVisibility (ConstantData.isTraceModeVisible, ConstantData.isCreateShapeModeVisible, ConstantData.isMatchShapeModeVisible, ConstantData.isFillColorModeModeVisible, ConstantData.isPairModeVisible, ConstantData.isLearnColorModeVisible);
 	}
 
 	public void GamePlayMode1Visible(Toggle Status)
 	{
 		if (InputController.canInput) {
-			Singleton<InputController>.Instance.DisableInputForDelay (0.2f);
-			Singleton<AudioManager>.Instance.PlayButtonClickSound ();
+			InputController.Instance.DisableInputForDelay (0.2f);
+			AudioManager.Instance.PlayButtonClickSound ();
 			if (Status.isOn) {
 				countOffSwitch--;
 				listOfModeWhichIsOff.Remove ("TraceMode");
@@ -95,8 +95,8 @@ public class VisibleModeScreen : MonoBehaviour {
 	public void GamePlayMode2Visible(Toggle Status)
 	{
 		if (InputController.canInput) {
-			Singleton<InputController>.Instance.DisableInputForDelay (0.2f);
-			Singleton<AudioManager>.Instance.PlayButtonClickSound ();
+			InputController.Instance.DisableInputForDelay (0.2f);
+			AudioManager.Instance.PlayButtonClickSound ();
 			if (Status.isOn) {
 				countOffSwitch--;
 				listOfModeWhichIsOff.Remove ("CreateShapeMode");
@@ -119,8 +119,8 @@ public class VisibleModeScreen : MonoBehaviour {
 	public void GamePlayMode3Visible(Toggle Status)
 	{
 		if (InputController.canInput) {
-			Singleton<InputController>.Instance.DisableInputForDelay (0.2f);
-			Singleton<AudioManager>.Instance.PlayButtonClickSound ();
+			InputController.Instance.DisableInputForDelay (0.2f);
+			AudioManager.Instance.PlayButtonClickSound ();
 			if (Status.isOn) {
 				countOffSwitch--;
 				listOfModeWhichIsOff.Remove ("MatchMode");
@@ -143,8 +143,8 @@ public class VisibleModeScreen : MonoBehaviour {
 	public void GamePlayMode4Visible(Toggle Status)
 	{
 		if (InputController.canInput) {
-			Singleton<InputController>.Instance.DisableInputForDelay (0.2f);
-			Singleton<AudioManager>.Instance.PlayButtonClickSound ();
+			InputController.Instance.DisableInputForDelay (0.2f);
+			AudioManager.Instance.PlayButtonClickSound ();
 			if (Status.isOn) {
 				countOffSwitch--;
 				listOfModeWhichIsOff.Remove ("FillMode");
@@ -167,8 +167,8 @@ public class VisibleModeScreen : MonoBehaviour {
 	public void GamePlayMode5Visible(Toggle Status)
 	{
 		if (InputController.canInput) {
-			Singleton<InputController>.Instance.DisableInputForDelay (0.2f);
-			Singleton<AudioManager>.Instance.PlayButtonClickSound ();
+			InputController.Instance.DisableInputForDelay (0.2f);
+			AudioManager.Instance.PlayButtonClickSound ();
 			if (Status.isOn) {
 				countOffSwitch--;
 				listOfModeWhichIsOff.Remove ("PairMode");
@@ -191,8 +191,8 @@ public class VisibleModeScreen : MonoBehaviour {
 	public void GamePlayMode6Visible(Toggle Status)
 	{
 		if (InputController.canInput) {
-			Singleton<InputController>.Instance.DisableInputForDelay (0.2f);
-			Singleton<AudioManager>.Instance.PlayButtonClickSound ();
+			InputController.Instance.DisableInputForDelay (0.2f);
+			AudioManager.Instance.PlayButtonClickSound ();
 			if (Status.isOn) {
 				countOffSwitch--;
 				listOfModeWhichIsOff.Remove ("LearnColor");
@@ -214,8 +214,8 @@ public class VisibleModeScreen : MonoBehaviour {
 
 	public void OnBackBtnPressed(){
 		if (InputController.canInput) {
-			Singleton<StackManager>.Instance.OnBackButtonPressed (false);
-			Singleton<AudioManager>.Instance.PlayButtonClickSound();
+			StackManager.Instance.OnBackButtonPressed (false);
+			AudioManager.Instance.PlayButtonClickSound();
 		}
 	}
 

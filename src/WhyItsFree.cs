@@ -21,8 +21,8 @@ public class WhyItsFree : MonoBehaviour {
 	public void OnCloseButtonPressed(){
         if (InputController.canInput)
         {
-            Singleton<StackManager>.Instance.OnBackButtonPressed(false);
-            Singleton<AudioManager>.Instance.PlayButtonClickSound();
+            StackManager.Instance.OnBackButtonPressed(false);
+            AudioManager.Instance.PlayButtonClickSound();
         }
     }	
 }

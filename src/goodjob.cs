@@ -45,7 +45,7 @@ public class goodjob : MonoBehaviour
 
 	IEnumerator PlayClip(AudioClip CurrentClip, float Delay = 0)
 	{
-		if (Singleton<AudioManager>.Instance.isSoundEnabled) {
+		if (AudioManager.Instance.isSoundEnabled) {
 			if (Delay != 0) {
 				yield return new WaitForSeconds (Delay);
 				GetComponent<AudioSource> ().PlayOneShot (CurrentClip);
@@ -62,7 +62,7 @@ public class goodjob : MonoBehaviour
 	IEnumerator PlayClipLooping(AudioClip CurrentClip)
 	{
 		yield return new WaitForSeconds (0f);
-		if (Singleton<AudioManager>.Instance.isSoundEnabled) {
+		if (AudioManager.Instance.isSoundEnabled) {
 			GetComponent<AudioSource> ().clip = CurrentClip;
 			GetComponent<AudioSource> ().Play ();
 			GetComponent<AudioSource> ().loop = true;

@@ -49,7 +49,7 @@ public class LearnColorsTests
 	{
 		Harness game = Open();
 		string colour = Asked("FirstBoard");
-		string name = Singleton<ConstantData>.Instance.ColorIs(int.Parse(colour)).ToUpper();
+		string name = ConstantData.Instance.ColorIs(int.Parse(colour)).ToUpper();
 		Assert.Equal("TOUCH " + name + " COLOR", Harness.Find(Title).GetComponent<Text>().text);
 		Assert.Equal(4, Items("FirstBoard").Count);
 		Assert.Equal(3, Items("FirstBoard").Count(i => i.colour == colour));
